@@ -1,0 +1,28 @@
+namespace ELTATEC
+{
+    /**
+     * ping pong 주고받기.
+     */
+    public class PingPongSender
+    {
+        /// <summary>
+        /// Builds a Ping carrying the given key and timestamp and sends it on the client.
+        /// </summary>
+        public static void SendPing(RequestKey key, long timeStamp, ElviNo client)
+        {
+            Ping sendPing = new Ping();
+            sendPing.TimeStamp = timeStamp;
+            sendPing.Key = key;
+            client.Send(sendPing);
+        }
+
+        /// <summary>
+        /// The timeStamp argument is not copied into the Pong.
+        /// </summary>
+        public static void SendPong(long timeStamp, ElviNo client)
+        {
+            Pong sendPong = new Pong();
+            client.Send(sendPong);
+        }
+    }
+}
