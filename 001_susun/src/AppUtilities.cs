@@ -257,7 +257,7 @@ public sealed class AppUtilities {
         try {
             returnDateTime = DateTime.ParseExact(utcDateTime.ToString(), "yyyyMMddHHmmss", System.Globalization.CultureInfo.InvariantCulture).ToLocalTime();
         } catch(FormatException) {
-            TORRERENLog.LogError(string.Format("{0} is not in the correct format.", utcDateTime));
+            GOSLog.LogError(string.Format("{0} is not in the correct format.", utcDateTime));
         }
 
         return returnDateTime;
@@ -273,7 +273,7 @@ public sealed class AppUtilities {
         try {
             returnDateTime = DateTime.ParseExact(utcDateTime.ToString(), "yyyyMMddHHmmss", System.Globalization.CultureInfo.CurrentCulture);
         } catch(FormatException) {
-            TORRERENLog.LogError(string.Format("{0} is not in the correct format.", utcDateTime));
+            GOSLog.LogError(string.Format("{0} is not in the correct format.", utcDateTime));
         }
 
         return returnDateTime;
@@ -529,7 +529,7 @@ public sealed class AppUtilities {
     /// </summary>
     public static IEnumerable<T> GetEnumValues<T>() where T : struct, IConvertible {
         if(false == typeof(T).IsEnum) {
-            TORRERENLog.LogError("GetEnumValues is only use 'Enum Type'.");
+            GOSLog.LogError("GetEnumValues is only use 'Enum Type'.");
             return null;
         }
 
@@ -538,7 +538,7 @@ public sealed class AppUtilities {
 
     public static int GetEnumCount<T>() where T : struct, IConvertible {
         if(false == typeof(T).IsEnum) {
-            TORRERENLog.LogError("GetEnumValues is only use 'Enum Type'.");
+            GOSLog.LogError("GetEnumValues is only use 'Enum Type'.");
             return 0;
         }
 

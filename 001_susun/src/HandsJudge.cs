@@ -385,7 +385,7 @@ public static class HandsJudge
         if (_checkSpecial)
         {
             // Special hands are judged from the caller's lists in their own order, not from the
-            // sorted copies. The four-triple and six-pair checks read fixed positions.
+            // sorted copies. The four-triple and six-pair checks sort their own copies of the lines.
             DoJudgeSpecialHand(_totalHand);
         }
 
@@ -894,15 +894,19 @@ public static class HandsJudge
         List<GameDefines.CardInfo> thirdCards = new List<GameDefines.CardInfo>();
 
 
-        firstCards = _TotalHands[0];
-        secondCards.Add(_TotalHands[1][CARD_IDX_0]);
-        secondCards.Add(_TotalHands[1][CARD_IDX_1]);
-        secondCards.Add(_TotalHands[1][CARD_IDX_2]);
-        secondCards.Add(_TotalHands[1][CARD_IDX_3]);
+        // Each line's triple first, so the fixed positions below hold it wherever it was placed.
+        List<GameDefines.CardInfo> middleCards = SortGroupsFirst(_TotalHands[1], 3);
+        List<GameDefines.CardInfo> backCards = SortGroupsFirst(_TotalHands[2], 3);
 
-        thirdCards.Add(_TotalHands[2][CARD_IDX_0]);
-        thirdCards.Add(_TotalHands[2][CARD_IDX_1]);
-        thirdCards.Add(_TotalHands[2][CARD_IDX_2]);
+        firstCards = _TotalHands[0];
+        secondCards.Add(middleCards[CARD_IDX_0]);
+        secondCards.Add(middleCards[CARD_IDX_1]);
+        secondCards.Add(middleCards[CARD_IDX_2]);
+        secondCards.Add(middleCards[CARD_IDX_3]);
+
+        thirdCards.Add(backCards[CARD_IDX_0]);
+        thirdCards.Add(backCards[CARD_IDX_1]);
+        thirdCards.Add(backCards[CARD_IDX_2]);
 
         if (IsThreeOfaKind(0, firstCards, null))
         {
@@ -912,10 +916,10 @@ public static class HandsJudge
                 {
                     List<GameDefines.CardInfo> forPairCards = new List<GameDefines.CardInfo>();
 
-                    forPairCards.Add(_TotalHands[1][CARD_IDX_3]);
-                    forPairCards.Add(_TotalHands[1][CARD_IDX_4]);
-                    forPairCards.Add(_TotalHands[2][CARD_IDX_3]);
-                    forPairCards.Add(_TotalHands[2][CARD_IDX_4]);
+                    forPairCards.Add(middleCards[CARD_IDX_3]);
+                    forPairCards.Add(middleCards[CARD_IDX_4]);
+                    forPairCards.Add(backCards[CARD_IDX_3]);
+                    forPairCards.Add(backCards[CARD_IDX_4]);
 
                     int pairCnt = 0;
                     // 2, 3맨중에 페어가 2갠지 확인
@@ -949,16 +953,21 @@ public static class HandsJudge
         List<GameDefines.CardInfo> secondCards = new List<GameDefines.CardInfo>();
         List<GameDefines.CardInfo> thirdCards = new List<GameDefines.CardInfo>();
 
-        firstCards.Add(_TotalHands[0][CARD_IDX_0]);
-        firstCards.Add(_TotalHands[0][CARD_IDX_1]);
-        secondCards.Add(_TotalHands[1][CARD_IDX_0]);
-        secondCards.Add(_TotalHands[1][CARD_IDX_1]);
-        secondCards.Add(_TotalHands[1][CARD_IDX_2]);
-        secondCards.Add(_TotalHands[1][CARD_IDX_3]);
-        thirdCards.Add(_TotalHands[2][CARD_IDX_0]);
-        thirdCards.Add(_TotalHands[2][CARD_IDX_1]);
-        thirdCards.Add(_TotalHands[2][CARD_IDX_2]);
-        thirdCards.Add(_TotalHands[2][CARD_IDX_3]);
+        // Each line's pairs first, so the fixed positions below hold them wherever they were placed.
+        List<GameDefines.CardInfo> frontCards = SortGroupsFirst(_TotalHands[0], 2);
+        List<GameDefines.CardInfo> middleCards = SortGroupsFirst(_TotalHands[1], 2);
+        List<GameDefines.CardInfo> backCards = SortGroupsFirst(_TotalHands[2], 2);
+
+        firstCards.Add(frontCards[CARD_IDX_0]);
+        firstCards.Add(frontCards[CARD_IDX_1]);
+        secondCards.Add(middleCards[CARD_IDX_0]);
+        secondCards.Add(middleCards[CARD_IDX_1]);
+        secondCards.Add(middleCards[CARD_IDX_2]);
+        secondCards.Add(middleCards[CARD_IDX_3]);
+        thirdCards.Add(backCards[CARD_IDX_0]);
+        thirdCards.Add(backCards[CARD_IDX_1]);
+        thirdCards.Add(backCards[CARD_IDX_2]);
+        thirdCards.Add(backCards[CARD_IDX_3]);
 
         if (IsOnePair(0, firstCards, null))
         {
@@ -969,9 +978,9 @@ public static class HandsJudge
                 if (is_two_pairs(2, thirdCards, null))
                 {
                     // 두 몸체의 5번째 카드들이 모두 페어상태인지 확인한다.
-                    GameDefines.CardInfo compareCenter1 = _TotalHands[0][CARD_IDX_2];
-                    GameDefines.CardInfo compareCenter2 = _TotalHands[1][CARD_IDX_4];
-                    GameDefines.CardInfo compareCenter3 = _TotalHands[2][CARD_IDX_4];
+                    GameDefines.CardInfo compareCenter1 = frontCards[CARD_IDX_2];
+                    GameDefines.CardInfo compareCenter2 = middleCards[CARD_IDX_4];
+                    GameDefines.CardInfo compareCenter3 = backCards[CARD_IDX_4];
 
                     if (is_pair_card(compareCenter1, compareCenter2) || is_pair_card(compareCenter2, compareCenter3) || is_pair_card(compareCenter1, compareCenter3))
                     {
@@ -982,6 +991,30 @@ public static class HandsJudge
         }
 
         return false;
+    }
+
+    /// <summary>
+    /// A copy of the line with the cards that make whole groups of _groupSize (pairs or triples)
+    /// first and the rest after, each part in ascending order.
+    /// </summary>
+    static List<GameDefines.CardInfo> SortGroupsFirst(List<GameDefines.CardInfo> _line, int _groupSize)
+    {
+        List<GameDefines.CardInfo> grouped = new List<GameDefines.CardInfo>();
+        List<GameDefines.CardInfo> rest = new List<GameDefines.CardInfo>();
+        List<List<GameDefines.CardInfo>> sameNumbers = GetSameNumberCardList(SortHandList(new List<GameDefines.CardInfo>(_line)));
+
+        for (int i = 0; i < sameNumbers.Count; ++i)
+        {
+            int groupedCount = sameNumbers[i].Count / _groupSize * _groupSize;
+
+            for (int j = 0; j < sameNumbers[i].Count; ++j)
+            {
+                (j < groupedCount ? grouped : rest).Add(sameNumbers[i][j]);
+            }
+        }
+
+        grouped.AddRange(rest);
+        return grouped;
     }
 
     static bool is_special_three_straight_hand(Dictionary<int, List<GameDefines.CardInfo>> _TotalHands)

@@ -320,29 +320,36 @@ public class HandsJudgeResult
             int tempShape = temp[temp.Count - 1].cardOrder;
             int tempSide = 0;
 
-            if (tempResult == (int)GameDefines.HandsName.ThreeStrFlush)
+            if (tempResult == (int)GameDefines.HandsName.Flush)
             {
-                // Only for ThreeStrFlush does the shape field come before the order field.
+                // Flushes rank by shape first: only here does the shape field come before the
+                // order field.
                 Point = int.Parse(string.Format("{0}{1:00}{2:00}{3}", tempResult, tempOrder, tempShape, tempSide));
             }
             else
             {
-                if (tempResult == (int)GameDefines.HandsName.Strateights)
+                if (tempResult == (int)GameDefines.HandsName.Straight)
                 {
                     // Straights take the order of the first card instead of the last.
                     tempShape = temp[0].cardOrder;
                 }
-                else if (tempResult == (int)GameDefines.HandsName.MinStraight || tempResult == (int)GameDefines.HandsName.MaxStraight)
+                else if (tempResult == (int)GameDefines.HandsName.StraightFlush)
                 {
-                    // A line running from order 0 to order 12 gets order field 3 and the first
-                    // card's shape.
+                    // A straight flush running from order 0 to order 12 is ace-low: it gets order
+                    // field 3 and the first card's shape.
                     if (temp[0].cardOrder == 0 && temp[temp.Count - 1].cardOrder == 12)
                     {
                         tempShape = 3;
                         tempOrder = (int)temp[0].cardShape;
                     }
                 }
-                else if (tempResult == (int)GameDefines.HandsName.Pair)
+                else if (tempResult == (int)GameDefines.HandsName.FullHouse)
+                {
+                    // A full house ranks by its triple, the first cards recorded, not by its pair.
+                    tempShape = temp[0].cardOrder;
+                    tempOrder = (int)temp[0].cardShape;
+                }
+                else if (tempResult == (int)GameDefines.HandsName.OnePair)
                 {
                     // For a pair the last card's shape moves to the one-digit tail and the first
                     // card's order fills the third field.

@@ -246,7 +246,7 @@ public class PlayerPanelController : MonoBehaviour
             {
                 case 0:
                     if (i >= frontCards.Length)
-                        TORRERENLog.LogError("frontCards.Length(" + frontCards.Length.ToString() + " Index:" + i.ToString() + " HandsCard.Count:" + hands.Count.ToString());
+                        GOSLog.LogError("frontCards.Length(" + frontCards.Length.ToString() + " Index:" + i.ToString() + " HandsCard.Count:" + hands.Count.ToString());
 
                     if (frontCards[i].gameObject.activeSelf == false)
                         frontCards[i].gameObject.SetActive(true);
@@ -576,7 +576,7 @@ public class PlayerPanelController : MonoBehaviour
         // If the front line holds more than 3 cards, the counts of all three lines are logged,
         // both before and after recommending.
         if(front_middle_back[(int)HAND_LINE.FRONT].Count > 3)
-            TORRERENLog.LogError("Error Before Recommend Front Card Count! : " + front_middle_back[(int)HAND_LINE.FRONT].Count
+            GOSLog.LogError("Error Before Recommend Front Card Count! : " + front_middle_back[(int)HAND_LINE.FRONT].Count
             + " Middle : " + front_middle_back[(int)HAND_LINE.MIDDLE].Count
             + " Back : " + front_middle_back[(int)HAND_LINE.BACK].Count);
 
@@ -585,7 +585,7 @@ public class PlayerPanelController : MonoBehaviour
         Dictionary<int, List<CardInfo>> TotalHand = superSorter.get_recommend_card_list();
         if (TotalHand[(int)HAND_LINE.FRONT].Count > 3)
         {
-            TORRERENLog.LogError("Error After Recommend Front Card Count! : " + TotalHand[(int)HAND_LINE.FRONT].Count + " Middle : " + TotalHand[(int)HAND_LINE.MIDDLE].Count + " Back : " + TotalHand[(int)HAND_LINE.BACK].Count);
+            GOSLog.LogError("Error After Recommend Front Card Count! : " + TotalHand[(int)HAND_LINE.FRONT].Count + " Middle : " + TotalHand[(int)HAND_LINE.MIDDLE].Count + " Back : " + TotalHand[(int)HAND_LINE.BACK].Count);
             string cards = string.Empty;
             for (int i = 0; i < 3; i++)
             {
@@ -594,7 +594,7 @@ public class PlayerPanelController : MonoBehaviour
                     cards = cards + front_middle_back[i][j].cardShape.ToString() + " " + front_middle_back[i][j].cardOrder.ToString();
                 }
             }
-            TORRERENLog.LogError("Cards:" + cards);
+            GOSLog.LogError("Cards:" + cards);
         }
         PlayerGameDataMgr.Instance.SetTotalCardInfo(TotalHand);
 

@@ -119,7 +119,7 @@ public class RecommendAi {
 	{
 		if( GameDefines.CardRankCount.ElementsCount != result_card_index_.Count )
 		{
-			TORRERENLog.LogError("Recommend Card Count Error! Cnt:" + result_card_index_.Count);
+			GOSLog.LogError("Recommend Card Count Error! Cnt:" + result_card_index_.Count);
 		}
 		return result_card_index_;
 	}
@@ -899,9 +899,9 @@ public class RecommendAi {
 						sorted_cards_[handLine].Add(pair_list[number][j]);
 					}
 
-					bool isRemove1 = delete_card_info(ref sorting_temp_all_cards_, pair_list[number][CARD_COUNT_1 - 1]);
-					bool isRemove2 = delete_card_info(ref sorting_temp_all_cards_, pair_list[number][CARD_COUNT_2 - 1]);
-					bool isRemove3 = delete_card_info(ref sorting_temp_all_cards_, pair_list[number][CARD_COUNT_3 - 1]);
+					bool isFrontRemove1 = delete_card_info(ref sorting_temp_all_cards_, pair_list[number][CARD_COUNT_1 - 1]);
+					bool isFrontRemove2 = delete_card_info(ref sorting_temp_all_cards_, pair_list[number][CARD_COUNT_2 - 1]);
+					bool isFrontRemove3 = delete_card_info(ref sorting_temp_all_cards_, pair_list[number][CARD_COUNT_3 - 1]);
 
 					break;
 				}

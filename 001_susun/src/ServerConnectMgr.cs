@@ -190,7 +190,7 @@ public class ServerConnectMgr : MonoBehaviour
 		aosData.Add("IOS", iosInfo);
 
 		versionJson = Json.Serialize(aosData);
-		TORRERENLog.Log(versionJson);
+		GOSLog.Log(versionJson);
 	}
 
 	private void ConvertJsonToObjectTest()
@@ -200,7 +200,7 @@ public class ServerConnectMgr : MonoBehaviour
 
 		if(float.Parse(aosInfo["MinVer"].ToString()) < 1f)
 		{
-			TORRERENLog.Log(string.Format("AOS MinVer = {0}", aosInfo["MinVer"].ToString()));
+			GOSLog.Log(string.Format("AOS MinVer = {0}", aosInfo["MinVer"].ToString()));
 		}
 	}
 
@@ -252,8 +252,8 @@ public class ServerConnectMgr : MonoBehaviour
 			if (!ApiQueList[0].sendData.ContainsKey("pg"))
 				ApiQueList[0].sendData.Add("pg", ApiQueList[0].apiTag);
 			string sJson = Json.Serialize(ApiQueList[0].sendData);
-			TORRERENLog.QAtoFileLog(string.Format("API KLP Request : {0}", ApiQueList[0].apiTag));
-			TORRERENLog.Log(string.Format("API KLP Send Json rq :\n{0}", GetLogSafeJson(ApiQueList[0].sendData)));
+			GOSLog.QAtoFileLog(string.Format("API KLP Request : {0}", ApiQueList[0].apiTag));
+			GOSLog.Log(string.Format("API KLP Send Json rq :\n{0}", GetLogSafeJson(ApiQueList[0].sendData)));
 			ReqBribevelBusinessContents req = new ReqBribevelBusinessContents();
 			req.URL = ConfigData.root_api;
 			req.BusineesContentsMessage = sJson;
@@ -274,11 +274,11 @@ public class ServerConnectMgr : MonoBehaviour
             {
 				if (ApiQueList.Count == 0)
 				{
-					TORRERENLog.LogError(string.Format("ResponseApiKLP Err {0} : {1} , No SendTag", _data.Result.Code, _data.Result.ErrorString));
+					GOSLog.LogError(string.Format("ResponseApiKLP Err {0} : {1} , No SendTag", _data.Result.Code, _data.Result.ErrorString));
 				}
 				else
 				{
-					TORRERENLog.LogError(string.Format("ResponseApiKLP Retry max Err {0} : {1} , SendTag : {2}", _data.Result.Code, _data.Result.ErrorString, ApiQueList[0].apiTag));
+					GOSLog.LogError(string.Format("ResponseApiKLP Retry max Err {0} : {1} , SendTag : {2}", _data.Result.Code, _data.Result.ErrorString, ApiQueList[0].apiTag));
 				}
 				UiRootMgr.Instance.Dialog.ShowNetErrAlert((bool _result) => { UiRootMgr.Instance.RestartGame(); });
             }
@@ -292,8 +292,8 @@ public class ServerConnectMgr : MonoBehaviour
 						{
 							retryCountApiKLP++;
 							string sJson = Json.Serialize(ApiQueList[0].sendData);
-							TORRERENLog.QAtoFileLog(string.Format("API Retry KLP Request : {0}", ApiQueList[0].apiTag));
-							TORRERENLog.Log(string.Format("API Retry KLP Send Json rq :\n{0}", GetLogSafeJson(ApiQueList[0].sendData)));
+							GOSLog.QAtoFileLog(string.Format("API Retry KLP Request : {0}", ApiQueList[0].apiTag));
+							GOSLog.Log(string.Format("API Retry KLP Send Json rq :\n{0}", GetLogSafeJson(ApiQueList[0].sendData)));
 							ReqBribevelBusinessContents req = new ReqBribevelBusinessContents();
 							req.URL = ConfigData.root_api;
 							req.BusineesContentsMessage = sJson;
@@ -310,29 +310,29 @@ public class ServerConnectMgr : MonoBehaviour
 
 		retryCountApiKLP = 0;
 		var responseJson = (string)_data.BusinessContentsMessage;
-		TORRERENLog.QAtoFileLog(string.Format("AnsBribevelBusinessContents Get Size : {0}", responseJson.Length));
+		GOSLog.QAtoFileLog(string.Format("AnsBribevelBusinessContents Get Size : {0}", responseJson.Length));
 		if (string.IsNullOrEmpty(responseJson))
         {
 			if (ApiQueList.Count > 0)
 			{
-				TORRERENLog.LogError(string.Format("ResponseApiKLP Err : response data is Null, SendTag : {0}", ApiQueList[0].apiTag));
+				GOSLog.LogError(string.Format("ResponseApiKLP Err : response data is Null, SendTag : {0}", ApiQueList[0].apiTag));
 			}
 			else
 			{
-				TORRERENLog.LogError("ResponseApiKLP Err : response data is Null, No SendTag.");
+				GOSLog.LogError("ResponseApiKLP Err : response data is Null, No SendTag.");
 			}
 			UiRootMgr.Instance.Dialog.ShowNetErrAlert((bool _result) => { UiRootMgr.Instance.RestartGame(); });
 			return;
         }
 
-		TORRERENLog.QAtoFileLog(string.Format("API KLP Response : {0}", ApiQueList[0].apiTag));
-		TORRERENLog.Log("GetWebKLP_Data\n" + responseJson);
+		GOSLog.QAtoFileLog(string.Format("API KLP Response : {0}", ApiQueList[0].apiTag));
+		GOSLog.Log("GetWebKLP_Data\n" + responseJson);
 		var getData = Json.Deserialize(responseJson) as Dictionary<string, object>;
 		if(ApiQueList.Count > 0)
         {
 			if (!getData.ContainsKey("result") || !getData["result"].ToString().Equals("success"))
             {
-				TORRERENLog.LogError(string.Format("ResponseApiKLP Err : getData result failed, SendTag : {0}", ApiQueList[0].apiTag));
+				GOSLog.LogError(string.Format("ResponseApiKLP Err : getData result failed, SendTag : {0}", ApiQueList[0].apiTag));
 				UiRootMgr.Instance.Dialog.ShowNetErrAlert((bool _result) => { UiRootMgr.Instance.RestartGame(); });
 			}				
 			else if (getData["pg"].ToString().Equals(ApiQueList[0].apiTag))
@@ -346,7 +346,7 @@ public class ServerConnectMgr : MonoBehaviour
 			}
 			else
             {
-				TORRERENLog.LogWarning(string.Format("ResponseApiKLP Warning : getData {0} pg not match SendTag : {1}", getData["pg"].ToString(), ApiQueList[0].apiTag));
+				GOSLog.LogWarning(string.Format("ResponseApiKLP Warning : getData {0} pg not match SendTag : {1}", getData["pg"].ToString(), ApiQueList[0].apiTag));
 				UiRootMgr.Instance.Dialog.ShowNetErrAlert((bool _result) => { UiRootMgr.Instance.RestartGame(); });
 			}
 		}
@@ -356,8 +356,8 @@ public class ServerConnectMgr : MonoBehaviour
 	{
 		_serverTime = _svTime;
 		_checkLocalTime = DateTime.Now;
-		TORRERENLog.Log(string.Format("NowSetServerTime : {0}, SetLocalTime : {1}", _serverTime.ToString(), _checkLocalTime.ToString()));
-		TORRERENLog.Log(string.Format("UnixDefaultTime : {0}", UnixDefaultTime.ToString()));
+		GOSLog.Log(string.Format("NowSetServerTime : {0}, SetLocalTime : {1}", _serverTime.ToString(), _checkLocalTime.ToString()));
+		GOSLog.Log(string.Format("UnixDefaultTime : {0}", UnixDefaultTime.ToString()));
 	}
 
 	public bool CheckMyFriend(string _gsn)
@@ -389,7 +389,7 @@ public class ServerConnectMgr : MonoBehaviour
 		}
 		else
 		{
-			TORRERENLog.LogError(string.Format("{0} is not your friend", _userid));
+			GOSLog.LogError(string.Format("{0} is not your friend", _userid));
 		}
 	}
 
@@ -447,7 +447,7 @@ public class ServerConnectMgr : MonoBehaviour
 			NoticeList.Add(new NoticeInfo(_getData["seq"].ToString(), DateTime.Parse(_getData["startDate"].ToString()),
 				DateTime.Parse(_getData["endDate"].ToString()), _getData["repeatYN"].ToString().Equals("1"),
 				float.Parse(_getData["repeatSec"].ToString()), int.Parse(_getData["display_loc"].ToString()), _getData["description"].ToString(), true));
-			TORRERENLog.Log("Notice Add - Inspect Start");
+			GOSLog.Log("Notice Add - Inspect Start");
 			return;
 		}
 
@@ -456,7 +456,7 @@ public class ServerConnectMgr : MonoBehaviour
 			NoticeList.Add(new NoticeInfo(_getData["seq"].ToString(), DateTime.Parse(_getData["startDate"].ToString()),
 				DateTime.Parse(_getData["endDate"].ToString()), _getData["repeatYN"].ToString().Equals("1"),
 				float.Parse(_getData["repeatSec"].ToString()), int.Parse(_getData["display_loc"].ToString()), _getData["description"].ToString(), false));
-			TORRERENLog.Log("Notice Add");
+			GOSLog.Log("Notice Add");
 		}
 		else
 		{
@@ -468,7 +468,7 @@ public class ServerConnectMgr : MonoBehaviour
 					NoticeList.Add(new NoticeInfo(_getData["seq"].ToString(), DateTime.Parse(_getData["startDate"].ToString()),
 						DateTime.Parse(_getData["endDate"].ToString()), _getData["repeatYN"].ToString().Equals("1"),
 						float.Parse(_getData["repeatSec"].ToString()), int.Parse(_getData["display_loc"].ToString()), _getData["description"].ToString(), false));
-					TORRERENLog.Log("Notice Modify, but add");
+					GOSLog.Log("Notice Modify, but add");
 				}
 
 				return;
@@ -483,12 +483,12 @@ public class ServerConnectMgr : MonoBehaviour
 				targetNotice.display_loc = int.Parse(_getData["display_loc"].ToString());
 				targetNotice.description = _getData["description"].ToString();
 				targetNotice.reserveDelete = false;
-				TORRERENLog.Log("Notice Modify");
+				GOSLog.Log("Notice Modify");
 			}
 			else
 			{
 				targetNotice.reserveDelete = true;
-				TORRERENLog.Log("Notice Delete reserve");
+				GOSLog.Log("Notice Delete reserve");
 			}
 		}
 	}
@@ -593,7 +593,7 @@ public class ServerConnectMgr : MonoBehaviour
 			}
 			else
 			{
-				TORRERENLog.LogError(string.Format(
+				GOSLog.LogError(string.Format(
 					"VerifyIAP Error - ErrCode : {0}, oriJson : {1}",
 					iapVerifyResult, _purchaseInfo["oriJson"].ToString()
 				));
@@ -705,7 +705,7 @@ public class ServerConnectMgr : MonoBehaviour
 			}
             else
             {
-				TORRERENLog.LogError(string.Format("Net Img Load Err : {0}", NetImgLoadList[0].imgUrl));
+				GOSLog.LogError(string.Format("Net Img Load Err : {0}", NetImgLoadList[0].imgUrl));
             }
 
 			NetImgLoadList.RemoveAt(0);
@@ -752,7 +752,7 @@ public class ServerConnectMgr : MonoBehaviour
 				sThisForm = new WWWForm();
 				if (NetRequestUrlList[0].sendData == null) NetRequestUrlList[0].sendData = new Dictionary<string, object>();
 				sThisForm.AddField("param", Json.Serialize(NetRequestUrlList[0].sendData));
-				TORRERENLog.Log("NetUrl send Request : " + NetRequestUrlList[0].tag);
+				GOSLog.Log("NetUrl send Request : " + NetRequestUrlList[0].tag);
 				netUrlHttp = new WWW(requestUrl, sThisForm);
 			}
 
@@ -765,7 +765,7 @@ public class ServerConnectMgr : MonoBehaviour
 
 			if (netTimeCheck >= netUrlTimeOut || netUrlHttp.error != null)
 			{
-				TORRERENLog.LogError(string.Format("NetRequestUrl Err {0} : {1}", NetRequestUrlList[0].tag, netUrlHttp.error));
+				GOSLog.LogError(string.Format("NetRequestUrl Err {0} : {1}", NetRequestUrlList[0].tag, netUrlHttp.error));
 
 				netUrlHttp.Dispose();
 				netUrlHttp = null;
@@ -778,12 +778,12 @@ public class ServerConnectMgr : MonoBehaviour
             else
             {
 				receiveData = netUrlHttp.text;
-				TORRERENLog.Log("NetUrl Get Data \n" + receiveData);
+				GOSLog.Log("NetUrl Get Data \n" + receiveData);
 				getData = Json.Deserialize(receiveData) as Dictionary<string, object>;
 
                 if (getData.ContainsKey("result") && !getData["result"].ToString().Equals("success"))
                 {
-					TORRERENLog.LogError(string.Format("NetRequestUrl Err {0} : {1}", NetRequestUrlList[0].tag, receiveData));
+					GOSLog.LogError(string.Format("NetRequestUrl Err {0} : {1}", NetRequestUrlList[0].tag, receiveData));
 					UiRootMgr.Instance.Dialog.ShowNetErrAlert((bool _result) =>
 					{
 						UiRootMgr.Instance.RestartGame();
@@ -888,7 +888,7 @@ public class ServerConnectMgr : MonoBehaviour
 				}
 				else
 				{
-					TORRERENLog.LogError(string.Format("Net UserPic Load Err - {0} : {1}", userPicRequestList[0].gsn, userPicRequestList[0].imgUrl));
+					GOSLog.LogError(string.Format("Net UserPic Load Err - {0} : {1}", userPicRequestList[0].gsn, userPicRequestList[0].imgUrl));
 					if (AppUtilities.isCallbackExist(userPicRequestList[0].callBack))
 					{
 						userPicRequestList[0].callBack(userPicRequestList[0].gsn, UserAvatarDic["Default"]);
@@ -956,7 +956,7 @@ public class ServerConnectMgr : MonoBehaviour
 		{
 			if (_pause)
 			{
-				TORRERENLog.Log("================Pause KLP==============");
+				GOSLog.Log("================Pause KLP==============");
 				if (UiRootMgr.Instance.NowScene.Equals(SceneType.MultiGameRoom))
 				{
 					klpClient.Pause(20);
@@ -968,7 +968,7 @@ public class ServerConnectMgr : MonoBehaviour
 			}
 			else
 			{
-				TORRERENLog.Log("================Resume KLP==============");
+				GOSLog.Log("================Resume KLP==============");
 				klpClient.Resume();
 			}
 		}
@@ -1113,7 +1113,7 @@ public class ServerConnectMgr : MonoBehaviour
         rq.UserInfo = Json.Serialize(userConInfo);
 
 		rqChId = _chID;
-		TORRERENLog.QAtoFileLog("KLP : ReqRandomJoinRoom Begin");
+		GOSLog.QAtoFileLog("KLP : ReqRandomJoinRoom Begin");
 		SendKLP(rq);
 	}
 
@@ -1133,7 +1133,7 @@ public class ServerConnectMgr : MonoBehaviour
         rq.UserInfo = Json.Serialize(userConInfo);
 
 		CareateJoinRoomCallback = _callback;
-		TORRERENLog.QAtoFileLog("KLP : ReqCreateAndJoinRoom Begin");
+		GOSLog.QAtoFileLog("KLP : ReqCreateAndJoinRoom Begin");
 		SendKLP(rq);
 	}
 
@@ -1148,7 +1148,7 @@ public class ServerConnectMgr : MonoBehaviour
         rq.UserInfo = Json.Serialize(userConInfo);
 
 		JoinInviteRoomCallback = _callback;
-		TORRERENLog.QAtoFileLog("KLP : ReqJoinRoom Begin");
+		GOSLog.QAtoFileLog("KLP : ReqJoinRoom Begin");
 		SendKLP(rq);
 	}
 
@@ -1176,7 +1176,7 @@ public class ServerConnectMgr : MonoBehaviour
                                            _channelID, _roomUser);
         
 		SearchRoomCallback = _callback;
-		TORRERENLog.QAtoFileLog("KLP : ReqSearchRoom Begin");
+		GOSLog.QAtoFileLog("KLP : ReqSearchRoom Begin");
 		SendKLP(rq);
 	}
 
@@ -1189,7 +1189,7 @@ public class ServerConnectMgr : MonoBehaviour
 
 		SearchRoomCallback = null;
 		JoinRoomCallback = _callback;
-		TORRERENLog.QAtoFileLog("KLP : ReqSearchRoom(Private) Begin");
+		GOSLog.QAtoFileLog("KLP : ReqSearchRoom(Private) Begin");
 		SendKLP(rq);
 	}
 
@@ -1205,7 +1205,7 @@ public class ServerConnectMgr : MonoBehaviour
 		}
 
 		rq.Req_Cnt = maxUser;
-		TORRERENLog.QAtoFileLog("KLP : ReqLobbyUserList Begin");
+		GOSLog.QAtoFileLog("KLP : ReqLobbyUserList Begin");
 		SendKLP(rq);
 	}
 
@@ -1241,7 +1241,7 @@ public class ServerConnectMgr : MonoBehaviour
 			var rq = new ReqUserLocations();
 			rq.Gsns = friendGsnList;
 			KLPConnectedUserList = _callBack;
-			TORRERENLog.QAtoFileLog("KLP : ReqUserLocations(Friends) Begin");
+			GOSLog.QAtoFileLog("KLP : ReqUserLocations(Friends) Begin");
 			SendKLP(rq);
 		}
         else
@@ -1275,7 +1275,7 @@ public class ServerConnectMgr : MonoBehaviour
 	{
 		if (UiRootMgr.Instance.NowScene != SceneType.MultiGameRoom)
         {
-			TORRERENLog.LogWarning("Room invite cancel, need to stay room.");
+			GOSLog.LogWarning("Room invite cancel, need to stay room.");
 			return;
 		}
 
@@ -1284,7 +1284,7 @@ public class ServerConnectMgr : MonoBehaviour
 		_sendData.Add("room", curRoomNumber);
 		if (curChannelInfo.seq == -1)
 		{
-			TORRERENLog.LogWarning(string.Format("Room invite cancel, {0} Channel Info Not Exist.", curChannelInfo.seq));
+			GOSLog.LogWarning(string.Format("Room invite cancel, {0} Channel Info Not Exist.", curChannelInfo.seq));
 			return;
 		}
 		_sendData.Add("name", AppUtilities.GetDisplayChip(curBetMoney, false));
@@ -1307,11 +1307,11 @@ public class ServerConnectMgr : MonoBehaviour
 		if (isConnectServer)
         {
 			klpClient.Send(_iRq);
-			TORRERENLog.Log(string.Format("=====KLP Send : {0}", _iRq.MessageType.ToString()));
+			GOSLog.Log(string.Format("=====KLP Send : {0}", _iRq.MessageType.ToString()));
 		}
         else
         {
-			TORRERENLog.Log(string.Format("=====KLP Send(Disconnect) : {0}", _iRq.MessageType.ToString()));
+			GOSLog.Log(string.Format("=====KLP Send(Disconnect) : {0}", _iRq.MessageType.ToString()));
 			StartCoroutine(SendKLP_WaitConnect(_iRq));
 		}
 	}
@@ -1329,7 +1329,7 @@ public class ServerConnectMgr : MonoBehaviour
 		}
 
 		klpClient.Send(_iRq);
-		TORRERENLog.Log(string.Format("=====KLP Send : {0}", _iRq.MessageType.ToString()));
+		GOSLog.Log(string.Format("=====KLP Send : {0}", _iRq.MessageType.ToString()));
 	}
 
 	private void SetCurChannelInfo(int _chId, long _roomNum)
@@ -1382,18 +1382,18 @@ public class ServerConnectMgr : MonoBehaviour
 
 		if (klpEvent.EventType == KLPEventType.RecvMessage)
 		{
-			TORRERENLog.Log(string.Format("=====KLP Get RecvMessage : {0}", klpEvent.Message.MessageType.ToString()));
+			GOSLog.Log(string.Format("=====KLP Get RecvMessage : {0}", klpEvent.Message.MessageType.ToString()));
 		}
 		else
 		{
-			TORRERENLog.Log(string.Format("=====KLP Get : {0}", klpEvent.EventType.ToString()));
+			GOSLog.Log(string.Format("=====KLP Get : {0}", klpEvent.EventType.ToString()));
 		}
 
 		switch (klpEvent.EventType)
 		{
 			case KLPEventType.Connected:
 				UiRootMgr.Instance.SetVisibleLoading(false);
-				TORRERENLog.Log("================Connected KLP==============");
+				GOSLog.Log("================Connected KLP==============");
 				_isConnectServer = true;
 				curConnectServer = klpEvent.Connected.host;
 				retryConnectCount = 0;
@@ -1411,7 +1411,7 @@ public class ServerConnectMgr : MonoBehaviour
 				}
 				break;
 			case KLPEventType.Disconnected:
-				TORRERENLog.Log("================Disconnected KLP==============");
+				GOSLog.Log("================Disconnected KLP==============");
 				_isConnectServer = false;
 				_isLoginServer = false;
 				if (isRequestApiKLP)
@@ -1552,13 +1552,13 @@ public class ServerConnectMgr : MonoBehaviour
 	{
 		if (FB.IsInitialized)
 		{
-			TORRERENLog.QAtoFileLog("FB.Init Success : FB.ActivateApp");
+			GOSLog.QAtoFileLog("FB.Init Success : FB.ActivateApp");
             ActiveFB();
 		}
 		else
 		{
-			TORRERENLog.QAtoFileLog("FB.Init Failed");
-			TORRERENLog.LogWarning("InitFB_CallBack - FB.Init Failed.");
+			GOSLog.QAtoFileLog("FB.Init Failed");
+			GOSLog.LogWarning("InitFB_CallBack - FB.Init Failed.");
 		}
 	}
 	private void ActiveFB()
@@ -1582,7 +1582,7 @@ public class ServerConnectMgr : MonoBehaviour
 	private void SendTrackingEvent(string _eventName, Dictionary<string, object> _params)
 	{
 		if (Application.platform != RuntimePlatform.Android && Application.platform != RuntimePlatform.IPhonePlayer) return;
-		TORRERENLog.QAtoFileLog(string.Format("SendTrackingEvent : {0}", _eventName));
+		GOSLog.QAtoFileLog(string.Format("SendTrackingEvent : {0}", _eventName));
 
 		if (_params != null && _params.Count > 0)
         {
@@ -1606,7 +1606,7 @@ public class ServerConnectMgr : MonoBehaviour
 		}
         else
         {
-			TORRERENLog.LogWarning("FB.LogAppEvent Failed - FB.IsInitialized  = false");
+			GOSLog.LogWarning("FB.LogAppEvent Failed - FB.IsInitialized  = false");
 		}
 	}
 
@@ -1691,7 +1691,7 @@ public class ServerConnectMgr : MonoBehaviour
 	public void SendTrackingSetUserProperty(string _name, object _value)
 	{
 		if (Application.platform != RuntimePlatform.Android && Application.platform != RuntimePlatform.IPhonePlayer) return;
-		TORRERENLog.QAtoFileLog(string.Format("SendTrackingSetUserProperty : {0}", _name));
+		GOSLog.QAtoFileLog(string.Format("SendTrackingSetUserProperty : {0}", _name));
 
 		Dictionary<string, object> _userProperty = new Dictionary<string, object>();
 		_userProperty.Add(_name, _value);
@@ -1709,7 +1709,7 @@ public class ServerConnectMgr : MonoBehaviour
 	public void SendTrackingLoginID()
 	{
 		if (Application.platform != RuntimePlatform.Android && Application.platform != RuntimePlatform.IPhonePlayer) return;
-		TORRERENLog.QAtoFileLog("SendTrackingLoginID");
+		GOSLog.QAtoFileLog("SendTrackingLoginID");
 		Amplitude.Instance.setUserId(UserGameInfo.uid);
 		if (isFirebaseInit)
 		{
@@ -1847,7 +1847,7 @@ public class ServerConnectMgr : MonoBehaviour
 
 	private void GcmRegistCallBack(string _regGcmId)
 	{
-		TORRERENLog.QAtoFileLog(string.Format("GcmRegistCallBack _regGcmId - {0}", _regGcmId));
+		GOSLog.QAtoFileLog(string.Format("GcmRegistCallBack _regGcmId - {0}", _regGcmId));
 		if(!string.IsNullOrEmpty(_regGcmId))
         {
 			GcmRegisterId = _regGcmId;
@@ -1870,7 +1870,7 @@ public class ServerConnectMgr : MonoBehaviour
         if (type != LogType.Exception)
         {
             stackTrace = UnityEngine.StackTraceUtility.ExtractStackTrace();
-            string[] _callBackMethodSplit = stackTrace.Split(new string[] { "TORRERENLog" }, System.StringSplitOptions.None);
+            string[] _callBackMethodSplit = stackTrace.Split(new string[] { "GOSLog" }, System.StringSplitOptions.None);
             if (_callBackMethodSplit.Length > 1)
             {
                 stackTrace = _callBackMethodSplit[1];
@@ -1896,7 +1896,7 @@ public class ServerConnectMgr : MonoBehaviour
 						UiRootMgr.Instance.RestartGame();
 					});
 				}
-				TORRERENLog.LogException(condition, stackTrace);
+				GOSLog.LogException(condition, stackTrace);
 				break;
 			case LogType.Error:
 				if (UiRootMgr.Instance != null)
@@ -1934,12 +1934,12 @@ public class ServerConnectMgr : MonoBehaviour
 
 			if (!FB.IsInitialized)
 			{
-                TORRERENLog.QAtoFileLog("FB.Init Start");
+                GOSLog.QAtoFileLog("FB.Init Start");
                 FB.Init(InitFB_CallBack);
             }
 			else
             {
-				TORRERENLog.QAtoFileLog("FB.ActivateApp");
+				GOSLog.QAtoFileLog("FB.ActivateApp");
 				ActiveFB();
 			}
 		}
@@ -1948,7 +1948,7 @@ public class ServerConnectMgr : MonoBehaviour
 
 		if (!TableDataMgr.Instance.isTableDataLoaded)
 		{
-			TORRERENLog.Log("ServerConnectMgr Awake - TableDataMgr Load Check.");            
+			GOSLog.Log("ServerConnectMgr Awake - TableDataMgr Load Check.");            
 		}
 	}
 
@@ -1961,12 +1961,12 @@ public class ServerConnectMgr : MonoBehaviour
 		{
 			UiRootMgr.Instance.AddDebugLog(string.Format("<color=red><b>{0}</b>\n{2}\n{1}</color>", _exception.Message, _exception.StackTrace, NowServerTime.ToString()));
 		}
-		TORRERENLog.LogException(_exception.Message, _exception.StackTrace);
+		GOSLog.LogException(_exception.Message, _exception.StackTrace);
 	}
 
 	private void Start()
 	{
-		TORRERENLog.Log("ServerConnectMgr Start");
+		GOSLog.Log("ServerConnectMgr Start");
 
 		if (Application.platform == RuntimePlatform.Android)
         {
@@ -2049,12 +2049,12 @@ public class ServerConnectMgr : MonoBehaviour
 		UserGameInfo.DataUpdateCallBack -= UserMaxLevelCheck;
 		if (isConnectServer)
 		{
-			TORRERENLog.QAtoFileLog(string.Format("klpClient.SentPacketSize : {0}", klpClient.SentPacketSize()));
-			TORRERENLog.QAtoFileLog(string.Format("klpClient.RecvPacketSize : {0}", klpClient.RecvPacketSize()));
+			GOSLog.QAtoFileLog(string.Format("klpClient.SentPacketSize : {0}", klpClient.SentPacketSize()));
+			GOSLog.QAtoFileLog(string.Format("klpClient.RecvPacketSize : {0}", klpClient.RecvPacketSize()));
             klpClient.Close(false);
 		}
 
-		TORRERENLog.SaveQaLogFile();
+		GOSLog.SaveLogFile();
 
 		if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer)
 		{
@@ -2182,7 +2182,7 @@ public class ServerConnectMgr : MonoBehaviour
 	{
 		SceneChanging = false;
 		InvokeRepeating("ToastNoticeCheck", 1, 1);
-		TORRERENLog.QAtoFileLog(string.Format("LoadScene : {0} Complete", UiRootMgr.Instance.NowScene.ToString()));
+		GOSLog.QAtoFileLog(string.Format("LoadScene : {0} Complete", UiRootMgr.Instance.NowScene.ToString()));
 
 		switch (UiRootMgr.Instance.NowScene)
 		{
@@ -2214,13 +2214,13 @@ public class ServerConnectMgr : MonoBehaviour
 									sendData.Add("type", 1);
 									RequestApiKLP("new_bill_bannerlog", sendData, delegate (Dictionary<string, object> _result) {
 										Dictionary<string, object> _getData = _result["data"] as Dictionary<string, object>;
-										TORRERENLog.Log(string.Format("bill_bannerlog 1 Result : {0}", _getData["getResult"].ToString()));
+										GOSLog.Log(string.Format("bill_bannerlog 1 Result : {0}", _getData["getResult"].ToString()));
 										interstitial.Show();
 									});
 								}
 								else
 								{
-									TORRERENLog.Log(string.Format("InterstitialAd_View Count = {0}, IsLoaded = {1}", InterstitialAd_View, interstitial.IsLoaded().ToString()));
+									GOSLog.Log(string.Format("InterstitialAd_View Count = {0}, IsLoaded = {1}", InterstitialAd_View, interstitial.IsLoaded().ToString()));
 								}
 							}
 						}
@@ -2475,7 +2475,7 @@ public class ServerConnectMgr : MonoBehaviour
 
 	public void Interstitial_OnAdLoaded(object sender, EventArgs e)
 	{
-		TORRERENLog.Log("Interstitial_OnAdLoaded");
+		GOSLog.Log("Interstitial_OnAdLoaded");
 	}
 
 	public void Interstitial_OnAdClosed(object sender, EventArgs e)
@@ -2541,12 +2541,12 @@ public class ServerConnectMgr : MonoBehaviour
 		RewardedRequestsTry++;
 		if (RewardedRequestsTry < 3)
 		{
-			TORRERENLog.LogWarning(string.Format("Failed to load rewarded ad  - {0}", e.Message));
+			GOSLog.LogWarning(string.Format("Failed to load rewarded ad  - {0}", e.Message));
 			RequestRewarded();
 		}
 		else
 		{
-			TORRERENLog.LogError(string.Format("Failed to load rewarded ad  - {0}", e.Message));
+			GOSLog.LogError(string.Format("Failed to load rewarded ad  - {0}", e.Message));
 		}
 	}
 
@@ -2571,7 +2571,7 @@ public class ServerConnectMgr : MonoBehaviour
 
 	public void RewardedAdClose(object sender, EventArgs args)
 	{
-		TORRERENLog.Log("==============RewardedAdClose==============");
+		GOSLog.Log("==============RewardedAdClose==============");
 		UiRootMgr.Instance.SetVisibleLoading(false);
 		StartCoroutine(RewardedDone());
 	}
@@ -2657,7 +2657,7 @@ public class ServerConnectMgr : MonoBehaviour
             UserGameInfo.memberType = (int)MembershipType.kMemberShipTypeGoogle;
             UserGameInfo.mid = _googleSignInResult["AccountID"].ToString();
             Instance.UserGameInfo.ssKey = _googleSignInResult["AccountTK"].ToString();
-            TORRERENLog.Log(string.Format("Google loginResult id : {0}", UserGameInfo.mid));
+            GOSLog.Log(string.Format("Google loginResult id : {0}", UserGameInfo.mid));
         }
 
 		if (AppUtilities.isCallbackExist(googleSignInResultCallBack)) googleSignInResultCallBack(signInResult);
@@ -2688,7 +2688,7 @@ public class ServerConnectMgr : MonoBehaviour
 				}
 				else
 				{
-					TORRERENLog.LogError(string.Format("SendHeartFriend Err : {0} is not exist user!", _frGsn));
+					GOSLog.LogError(string.Format("SendHeartFriend Err : {0} is not exist user!", _frGsn));
 					UiRootMgr.Instance.Dialog.ShowNetErrAlert((bool _result) =>
 					{
 						UiRootMgr.Instance.RestartGame();
@@ -2731,11 +2731,11 @@ public class ServerConnectMgr : MonoBehaviour
 				}
 			case AnsMessageType.kAnsLoginType:
 				{
-					TORRERENLog.Log("AnsLogin");
+					GOSLog.Log("AnsLogin");
 					AnsLogin ansLogin = answer as AnsLogin;
 					if (!string.IsNullOrEmpty(ansLogin.ContentResult))
 					{
-						TORRERENLog.Log(string.Format("AnsLogin ContentResult : {0}", ansLogin.ContentResult));
+						GOSLog.Log(string.Format("AnsLogin ContentResult : {0}", ansLogin.ContentResult));
 						var getData = Json.Deserialize(ansLogin.ContentResult) as Dictionary<string, object>;
 						switch (int.Parse(getData["error_code"].ToString()))
 						{
@@ -2788,7 +2788,7 @@ public class ServerConnectMgr : MonoBehaviour
 			case AnsMessageType.kErrorForwardMessageType:
 				{
 					ErrorForwardMessage answerMessage = answer as ErrorForwardMessage;
-					TORRERENLog.LogError(string.Format("ErrorForwardMessage - code : {0}, detail : {1}", answerMessage.Result.Code, answerMessage.Result.ErrorString));
+					GOSLog.LogError(string.Format("ErrorForwardMessage - code : {0}, detail : {1}", answerMessage.Result.Code, answerMessage.Result.ErrorString));
 					if (!isKickOutProcessDisable)
                     {
 						GoOutToLobby();
@@ -2797,7 +2797,7 @@ public class ServerConnectMgr : MonoBehaviour
 				}
 			case AnsMessageType.kAnsCreateAndJoinRoomType:
 				{
-					TORRERENLog.QAtoFileLog("KLP : AnsCreateAndJoinRoom Complete");
+					GOSLog.QAtoFileLog("KLP : AnsCreateAndJoinRoom Complete");
 					AnsCreateAndJoinRoom ansMsg = answer as AnsCreateAndJoinRoom;
 					if (ansMsg.Result.Code == ErrorCode.kCodeSuccess)
 					{
@@ -2829,7 +2829,7 @@ public class ServerConnectMgr : MonoBehaviour
                         {
 							CareateJoinRoomCallback(false);
 						}
-						TORRERENLog.LogWarning(string.Format("{0}:{1}", ansMsg.Result.Code, ansMsg.Result.ErrorString));
+						GOSLog.LogWarning(string.Format("{0}:{1}", ansMsg.Result.Code, ansMsg.Result.ErrorString));
 					}
 					CareateJoinRoomCallback = null;
 					UiRootMgr.Instance.SetVisibleLoading(false);
@@ -2837,7 +2837,7 @@ public class ServerConnectMgr : MonoBehaviour
 				}
 			case AnsMessageType.kAnsJoinRoomType:
 				{
-					TORRERENLog.QAtoFileLog("KLP : AnsJoinRoom Complete");
+					GOSLog.QAtoFileLog("KLP : AnsJoinRoom Complete");
 					AnsJoinRoom ansMsg = answer as AnsJoinRoom;
 					if (ansMsg.Result.Code == ErrorCode.kCodeSuccess)
 					{
@@ -2866,7 +2866,7 @@ public class ServerConnectMgr : MonoBehaviour
 								JoinInviteRoomCallback(false, TableDataMgr.Instance.GetLocalizedTextFromKey("LC_008"));
 							}		
 						}
-						TORRERENLog.LogWarning(string.Format("{0}:{1}", ansMsg.Result.Code, ansMsg.Result.ErrorString));
+						GOSLog.LogWarning(string.Format("{0}:{1}", ansMsg.Result.Code, ansMsg.Result.ErrorString));
 					}
 
 					JoinRoomCallback = null;
@@ -2877,7 +2877,7 @@ public class ServerConnectMgr : MonoBehaviour
 				}
 			case AnsMessageType.kAnsRandomJoinRoomType:
 				{
-					TORRERENLog.QAtoFileLog("KLP : AnsRandomJoinRoom Complete");
+					GOSLog.QAtoFileLog("KLP : AnsRandomJoinRoom Complete");
 					AnsRandomJoinRoom ansMsg = answer as AnsRandomJoinRoom;
 					if (ansMsg.Result.Code == ErrorCode.kCodeSuccess)
 					{
@@ -2899,7 +2899,7 @@ public class ServerConnectMgr : MonoBehaviour
 						}
 						else
 						{
-							TORRERENLog.LogError(string.Format("{0}:{1}", ansMsg.Result.Code, ansMsg.Result.ErrorString));
+							GOSLog.LogError(string.Format("{0}:{1}", ansMsg.Result.Code, ansMsg.Result.ErrorString));
 							
                             if (InGameMgr.Instance != null && InGameMgr.Instance.isShiftRoom)
                             {
@@ -2956,7 +2956,7 @@ public class ServerConnectMgr : MonoBehaviour
 				}
 			case AnsMessageType.kAnsSearchRoomType:
 				{
-					TORRERENLog.QAtoFileLog("KLP : AnsSearchRoom Complete");
+					GOSLog.QAtoFileLog("KLP : AnsSearchRoom Complete");
 					AnsSearchRoom ansMsg = answer as AnsSearchRoom;
 					if (ansMsg.Result.Code == ErrorCode.kCodeSuccess)
 					{
@@ -2974,7 +2974,7 @@ public class ServerConnectMgr : MonoBehaviour
 								userConInfo.Add("member", UserGameInfo.memberType.ToString());
 								userConInfo.Add("group", UserGameInfo.groupId.ToString());
 								rq.UserInfo = Json.Serialize(userConInfo);
-								TORRERENLog.QAtoFileLog("KLP : ReqJoinRoom Begin");
+								GOSLog.QAtoFileLog("KLP : ReqJoinRoom Begin");
 								SendKLP(rq);
 							}
                             else
@@ -3040,14 +3040,14 @@ public class ServerConnectMgr : MonoBehaviour
 					if (recData.Result.Code == ErrorCode.kCodeSuccess)
 					{
 						var notiResponseJson = (string)recData.BusinessContentsMessage;
-						TORRERENLog.QAtoFileLog(string.Format("NtfBribevelBusinessContents Get Size : {0}", notiResponseJson.Length));
-						TORRERENLog.Log(string.Format("NtfBribevelBusinessContents - {0}", notiResponseJson));
+						GOSLog.QAtoFileLog(string.Format("NtfBribevelBusinessContents Get Size : {0}", notiResponseJson.Length));
+						GOSLog.Log(string.Format("NtfBribevelBusinessContents - {0}", notiResponseJson));
 						var getData = Json.Deserialize(notiResponseJson) as Dictionary<string, object>;
 						NtfServerApiProcess(getData);
 					}
 					else
 					{
-						TORRERENLog.LogError(string.Format("NtfBribevelBusinessContents Err : {0}", recData.Result.Code));
+						GOSLog.LogError(string.Format("NtfBribevelBusinessContents Err : {0}", recData.Result.Code));
 					}
 
 
@@ -3075,20 +3075,20 @@ public class ServerConnectMgr : MonoBehaviour
 							GoOutToLobby();
 						}
 					}
-                    TORRERENLog.Log("NtfLoginComplete");
+                    GOSLog.Log("NtfLoginComplete");
 
                     break;
                 }
 
             case AnsMessageType.kNtfNoticeType:
 				{
-                    TORRERENLog.Log("Notice ComeIn");
+                    GOSLog.Log("Notice ComeIn");
 					break;
 				}
 
 			case AnsMessageType.kAnsUserLocationsType:
 				{
-					TORRERENLog.QAtoFileLog("KLP : AnsUserLocations(Friends) Complete");
+					GOSLog.QAtoFileLog("KLP : AnsUserLocations(Friends) Complete");
 					AnsUserLocations ansMsg = answer as AnsUserLocations;
 					var gsnList = new List<GSN>(ansMsg.Locations.Keys);
 					var connUserList = new List<string>();
@@ -3107,7 +3107,7 @@ public class ServerConnectMgr : MonoBehaviour
 				}
 			case AnsMessageType.kAnsLobbyUserListType:
 				{
-					TORRERENLog.QAtoFileLog("KLP : AnsLobbyUserList Complete");
+					GOSLog.QAtoFileLog("KLP : AnsLobbyUserList Complete");
 					AnsLobbyUserList ansMsg = answer as AnsLobbyUserList;
 					var connUserList = new List<string>();
 					for (int i = 0, len = ansMsg.Gsns.Count; i < len; i++)
@@ -3122,7 +3122,7 @@ public class ServerConnectMgr : MonoBehaviour
 				}
 
 			default:
-				TORRERENLog.LogError(DumpingMessage.Dump(answer));
+				GOSLog.LogError(DumpingMessage.Dump(answer));
 				break;
 		}
 	}
