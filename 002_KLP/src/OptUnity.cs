@@ -8,7 +8,7 @@ namespace KLP
     // use IOptUnity optUnity = OptUnity.InitOptUnity(klp);
     public class OptUnity : IOptUnity
     {
-        private static object OptLock = new Object();
+        private static object OptLock = new object();
         private static volatile OptUnity sInstance;
         private KLPClient client;
 

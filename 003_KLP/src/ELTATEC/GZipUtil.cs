@@ -1,8 +1,8 @@
 using System;
-using ELTATEC.Unity.IO.Compression;
+using System.IO.Compression;
 using System.IO;
 
-namespace ELTATEC
+namespace KLP
 {
     internal class GZipUtil
     {

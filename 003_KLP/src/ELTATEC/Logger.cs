@@ -2,7 +2,7 @@ using System;
 using System.Diagnostics;
 using System.Collections.Generic;
 
-namespace ELTATEC
+namespace KLP
 {
     /// <summary>
     /// Fans each formatted line out to every child logger. Setting the level also pushes it to the

@@ -1,4 +1,4 @@
-namespace ELTATEC
+namespace KLP
 {
     /**
      * ping pong 주고받기.
@@ -8,7 +8,7 @@ namespace ELTATEC
         /// <summary>
         /// Builds a Ping carrying the given key and timestamp and sends it on the client.
         /// </summary>
-        public static void SendPing(RequestKey key, long timeStamp, ElviNo client)
+        public static void SendPing(RequestKey key, long timeStamp, KLPClient client)
         {
             Ping sendPing = new Ping();
             sendPing.TimeStamp = timeStamp;
@@ -19,7 +19,7 @@ namespace ELTATEC
         /// <summary>
         /// The timeStamp argument is not copied into the Pong.
         /// </summary>
-        public static void SendPong(long timeStamp, ElviNo client)
+        public static void SendPong(long timeStamp, KLPClient client)
         {
             Pong sendPong = new Pong();
             client.Send(sendPong);

@@ -1,7 +1,7 @@
 using System;
 using System.Threading;
 
-namespace ELTATEC
+namespace KLP
 {
     /// <summary>
     /// Tracks the connection lifecycle and runs a background thread that sends keep-alive pings,
@@ -74,9 +74,9 @@ namespace ELTATEC
         private RequestKey key = RequestKey.K0;
         
         private DateTime sleepTime;
-        private ElviNo client;
+        private KLPClient client;
         
-        public SocketConditionManager(ElviNo baseClient)
+        public SocketConditionManager(KLPClient baseClient)
         {
             Initialize();
             this.client = baseClient;
@@ -253,8 +253,8 @@ namespace ELTATEC
                         client.Logger.Debug("exceed ping alive seconds");
                         NtfLogout nt = new NtfLogout();
                         nt.Reason = RemoveUserReason.ReconnectTimeOut;
-                        ELTATECEvent ke;
-                        if(ELTATECEventFactory.MakeELTATECEvent(ELTATECEventType.RecvMessage, nt, out ke))
+                        KLPEvent ke;
+                        if(KLPEventFactory.MakeKLPEvent(KLPEventType.RecvMessage, nt, out ke))
                         {
                             client.PushEvent(ke);
                         }

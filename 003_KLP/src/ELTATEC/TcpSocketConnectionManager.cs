@@ -4,7 +4,7 @@ using System.Net.Sockets;
 using System.Threading;
 using System.Collections.Generic;
 
-namespace ELTATEC
+namespace KLP
 {
     /// <summary>
     /// Owns the TCP socket and runs connect, disconnect and reconnect on their own threads, with
@@ -26,7 +26,7 @@ namespace ELTATEC
         
         private const int timeOut = 1000; //miliseconds
         
-        private ElviNo client;
+        private KLPClient client;
         private Socket socket;
         private Thread connectThread;
         private Thread disconnectThread;
@@ -83,7 +83,7 @@ namespace ELTATEC
             }
         }
 
-        public TcpSocketConnectionManager(SocketConditionManager socketConditionManager, ElviNo client)
+        public TcpSocketConnectionManager(SocketConditionManager socketConditionManager, KLPClient client)
         {
             this.socketConditionManager = socketConditionManager;
             this.client = client;
@@ -313,7 +313,7 @@ namespace ELTATEC
                     string url = urls.Dequeue();
                     string ip;
                     int port;
-                    ElviNo.ConvertUrlToIp(url, out ip, out port);
+                    KLPClient.ConvertUrlToIp(url, out ip, out port);
                     InitializeSocket();
 
                     IAsyncResult result = socket.BeginConnect(ip, port, null, null);
@@ -332,8 +332,8 @@ namespace ELTATEC
                         // link counts as Established when they start.
                         socketConditionManager.Activate();
 
-                        ELTATECEvent ke;
-                        if (ELTATECEventFactory.MakeELTATECEvent(ELTATECEventType.Connected, socket.RemoteEndPoint, out ke))
+                        KLPEvent ke;
+                        if (KLPEventFactory.MakeKLPEvent(KLPEventType.Connected, socket.RemoteEndPoint, out ke))
                         {
                             if (!SafeIsReconnect)
                             {
@@ -372,8 +372,8 @@ namespace ELTATEC
                     socket.Close();
 
                 client.Logger.Trace(e.ToString());
-                ELTATECEvent ne;
-                if (ELTATECEventFactory.MakeELTATECEvent(ELTATECEventType.ErrorConnect, e, out ne)) 
+                KLPEvent ne;
+                if (KLPEventFactory.MakeKLPEvent(KLPEventType.ErrorConnect, e, out ne)) 
                 {
                     client.PushEvent(ne);
                 }
@@ -420,8 +420,8 @@ namespace ELTATEC
                 socketConditionManager.Deactivate();
 
                 client.Logger.Trace("Reconnect Flag : " + SafeIsReconnect);
-                ELTATECEvent ke;
-                if (ELTATECEventFactory.MakeELTATECEvent(ELTATECEventType.Disconnected, null, out ke))
+                KLPEvent ke;
+                if (KLPEventFactory.MakeKLPEvent(KLPEventType.Disconnected, null, out ke))
                 {
                     if (!SafeIsReconnect)
                     {

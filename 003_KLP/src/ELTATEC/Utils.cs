@@ -1,6 +1,6 @@
 using System;
 
-namespace ELTATEC
+namespace KLP
 { 
     class Utils
     {

@@ -60,7 +60,7 @@ namespace KLP
 
             if(websocket != null) {
                 DetachEventListener();
-                websocket.CloseAsync();
+                websocket.Close();
             }
         }
         
@@ -218,7 +218,7 @@ namespace KLP
                     InitializeSocket(url);
 
                     //connect
-                    websocket.ConnectAsync();
+                    websocket.Connect();
 
                     //wait for respond until timeout.
                     waitConnecting.WaitOne(timeOut);
@@ -234,7 +234,7 @@ namespace KLP
                         // Listeners are detached before closing so a late OnClose from a failed
                         // attempt cannot act on the next socket.
                         DetachEventListener();
-                        websocket.CloseAsync();
+                        websocket.Close();
                     }
                     Thread.Sleep(1);
                 } while (queue.Count > 0);
@@ -246,7 +246,7 @@ namespace KLP
             catch (Exception e)
             {
                 DetachEventListener();
-                websocket.CloseAsync();
+                websocket.Close();
 
                 // Connecting Thread Exception은 무조건 Connect 실패를 의미함
                 client.Logger.Trace(e.ToString());
@@ -275,7 +275,7 @@ namespace KLP
 
             sender.Stop();
 
-            websocket.CloseAsync();
+            websocket.Close();
 
             DetachEventListener();
             
