@@ -10,6 +10,9 @@ using from_room = susun.protocol.from_room;
 
 namespace KLP.MELDARA
 {
+	// Inside namespace KLP the bare name would be KLP.MessageCategory.
+	using MessageCategory = susun.protocol.MessageCategory;
+
 	/// <summary>
 	/// Packs outgoing room requests into category/type/body frames and unpacks incoming room
 	/// messages. It is used only through static members and static state, so every caller shares

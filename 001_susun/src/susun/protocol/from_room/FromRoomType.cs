@@ -1,0 +1,50 @@
+namespace susun.protocol.from_room
+{
+  /// <summary>
+  /// Second header field of a kFromRoom frame: the notification's type.
+  /// </summary>
+  public enum FromRoomType
+  {
+    kAnsCardsFailed = 1,
+    kAnsChatEmoticonFialed = 2,
+    kAnsDoneFailed = 3,
+    kAnsExitCancelFailed = 4,
+    kAnsExitReservFailed = 5,
+    kAnsResortFailed = 6,
+    kAnsTanTool = 7,
+    kAnsUserRoomRecord = 8,
+    kAnsUserRoomRecordFailed = 9,
+    kNtfCards = 10,
+    kNtfChatEmoticon = 11,
+    kNtfDeal = 12,
+    kNtfExitCancelUser = 13,
+    kNtfExitReservUser = 14,
+    kNtfExitUser = 15,
+    kNtfGOC2Point = 16,
+    kNtfHandResult = 17,
+    kNtfHotTimePlayCount = 18,
+    kNtfHotTimeStart = 19,
+    kNtfHotTimeStop = 20,
+    kNtfJoinUser = 21,
+    kNtfJoinUserForNew = 22,
+    kNtfKickOutInfomation = 23,
+    kNtfKingsOrderInfo = 24,
+    kNtfLastFiveSec = 25,
+    kNtfPlaying = 26,
+    kNtfRankerUpdate = 27,
+    kNtfRefillSuccess = 28,
+    kNtfRoomStateDetail = 29,
+    kNtfRoomStateDetailForNew = 30,
+    kNtfRoomStateDetailWithCards = 31,
+    kNtfRoomStateDetailWithCardsForNew = 32,
+    kNtfRoomStateSync = 33,
+    kNtfRoomStateSyncForNew = 34,
+    kNtfRoomStateSyncWithCards = 35,
+    kNtfRoomStateSyncWithCardsForNew = 36,
+    kNtfRoomUserWait = 37,
+    kNtfSpecialHandResult = 38,
+    kNtfStartReady = 39,
+    kNtfUserDone = 40,
+    kNtfUserResort = 41,
+  }
+}

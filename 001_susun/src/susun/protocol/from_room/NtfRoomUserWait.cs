@@ -1,0 +1,45 @@
+namespace susun.protocol.from_room {
+
+  [System.Serializable]
+  public class NtfRoomUserWait : Thrift.Protocol.TBase
+  {
+
+    public NtfRoomUserWait() {
+    }
+
+    public void Read (Thrift.Protocol.TProtocol iprot)
+    {
+      Thrift.Protocol.TStruct struc = iprot.ReadStructBegin();
+      while (true)
+      {
+        Thrift.Protocol.TField field = iprot.ReadFieldBegin();
+        if (field.Type == Thrift.Protocol.TType.Stop) { 
+          break;
+        }
+        switch (field.ID)
+        {
+          default: 
+            Thrift.Protocol.TProtocolUtil.Skip(iprot, field.Type);
+            break;
+        }
+        iprot.ReadFieldEnd();
+      }
+      iprot.ReadStructEnd();
+    }
+
+    public void Write(Thrift.Protocol.TProtocol oprot) {
+      Thrift.Protocol.TStruct struc = new Thrift.Protocol.TStruct("NtfRoomUserWait");
+      oprot.WriteStructBegin(struc);
+      oprot.WriteFieldStop();
+      oprot.WriteStructEnd();
+    }
+
+    public override string ToString() {
+      System.Text.StringBuilder __sb = new System.Text.StringBuilder("NtfRoomUserWait(");
+      __sb.Append(")");
+      return __sb.ToString();
+    }
+
+  }
+
+}

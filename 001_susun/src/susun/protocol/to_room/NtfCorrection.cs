@@ -1,0 +1,98 @@
+namespace susun.protocol.to_room {
+
+  [System.Serializable]
+  public class NtfCorrection : Thrift.Protocol.TBase
+  {
+
+    private System.Collections.Generic.List<byte> _cards;
+
+    public Isset __isset;
+    [System.Serializable]
+    public struct Isset {
+      public bool cards;
+    }
+
+    public NtfCorrection() {
+    }
+
+    public System.Collections.Generic.List<byte> Cards {
+      get {
+        return _cards;
+      }
+      set {
+        __isset.cards = true;
+        this._cards = value;
+      }
+    }
+
+    public void Read (Thrift.Protocol.TProtocol iprot)
+    {
+      Thrift.Protocol.TStruct struc = iprot.ReadStructBegin();
+      while (true)
+      {
+        Thrift.Protocol.TField field = iprot.ReadFieldBegin();
+        if (field.Type == Thrift.Protocol.TType.Stop) { 
+          break;
+        }
+        switch (field.ID)
+        {
+          case 1:
+            if (field.Type == Thrift.Protocol.TType.List) {
+              {
+                Cards = new System.Collections.Generic.List<byte>();
+                Thrift.Protocol.TList _list0 = iprot.ReadListBegin();
+                for( int _i1 = 0; _i1 < _list0.Count; ++_i1)
+                {
+                  byte _elem2 = 0;
+                  _elem2 = iprot.ReadByte();
+                  Cards.Add(_elem2);
+                }
+                iprot.ReadListEnd();
+              }
+            } else { 
+              Thrift.Protocol.TProtocolUtil.Skip(iprot, field.Type);
+            }
+            break;
+          default: 
+            Thrift.Protocol.TProtocolUtil.Skip(iprot, field.Type);
+            break;
+        }
+        iprot.ReadFieldEnd();
+      }
+      iprot.ReadStructEnd();
+    }
+
+    public void Write(Thrift.Protocol.TProtocol oprot) {
+      Thrift.Protocol.TStruct struc = new Thrift.Protocol.TStruct("NtfCorrection");
+      oprot.WriteStructBegin(struc);
+      Thrift.Protocol.TField field = new Thrift.Protocol.TField();
+      if (Cards != null && __isset.cards) {
+        field.Name = "cards";
+        field.Type = Thrift.Protocol.TType.List;
+        field.ID = 1;
+        oprot.WriteFieldBegin(field);
+        {
+          oprot.WriteListBegin(new Thrift.Protocol.TList(Thrift.Protocol.TType.Byte, Cards.Count));
+          foreach (byte _iter3 in Cards)
+          {
+            oprot.WriteByte(_iter3);
+          }
+          oprot.WriteListEnd();
+        }
+        oprot.WriteFieldEnd();
+      }
+      oprot.WriteFieldStop();
+      oprot.WriteStructEnd();
+    }
+
+    public override string ToString() {
+      System.Text.StringBuilder __sb = new System.Text.StringBuilder("NtfCorrection(");
+      __sb.Append("Cards: ");
+      __sb.Append(Cards);
+      __sb.Append(")");
+      return __sb.ToString();
+    }
+
+  }
+
+}
