@@ -441,11 +441,14 @@ namespace UnityEngine
             return asset;
         }
 
+        static readonly Dictionary<Type, Type> concrete = new Dictionary<Type, Type>();
+
         // An abstract type's placeholder is its first concrete subclass, from its own assembly first.
         static Type Concrete(Type t)
         {
             if (!t.IsAbstract) return t;
-            return AppDomain.CurrentDomain.GetAssemblies().OrderBy(a => a == t.Assembly ? 0 : 1)
+            if (concrete.TryGetValue(t, out Type found)) return found;
+            return concrete[t] = AppDomain.CurrentDomain.GetAssemblies().OrderBy(a => a == t.Assembly ? 0 : 1)
                 .SelectMany(a => { try { return a.GetTypes(); } catch (ReflectionTypeLoadException e) { return e.Types.Where(x => x != null).ToArray(); } })
                 .Where(x => !x.IsAbstract && t.IsAssignableFrom(x) && x.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
                 .OrderBy(x => x.Assembly == t.Assembly ? 0 : 1).ThenBy(x => x.FullName, StringComparer.Ordinal)

@@ -42,7 +42,6 @@ namespace UnityEngine
 
         public static GameObject Place(string name, params Type[] components)
         {
-            Engine.mainThread = Thread.CurrentThread;
             GameObject go = new GameObject(name, new RectTransform());
             go._activeSelf = false;
             foreach (Type t in components) go.AddComponent(t);

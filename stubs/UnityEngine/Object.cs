@@ -31,6 +31,7 @@ namespace UnityEngine
 
         public static Object Instantiate(Object original)
         {
+            if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
             if (original is GameObject go) return Engine.Clone(go);
             if (original is Component c)
                 return Engine.Clone(c.go).components[c.go.components.IndexOf(c)];
@@ -95,8 +96,10 @@ namespace UnityEngine
 
         public GameObject(string name) : this(name, new Transform()) { }
 
+        // Scripts touch GameObjects on the main thread only, so this thread is the main one.
         internal GameObject(string name, Transform transform)
         {
+            Engine.mainThread = System.Threading.Thread.CurrentThread;
             this.name = name;
             Attach(transform);
             Engine.objects.Add(this);
