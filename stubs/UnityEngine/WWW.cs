@@ -30,12 +30,12 @@ namespace UnityEngine
 
         public WWW(string url, WWWForm form)
         {
-            HttpRequestMessage request = new HttpRequestMessage(form == null ? HttpMethod.Get : HttpMethod.Post, url);
-            if (form != null) request.Content = new FormUrlEncodedContent(form.fields);
             Task.Run(async () =>
             {
                 try
                 {
+                    HttpRequestMessage request = new HttpRequestMessage(form == null ? HttpMethod.Get : HttpMethod.Post, url);
+                    if (form != null) request.Content = new FormUrlEncodedContent(form.fields);
                     using (HttpResponseMessage response = await http.SendAsync(request, cancel.Token))
                     {
                         body = await response.Content.ReadAsByteArrayAsync();
