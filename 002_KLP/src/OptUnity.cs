@@ -21,7 +21,7 @@ namespace KLP
         private OptUnity(IKLPClient klpClient)
         {
             KLPClient klpClientInstance = klpClient as KLPClient;
-            if(klpClient == null)
+            if(klpClientInstance == null)
             {
                 throw new ArgumentException("not valid KLPClient", "klpClient");   
             }

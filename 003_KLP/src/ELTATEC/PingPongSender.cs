@@ -16,12 +16,10 @@ namespace KLP
             client.Send(sendPing);
         }
 
-        /// <summary>
-        /// The timeStamp argument is not copied into the Pong.
-        /// </summary>
         public static void SendPong(long timeStamp, KLPClient client)
         {
             Pong sendPong = new Pong();
+            sendPong.TimeStamp = timeStamp;
             client.Send(sendPong);
         }
     }

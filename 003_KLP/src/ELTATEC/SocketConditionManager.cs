@@ -252,7 +252,7 @@ namespace KLP
                     {
                         client.Logger.Debug("exceed ping alive seconds");
                         NtfLogout nt = new NtfLogout();
-                        nt.Reason = RemoveUserReason.ReconnectTimeOut;
+                        nt.Reason = RemoveUserReason.ReconnectTimeout;
                         KLPEvent ke;
                         if(KLPEventFactory.MakeKLPEvent(KLPEventType.RecvMessage, nt, out ke))
                         {

@@ -402,7 +402,7 @@ namespace KLP
                 return;
             }
             
-            sender.Stop();
+            if (sender != null) sender.Stop();
 
             try
             {
@@ -415,7 +415,7 @@ namespace KLP
             }
             finally
             {
-                receiver.Stop();
+                if (receiver != null) receiver.Stop();
                 
                 socketConditionManager.Deactivate();
 

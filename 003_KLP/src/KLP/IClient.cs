@@ -222,7 +222,7 @@ namespace KLP
     {
         Internal             = 0,
         SerializeFail        = 1,
-        ReconnectTimeOut     = 2,
+        ReconnectTimeout     = 2,
         FromUser             = 3,
         FromRoomContents     = 4,
         ByPurgeRoom          = 5,

@@ -158,7 +158,7 @@ namespace KLP
         }
 
         /// <summary>
-        /// Divides by 1024 while the value is above 1024, and only the last remainder becomes the
+        /// Divides by 1024 while the value is at least 1024, and only the last remainder becomes the
         /// fraction. For example, 1536 gives "1.5 KB" and 3145728 gives "3 MB".
         /// </summary>
         private string FormattingDataSizeWithUnit(int dataSize)
@@ -168,7 +168,7 @@ namespace KLP
             int remain = 0;
             int unitIndex = 0;
 
-            while (value > divider)
+            while (value >= divider)
             { 
                 ++unitIndex;
                 remain = value % divider;

@@ -66,7 +66,7 @@ namespace KLP
 
 			// The type fields are compared through EnumConverter.CanParse, not by cast, so they
 			// count as equal under EnumConverter's rule even where the underlying numbers differ.
-			equlty3 = EnumConverter.CanParse<UserLocation, bridetia.klp.protocol.UserLocation>(klpSession.Type, thriftSession.Type);
+			equlty3 = EnumConverter.CanParse<UserLocationType, bridetia.klp.protocol.UserLocationType>(klpSession.Type, thriftSession.Type);
 			
 			// All three fields are evaluated before combining, so there is no short-circuit; the
 			// result is true only when category, room and type all match.

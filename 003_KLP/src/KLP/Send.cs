@@ -425,9 +425,10 @@ namespace KLP
 
         public void Send(WebSocket socketObject, byte[] buffer, int messageLength)
         {
-            // GetBuffer may return more than Length bytes, and this overload sends the whole
-            // array.
-            socketObject.Send(buffer);
+            // GetBuffer may return more than Length bytes, so only the message is sent.
+            byte[] message = new byte[messageLength];
+            Array.Copy(buffer, message, messageLength);
+            socketObject.Send(message);
         }
     }
 }

@@ -116,6 +116,8 @@ namespace KLP
                     // Starts from a random URL so clients do not all try the same address first.
                     // The remaining order is kept.
                     RandomRotateQueue(ref queue);
+                    // Connecting 상태로 만들고 Connecting 함수 탈출
+                    socketConditionManager.SetConnecting();
                     try 
                     {
                         connectThread = new Thread(Connecting);
@@ -128,8 +130,6 @@ namespace KLP
                         client.Logger.Fatal(e.ToString());
                     }
 
-                    // Connecting 상태로 만들고 Connecting 함수 탈출
-                    socketConditionManager.SetConnecting();
                     return true;
                 }
             }
@@ -273,7 +273,7 @@ namespace KLP
             if (socketConditionManager.IsIdle())
                 return;
 
-            sender.Stop();
+            if (sender != null) sender.Stop();
 
             websocket.Close();
 
@@ -341,6 +341,7 @@ namespace KLP
 
             // Any incoming message counts as proof the connection is alive.
             socketConditionManager.Alive();
+            client.AddRecvPacketSize(args.RawData.Length);
 
             if (!MessageReceiver.MessageDeserializeAndHandle(client, args.RawData, args.RawData.Length))
             {
@@ -360,7 +361,7 @@ namespace KLP
                 string ip;
                 int port;
                 KLPClient.ConvertUrlToIp(targetUrl, out ip, out port);
-                IPEndPoint endPoint = new IPEndPoint(System.Net.IPAddress.Parse(ip), port);
+                IPEndPoint endPoint = new IPEndPoint(System.Net.Dns.GetHostAddresses(ip)[0], port);
                 if(KLPEventFactory.MakeKLPEvent(KLPEventType.Connected, endPoint, out klpEvent))
                 {
                     // The Connected event is suppressed during a reconnect, to match the
