@@ -8,7 +8,7 @@ namespace KLP
     // use IOptUnity optUnity = OptUnity.InitOptUnity(klp);
     public class OptUnity : IOptUnity
     {
-        private static object OptLock = new Object();
+        private static object OptLock = new object();
         private static volatile OptUnity sInstance;
         private KLPClient client;
 
@@ -21,7 +21,7 @@ namespace KLP
         private OptUnity(IKLPClient klpClient)
         {
             KLPClient klpClientInstance = klpClient as KLPClient;
-            if(klpClient == null)
+            if(klpClientInstance == null)
             {
                 throw new ArgumentException("not valid KLPClient", "klpClient");   
             }

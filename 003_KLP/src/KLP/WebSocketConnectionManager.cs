@@ -60,7 +60,7 @@ namespace KLP
 
             if(websocket != null) {
                 DetachEventListener();
-                websocket.CloseAsync();
+                websocket.Close();
             }
         }
         
@@ -116,6 +116,8 @@ namespace KLP
                     // Starts from a random URL so clients do not all try the same address first.
                     // The remaining order is kept.
                     RandomRotateQueue(ref queue);
+                    // Connecting 상태로 만들고 Connecting 함수 탈출
+                    socketConditionManager.SetConnecting();
                     try 
                     {
                         connectThread = new Thread(Connecting);
@@ -128,8 +130,6 @@ namespace KLP
                         client.Logger.Fatal(e.ToString());
                     }
 
-                    // Connecting 상태로 만들고 Connecting 함수 탈출
-                    socketConditionManager.SetConnecting();
                     return true;
                 }
             }
@@ -218,7 +218,7 @@ namespace KLP
                     InitializeSocket(url);
 
                     //connect
-                    websocket.ConnectAsync();
+                    websocket.Connect();
 
                     //wait for respond until timeout.
                     waitConnecting.WaitOne(timeOut);
@@ -234,7 +234,7 @@ namespace KLP
                         // Listeners are detached before closing so a late OnClose from a failed
                         // attempt cannot act on the next socket.
                         DetachEventListener();
-                        websocket.CloseAsync();
+                        websocket.Close();
                     }
                     Thread.Sleep(1);
                 } while (queue.Count > 0);
@@ -246,7 +246,7 @@ namespace KLP
             catch (Exception e)
             {
                 DetachEventListener();
-                websocket.CloseAsync();
+                websocket.Close();
 
                 // Connecting Thread Exception은 무조건 Connect 실패를 의미함
                 client.Logger.Trace(e.ToString());
@@ -273,9 +273,9 @@ namespace KLP
             if (socketConditionManager.IsIdle())
                 return;
 
-            sender.Stop();
+            if (sender != null) sender.Stop();
 
-            websocket.CloseAsync();
+            websocket.Close();
 
             DetachEventListener();
             
@@ -341,6 +341,7 @@ namespace KLP
 
             // Any incoming message counts as proof the connection is alive.
             socketConditionManager.Alive();
+            client.AddRecvPacketSize(args.RawData.Length);
 
             if (!MessageReceiver.MessageDeserializeAndHandle(client, args.RawData, args.RawData.Length))
             {
@@ -360,7 +361,7 @@ namespace KLP
                 string ip;
                 int port;
                 KLPClient.ConvertUrlToIp(targetUrl, out ip, out port);
-                IPEndPoint endPoint = new IPEndPoint(System.Net.IPAddress.Parse(ip), port);
+                IPEndPoint endPoint = new IPEndPoint(System.Net.Dns.GetHostAddresses(ip)[0], port);
                 if(KLPEventFactory.MakeKLPEvent(KLPEventType.Connected, endPoint, out klpEvent))
                 {
                     // The Connected event is suppressed during a reconnect, to match the
