@@ -6,7 +6,8 @@
 //                                                   places a root object with those components as a scene
 //                                                   would: null serialized object references get blank
 //                                                   placeholders, then Awake/OnEnable run; Start comes
-//                                                   with the next frame
+//                                                   with the next frame. Placed objects are UI objects
+//                                                   (RectTransform); set .tag on it for a tagged one
 //   void EngineHost.Step(float deltaTime)           runs one frame, the clock moved by deltaTime
 //   void EngineHost.RunFrames(int count)            runs frames of FrameTime each, at once
 //   void EngineHost.Advance(float seconds)          runs frames until the clock has moved by seconds, at once
