@@ -446,13 +446,13 @@ public class ChannelController : RootPanUi
 	void OnEventPlayWithFriendItem()
 	{
         SoundPlayer.instance.PlayEFS("sound_common_button", false);
-        UiRootMgr.Instance.SetActiveRootPan("Root_PlayWithFriend");
+        UiRootMgr.Instance.SetActiveRootPan("Root_PlayWithFriend", true);
 	}
 
 	void OnEventRankingBoardItem()
 	{
         SoundPlayer.instance.PlayEFS("sound_common_button", false);
-        UiRootMgr.Instance.SetActiveRootPan("Root_Ranking");
+        UiRootMgr.Instance.SetActiveRootPan("Root_Ranking", true);
 	}
 
 	void CheckRankingEvent()

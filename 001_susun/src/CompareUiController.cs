@@ -1,9 +1,8 @@
 using System.Collections.Generic;
 using DG.Tweening;
-using KLPClient.MGMservice;
 using UnityEngine;
 using UnityEngine.UI;
-using static GameDefines;
+using GameDefines;
 
 public class CompareUiController : MonoBehaviour
 {

@@ -265,7 +265,7 @@ public class LoginController : MonoBehaviour
     {
         if (_googleSignInResult == false)
         {
-            UiRootMgr.Instance.Dialog.ShowAlert(TableDataMgr.Instance.GetLocalizedTextFromKey("LF_044"), null);
+            UiRootMgr.Instance.Dialog.ShowAlert(TableDataMgr.Instance.GetLocalizedTextFromKey("LF_044"), null, "OK");
         }
         else
         {

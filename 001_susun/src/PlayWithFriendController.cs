@@ -1,5 +1,4 @@
 using UnityEngine;
-using KLPClient;
 
 public class PlayWithFriendController : RootPanUi
 {

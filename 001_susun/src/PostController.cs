@@ -969,7 +969,7 @@ public class PostController : RootPanUi
                         if (ServerConnectMgr.Instance.UserGameInfo.leftLuckyCount > 0)
                         {
                             UiRootMgr.Instance.SetActiveRootPan("Root_Post", false);
-                            UiRootMgr.Instance.SetActiveRootPan("Root_LuckyBonus");
+                            UiRootMgr.Instance.SetActiveRootPan("Root_LuckyBonus", true);
                             ServerConnectMgr.Instance.SendTrackingEvent("Lucky Bonus", "Source", "MailBox");
                             ServerConnectMgr.Instance.SendTrackingHeartProperty();
                             ServerConnectMgr.Instance.SendTrackingMoneyProperty();
@@ -1400,7 +1400,7 @@ public class PostController : RootPanUi
                             {
                                 // The mailbox root is closed before Root_LuckyBonus is opened.
                                 UiRootMgr.Instance.SetActiveRootPan("Root_Post", false);
-                                UiRootMgr.Instance.SetActiveRootPan("Root_LuckyBonus");
+                                UiRootMgr.Instance.SetActiveRootPan("Root_LuckyBonus", true);
                                 ServerConnectMgr.Instance.SendTrackingEvent("Lucky Bonus", "Source", "MailBox");
                                 ServerConnectMgr.Instance.SendTrackingHeartProperty();
                                 ServerConnectMgr.Instance.SendTrackingMoneyProperty();

@@ -470,7 +470,7 @@ public class RankingResultController : RootPanUi
 			}
 		}
 		
-		item.SetInfoField(_channel, isRank);
+		item.SetInfoField(_channel, isRank, isRank > 0);
 	}
 
 	public void UpdateArrowMake()

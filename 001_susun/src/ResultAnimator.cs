@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using GameDefines;
 using DG.Tweening;
-using CircularMonExt;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -14,7 +14,7 @@ using Facebook.Unity;
 using GoogleMobileAds.Api;
 
 using AppStructs;
-using AppDefines;
+using static AppDefines;
 
 using UnityEngine.UI;
 using UnityEngine.Advertisements;
@@ -160,7 +160,7 @@ public class ServerConnectMgr : MonoBehaviour
 
     public int roomNumber = 0;
 
-    public SusunErrorReason LastKickOutInfo_ = SusunErrorReason.kReasonNone;
+    public SusunErrorReason LastKickOutInfo_ = SusunErrorReason.kReasonOK;
     public bool isKickOutProcessDisable = false;
 	public bool isKickOutGotoShop = false;
 
@@ -268,7 +268,7 @@ public class ServerConnectMgr : MonoBehaviour
 
     public void ResponseApiKLP(AnsBribevelBusinessContents _data)
     {
-        if (_data.Result.Code != ErrorCode.kCodeSuccess)
+        if (_data.Result.Code != ErrorCode.Success)
         {
             if (retryCountApiKLP >= 3 || ApiQueList.Count == 0)
             {
@@ -1297,7 +1297,7 @@ public class ServerConnectMgr : MonoBehaviour
 	public void SendKLPMsgToUser(string _gsn, string _jsonMsg)
 	{
 		ForwardToObject rq = new ForwardToObject();
-		rq.Destination = new ObjectId(ObjectType.kObjectTypeUser, long.Parse(_gsn));
+		rq.Destination = new ObjectId(ObjectType.User, long.Parse(_gsn));
 		rq.Message = _jsonMsg;
 		SendKLP(rq);
 	}
@@ -1317,7 +1317,7 @@ public class ServerConnectMgr : MonoBehaviour
 	}
 	private IEnumerator SendKLP_WaitConnect(IRequest _iRq)
     {
-		if(_iRq.MessageType == ReqMessageType.kReqLoginType)
+		if(_iRq.MessageType == ReqMessageType.ReqLogin)
         {
 			ConnectKLP();
 			while (!isConnectServer) yield return null;
@@ -1442,7 +1442,7 @@ public class ServerConnectMgr : MonoBehaviour
 						}, TableDataMgr.Instance.GetLocalizedTextFromKey("LA_012"), "Cancel", false);
 				}
 				break;
-			case KLPEventType.ConnectError:
+			case KLPEventType.ErrorConnect:
 				if (UiRootMgr.Instance.NowScene == SceneType.MultiGameRoom)
 				{
 					InGameMgr.Instance.OnConnectError();
@@ -2725,11 +2725,11 @@ public class ServerConnectMgr : MonoBehaviour
 	{
 		switch (answer.MessageType)
 		{
-			case AnsMessageType.kAnsVersionType:
+			case AnsMessageType.AnsVersion:
 				{
 					break;
 				}
-			case AnsMessageType.kAnsLoginType:
+			case AnsMessageType.AnsLogin:
 				{
 					GOSLog.Log("AnsLogin");
 					AnsLogin ansLogin = answer as AnsLogin;
@@ -2780,12 +2780,12 @@ public class ServerConnectMgr : MonoBehaviour
 					}
 					break;
 				}
-			case AnsMessageType.kAnsLogoutType:
+			case AnsMessageType.AnsLogout:
 				{
 					_isLoginServer = false;
 					break;
 				}
-			case AnsMessageType.kErrorForwardMessageType:
+			case AnsMessageType.ErrorForwardMessage:
 				{
 					ErrorForwardMessage answerMessage = answer as ErrorForwardMessage;
 					GOSLog.LogError(string.Format("ErrorForwardMessage - code : {0}, detail : {1}", answerMessage.Result.Code, answerMessage.Result.ErrorString));
@@ -2795,18 +2795,18 @@ public class ServerConnectMgr : MonoBehaviour
                     }					
 					break;
 				}
-			case AnsMessageType.kAnsCreateAndJoinRoomType:
+			case AnsMessageType.AnsCreateAndJoinRoom:
 				{
 					GOSLog.QAtoFileLog("KLP : AnsCreateAndJoinRoom Complete");
 					AnsCreateAndJoinRoom ansMsg = answer as AnsCreateAndJoinRoom;
-					if (ansMsg.Result.Code == ErrorCode.kCodeSuccess)
+					if (ansMsg.Result.Code == ErrorCode.Success)
 					{
 						SetCurChannelInfo((int)ansMsg.CategoryID, (long)ansMsg.RoomID);
 						UiRootMgr.Instance.LoadScene(SceneType.MultiGameRoom);
 					}
 					else
 					{
-                        if (ansMsg.Result.Code == ErrorCode.kCodeDllFull)
+                        if (ansMsg.Result.Code == ErrorCode.DllFull)
                         {
 							UiRootMgr.Instance.Dialog.ShowAlert(TableDataMgr.Instance.GetLocalizedTextFromKey("LC_040"), null, "OK");
 						}
@@ -2835,11 +2835,11 @@ public class ServerConnectMgr : MonoBehaviour
 					UiRootMgr.Instance.SetVisibleLoading(false);
 					break;
 				}
-			case AnsMessageType.kAnsJoinRoomType:
+			case AnsMessageType.AnsJoinRoom:
 				{
 					GOSLog.QAtoFileLog("KLP : AnsJoinRoom Complete");
 					AnsJoinRoom ansMsg = answer as AnsJoinRoom;
-					if (ansMsg.Result.Code == ErrorCode.kCodeSuccess)
+					if (ansMsg.Result.Code == ErrorCode.Success)
 					{
 						SetCurChannelInfo((int)ansMsg.CategoryID, (long)ansMsg.RoomID);
 						UiRootMgr.Instance.LoadScene(SceneType.MultiGameRoom);
@@ -2875,11 +2875,11 @@ public class ServerConnectMgr : MonoBehaviour
 
 					break;
 				}
-			case AnsMessageType.kAnsRandomJoinRoomType:
+			case AnsMessageType.AnsRandomJoinRoom:
 				{
 					GOSLog.QAtoFileLog("KLP : AnsRandomJoinRoom Complete");
 					AnsRandomJoinRoom ansMsg = answer as AnsRandomJoinRoom;
-					if (ansMsg.Result.Code == ErrorCode.kCodeSuccess)
+					if (ansMsg.Result.Code == ErrorCode.Success)
 					{
 						SetCurChannelInfo((int)ansMsg.CategoryID, (long)ansMsg.RoomID);
 						UiRootMgr.Instance.LoadScene(SceneType.MultiGameRoom);
@@ -2918,14 +2918,14 @@ public class ServerConnectMgr : MonoBehaviour
 					UiRootMgr.Instance.SetVisibleLoading(false);
 					break;
 				}
-			case AnsMessageType.kNtfRoomUserType:
+			case AnsMessageType.NtfRoomUser:
 				{
 					break;
 				}
-			case AnsMessageType.kNtfLeaveRoomType:
+			case AnsMessageType.NtfLeaveRoom:
 				{
 					NtfLeaveRoom ansMsg = answer as NtfLeaveRoom;
-					if (ansMsg.Reason == RemoveUserReason.kReasonKickedUser)
+					if (ansMsg.Reason == RemoveUserReason.FromRoomContents)
 					{
 						StartCoroutine(ExitGameRoom());
 					}
@@ -2935,10 +2935,10 @@ public class ServerConnectMgr : MonoBehaviour
 					}
                     break;
                 }
-            case AnsMessageType.kNtfLogoutType:
+            case AnsMessageType.NtfLogout:
 				{
 					NtfLogout ansMsg = answer as NtfLogout;
-					if (ansMsg.Reason == RemoveUserReason.kReasonLoginForceLoss)
+					if (ansMsg.Reason == RemoveUserReason.LoginForceLoss)
                     {
                         UiRootMgr.Instance.Dialog.ShowAlert(TableDataMgr.Instance.GetLocalizedTextFromKey("LA_002"),
 							TableDataMgr.Instance.GetLocalizedTextFromKey("LA_001"),
@@ -2950,15 +2950,15 @@ public class ServerConnectMgr : MonoBehaviour
 					_isLoginServer = false;
                     break;
                 }
-            case AnsMessageType.kNtfRoomInvitedType:
+            case AnsMessageType.NtfRoomInvited:
 				{
 					break;
 				}
-			case AnsMessageType.kAnsSearchRoomType:
+			case AnsMessageType.AnsSearchRoom:
 				{
 					GOSLog.QAtoFileLog("KLP : AnsSearchRoom Complete");
 					AnsSearchRoom ansMsg = answer as AnsSearchRoom;
-					if (ansMsg.Result.Code == ErrorCode.kCodeSuccess)
+					if (ansMsg.Result.Code == ErrorCode.Success)
 					{
 						if (SearchRoomCallback != null)
 						{
@@ -3004,17 +3004,17 @@ public class ServerConnectMgr : MonoBehaviour
 					SearchRoomCallback = null;
 					break;
 				}
-			case AnsMessageType.kAnsLeaveRoomType:
+			case AnsMessageType.AnsLeaveRoom:
 				{
 					break;
 				}
 
-			case AnsMessageType.kForwardToObjectType:
+			case AnsMessageType.ForwardToObject:
 				{
 					break;
 				}
 
-			case AnsMessageType.kForwardFromObjectType:
+			case AnsMessageType.ForwardFromObject:
 				{
 					ForwardFromObject answerVar = answer as ForwardFromObject;
 					string dataJson = (string)answerVar.Message;
@@ -3023,21 +3023,21 @@ public class ServerConnectMgr : MonoBehaviour
 					ProcessP2P_KLP_Msg(getData);
 					break;
 				}
-			case AnsMessageType.kForwardFromRoomContentsType:
+			case AnsMessageType.ForwardFromRoomContents:
 				{
 					ForwardFromRoomContents answerVar = answer as ForwardFromRoomContents;
 					bool bIsComplete = MELDARAMessageFactory.DeserializeAndRunCallBack((byte[])answerVar.ContentsMessage);
 					break;
 				}
-			case AnsMessageType.kAnsBribevelBusinessContentsType:
+			case AnsMessageType.AnsBribevelBusinessContents:
 				{
 					ResponseApiKLP(answer as AnsBribevelBusinessContents);
 					break;
 				}
-			case AnsMessageType.kNtfBribevelBusinessContentsType:
+			case AnsMessageType.NtfBribevelBusinessContents:
 				{
 					NtfBribevelBusinessContents recData = answer as NtfBribevelBusinessContents;
-					if (recData.Result.Code == ErrorCode.kCodeSuccess)
+					if (recData.Result.Code == ErrorCode.Success)
 					{
 						var notiResponseJson = (string)recData.BusinessContentsMessage;
 						GOSLog.QAtoFileLog(string.Format("NtfBribevelBusinessContents Get Size : {0}", notiResponseJson.Length));
@@ -3053,7 +3053,7 @@ public class ServerConnectMgr : MonoBehaviour
 
 					break;
 				}
-			case AnsMessageType.kNtfLoginComplete:
+			case AnsMessageType.NtfLoginComplete:
                 {
 					_isLoginServer = true;
 					NtfLoginComplete ansMsg = answer as NtfLoginComplete;
@@ -3080,13 +3080,13 @@ public class ServerConnectMgr : MonoBehaviour
                     break;
                 }
 
-            case AnsMessageType.kNtfNoticeType:
+            case AnsMessageType.NtfNotice:
 				{
                     GOSLog.Log("Notice ComeIn");
 					break;
 				}
 
-			case AnsMessageType.kAnsUserLocationsType:
+			case AnsMessageType.AnsUserLocations:
 				{
 					GOSLog.QAtoFileLog("KLP : AnsUserLocations(Friends) Complete");
 					AnsUserLocations ansMsg = answer as AnsUserLocations;
@@ -3094,7 +3094,7 @@ public class ServerConnectMgr : MonoBehaviour
 					var connUserList = new List<string>();
 					for (int i = 0, len = gsnList.Count; i < len; i++)
 					{
-						if (ansMsg.Locations[gsnList[i]].Type == UserLocationType.kLocationTypeLobby)
+						if (ansMsg.Locations[gsnList[i]].Type == UserLocationType.Lobby)
 						{
 							connUserList.Add(((long)gsnList[i]).ToString());
 						}
@@ -3105,7 +3105,7 @@ public class ServerConnectMgr : MonoBehaviour
                     }
 					break;
 				}
-			case AnsMessageType.kAnsLobbyUserListType:
+			case AnsMessageType.AnsLobbyUserList:
 				{
 					GOSLog.QAtoFileLog("KLP : AnsLobbyUserList Complete");
 					AnsLobbyUserList ansMsg = answer as AnsLobbyUserList;

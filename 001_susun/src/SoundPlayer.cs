@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using AppDefines;
+using static AppDefines;
 
 /// <summary>
 /// Persistent sound manager with one looping BGM channel and a fixed pool of effect channels;

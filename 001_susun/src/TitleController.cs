@@ -205,7 +205,7 @@ public class TitleController : MonoBehaviour
 	{
 		ServerConnectMgr.Instance.InitServerMgr ();
 
-        Debug.Log("TitleController Name : " + ServerConnectMgr.Instance.sName);
+        Debug.Log("TitleController Name : " + ServerConnectMgr.Instance.name);
         
         StartCoroutine (GameCheckRoutine ());
     }
@@ -320,7 +320,7 @@ public class TitleController : MonoBehaviour
 
 		while (ServerConnectMgr.Instance.isGooglePlayServicesAvailable != 0)
 		{
-			if (UiRootMgr.Instance.Dialog.NowState == DialogController.DialogState.Off)
+			if (UiRootMgr.Instance.Dialog.NowState == DialogController.DialogState.None)
 			{
 				if (ServerConnectMgr.Instance.isGooglePlayServicesAvailable > 0)
 				{
@@ -638,7 +638,7 @@ public class TitleController : MonoBehaviour
 		{
 			if (long.Parse (ipl_testGsn.text) > 550 && long.Parse (ipl_testGsn.text) < 661)
 			{
-				UiRootMgr.Instance.Dialog.ShowAlert ("550 ~ 661 is Invite Test ID!!", null);
+				UiRootMgr.Instance.Dialog.ShowAlert ("550 ~ 661 is Invite Test ID!!", null, "OK");
 				return;
 			}
 
@@ -646,7 +646,7 @@ public class TitleController : MonoBehaviour
 			{
 				if (long.Parse (ipl_testGsn.text) <= 9999999999999)
 				{
-					UiRootMgr.Instance.Dialog.ShowAlert ("Test-ID can't connect to Live Server!!", null);
+					UiRootMgr.Instance.Dialog.ShowAlert ("Test-ID can't connect to Live Server!!", null, "OK");
 					return;
 				}
 			}
@@ -857,13 +857,13 @@ public class TitleController : MonoBehaviour
 				}
 				else
 				{
-					UiRootMgr.Instance.Dialog.ShowAlert ("Wrong IP", null);
+					UiRootMgr.Instance.Dialog.ShowAlert ("Wrong IP", null, "OK");
 					return;
 				}
 			}
 			else
 			{
-				UiRootMgr.Instance.Dialog.ShowAlert ("Wrong IP", null);
+				UiRootMgr.Instance.Dialog.ShowAlert ("Wrong IP", null, "OK");
 				return;
 			}
 		}

@@ -129,6 +129,11 @@ namespace KLP
         NtfNotice           = 25,
 
         AnsLobbyUserList           = 26,
+
+        // Cases the client handles that the library does not raise.
+        NtfRoomUser                = 27,
+        NtfRoomInvited             = 28,
+        ForwardToObject            = 29,
     }
 
     /// <summary>
@@ -210,6 +215,7 @@ namespace KLP
         BribevelWeb                = 9,
         RejectByContents        = 10,
         ErrorAuthContents       = 11,
+        DllFull                 = 12,
     }
 
     public enum UserLocationType
@@ -227,6 +233,7 @@ namespace KLP
         FromRoomContents     = 4,
         ByPurgeRoom          = 5,
         Duplicated           = 6,
+        LoginForceLoss       = 7,
         UserDefined_0        = 1000,
         UserDefined_1        = 1001,
         UserDefined_2        = 1002,
@@ -338,6 +345,7 @@ namespace bridetia.klp.protocol
 		kFromRoomContents = 4,
 		kByPurgeRoom = 5,
 		kDuplicated = 6,
+		kLoginForceLoss = 7,
 		kUserDefined_0 = 1000,
 		kUserDefined_1 = 1001,
 		kUserDefined_2 = 1002,

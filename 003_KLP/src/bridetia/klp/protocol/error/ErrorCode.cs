@@ -59,6 +59,11 @@ namespace bridetia.klp.protocol.error
 		kErrorAuthContents = 10,
 		
 		/// <summary>
+		/// ルームサーバー満員
+		/// </summary>
+		kDllFull = 11,
+		
+		/// <summary>
 		/// 内部エラー
 		/// </summary>
 		kInternal = 1000,
