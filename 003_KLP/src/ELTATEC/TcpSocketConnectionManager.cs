@@ -332,21 +332,24 @@ namespace KLP
                         // link counts as Established when they start.
                         socketConditionManager.Activate();
 
-                        KLPEvent ke;
-                        if (KLPEventFactory.MakeKLPEvent(KLPEventType.Connected, socket.RemoteEndPoint, out ke))
-                        {
-                            if (!SafeIsReconnect)
-                            {
-                                client.PushEvent(ke);
-                            }
-                        }
-
                         sender = new MessageSender(client, socketConditionManager, socket);
                         receiver = new MessageReceiver(client, socketConditionManager, socket);
 
                         // EndTryConnect completes the async connect and, for a reconnect,
-                        // authenticates again and clears the reconnect flag.
+                        // authenticates again and clears the reconnect flag. The user hears of the
+                        // connection only after that, so an answer to the user's first request can't
+                        // start a reconnect that this connect then clears.
+                        bool isReconnect = SafeIsReconnect;
                         EndTryConnect(result);
+
+                        KLPEvent ke;
+                        if (KLPEventFactory.MakeKLPEvent(KLPEventType.Connected, socket.RemoteEndPoint, out ke))
+                        {
+                            if (!isReconnect)
+                            {
+                                client.PushEvent(ke);
+                            }
+                        }
                         return;
                     }
                     else

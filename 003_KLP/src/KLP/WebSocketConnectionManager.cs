@@ -356,6 +356,17 @@ namespace KLP
             if(socketConditionManager.IsConnecting()) {
                 socketConditionManager.Activate();
 
+                // The sender gets the WebSocket, so RunSending takes its non-raw path with no
+                // length prefix.
+                sender = new MessageSender(client, socketConditionManager, websocket);
+
+                // Signalled after Activate, so Connecting sees IsEstablished when it wakes. The
+                // user hears of the connection only after EndTryConnect, so an answer to the
+                // user's first request can't start a reconnect that this open then clears.
+                bool isReconnect = isReconnectFlag;
+                waitConnecting.Set();
+                EndTryConnect(null);
+
                 KLPEvent klpEvent;
 
                 string ip;
@@ -366,17 +377,9 @@ namespace KLP
                 {
                     // The Connected event is suppressed during a reconnect, to match the
                     // suppressed Disconnected event.
-                    if (!isReconnectFlag)
+                    if (!isReconnect)
                         client.PushEvent(klpEvent);
                 }
-
-                // The sender gets the WebSocket, so RunSending takes its non-raw path with no
-                // length prefix.
-                sender = new MessageSender(client, socketConditionManager, websocket);
-
-                // Signalled after Activate, so Connecting sees IsEstablished when it wakes.
-                waitConnecting.Set();
-                EndTryConnect(null);
             }
         }
 
