@@ -18,7 +18,6 @@ namespace KLP
         }
 
         public static implicit operator RequestKey(long value) { return new RequestKey(value); }
-        public static explicit operator long(RequestKey key) { return key.value; }
         public static explicit operator int(RequestKey key) { return (int)key.value; }
         public static RequestKey operator ++(RequestKey key) { return new RequestKey(key.value + 1); }
 
