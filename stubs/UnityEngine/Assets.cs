@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine's assets and media (UnityEngine.Resources, TextAsset, Sprite, Texture,
 // Texture2D, AudioClip, AudioSource, AudioListener, Animation, Animator, AnimationCurve): the members
 // the project calls. Resources reads the Resources folder next to the build output; art and sound
-// come as blank objects named after their files, and nothing is drawn or heard.
+// come as blank objects named after their files, a prefab from its plain file (PlainFiles.cs), and
+// nothing is drawn or heard.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -47,7 +48,8 @@ namespace UnityEngine
             if (texts.Contains(ext)) asset = new TextAsset(File.ReadAllBytes(file));
             else if (images.Contains(ext)) asset = type == typeof(Sprite) ? new Sprite() : (Object)new Texture2D();
             else if (sounds.Contains(ext)) asset = new AudioClip();
-            else return null; // prefabs and scenes: none exist
+            else if (ext == ".prefab") asset = PlainFiles.ReadPrefab(file);
+            else return null;
             asset.name = Path.GetFileNameWithoutExtension(file);
             if (!type.IsInstanceOfType(asset)) return null;
             return loaded[key] = asset;

@@ -400,11 +400,14 @@ namespace UnityEngine
             }
         }
 
+        // Fields a scene or prefab file sets to null on purpose (PlainFiles.cs).
+        internal static readonly HashSet<(object, string)> keepNull = new HashSet<(object, string)>();
+
         static void FillFields(object target, GameObject owner, List<object> chain, int depth)
         {
             foreach (FieldInfo f in SerializedFields(target.GetType()))
             {
-                if (!(f.GetValue(target) is null)) continue;
+                if (!(f.GetValue(target) is null) || keepNull.Contains((target, f.Name))) continue;
                 Type t = f.FieldType;
                 object value;
                 if (t == typeof(string)) value = "";

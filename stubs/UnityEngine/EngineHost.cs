@@ -2,6 +2,8 @@
 // the tests) runs the engine stand-in headless. Not part of Unity's API.
 //
 //   EngineHost.Scenes["TitleScene"] = () => ...;     builds a scene's objects when SceneManager loads it
+//   void EngineHost.UseScenes(string folder)        each plain scene file <name>.scene there (PlainFiles.cs)
+//                                                   builds the scene <name>
 //   GameObject EngineHost.Place(string name, params Type[] components)
 //                                                   places a root object with those components as a scene
 //                                                   would: null serialized object references get blank
@@ -40,6 +42,12 @@ namespace UnityEngine
         public static bool QuitRequested { get { return Engine.quitting; } }
 
         public static float FrameTime { get { return Application.targetFrameRate > 0 ? 1f / Application.targetFrameRate : 1f / 60; } }
+
+        public static void UseScenes(string folder)
+        {
+            foreach (string file in System.IO.Directory.GetFiles(folder, "*.scene"))
+                Scenes[System.IO.Path.GetFileNameWithoutExtension(file)] = () => PlainFiles.PlaceScene(file);
+        }
 
         public static GameObject Place(string name, params Type[] components)
         {

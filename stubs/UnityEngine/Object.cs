@@ -87,7 +87,7 @@ namespace UnityEngine
     {
         internal readonly List<Component> components = new List<Component>();
         internal Transform _transform;
-        internal bool _activeSelf = true, dontDestroy, dying;
+        internal bool _activeSelf = true, dontDestroy, dying, asset;
 
         // Set by the host when it places a scene object.
         public string tag { get; set; } = "Untagged";
@@ -118,7 +118,7 @@ namespace UnityEngine
 
         public bool activeInHierarchy
         {
-            get { return !dying && _activeSelf && (_transform._parent == null || _transform._parent.go.activeInHierarchy); }
+            get { return !dying && !asset && _activeSelf && (_transform._parent == null || _transform._parent.go.activeInHierarchy); }
         }
 
         public void SetActive(bool value)

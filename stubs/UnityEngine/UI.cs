@@ -10,14 +10,21 @@ namespace UnityEngine.Events
     public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
 
+    // Persistent calls (wired in a scene or prefab file, copied by Instantiate) run before the
+    // listeners added at run time, as in the engine.
+    [Serializable]
     public class UnityEvent
     {
         readonly List<UnityAction> calls = new List<UnityAction>();
+        [SerializeField] List<PersistentCall> m_PersistentCalls = new List<PersistentCall>();
 
         public void AddListener(UnityAction call) { calls.Add(call); }
 
+        internal void AddPersistent(PersistentCall call) { m_PersistentCalls.Add(call); }
+
         public void Invoke()
         {
+            foreach (PersistentCall call in m_PersistentCalls.ToArray()) call.Invoke();
             foreach (UnityAction call in calls.ToArray()) call();
         }
     }
@@ -107,9 +114,10 @@ namespace UnityEngine.UI
 
     public class Button : Selectable
     {
+        [Serializable]
         public class ButtonClickedEvent : UnityEvent { }
 
-        ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
+        [SerializeField] ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
 
         public ButtonClickedEvent onClick { get { return m_OnClick; } set { m_OnClick = value; } }
     }
@@ -155,13 +163,16 @@ namespace UnityEngine.UI
 
     public class Dropdown : Selectable
     {
+        [Serializable]
         public class OptionData
         {
-            public OptionData(string text) { this.text = text; }
-            public string text { get; set; }
+            [SerializeField] string m_Text;
+            internal OptionData() { }
+            public OptionData(string text) { m_Text = text; }
+            public string text { get { return m_Text; } set { m_Text = value; } }
         }
 
-        List<OptionData> m_Options = new List<OptionData>();
+        [SerializeField] List<OptionData> m_Options = new List<OptionData>();
         [SerializeField] int m_Value;
 
         public List<OptionData> options { get { return m_Options; } set { m_Options = value; } }
