@@ -1,16 +1,18 @@
 // The start: it plays the engine's part and no more. It places scene 0 (a GameObject with LogoMgr),
-// then runs the engine stand-in's frame loop until the application quits, or for the seconds given.
+// has each later scene placed from its plain scene file in Scenes/ when SceneManager loads it, then
+// runs the engine stand-in's frame loop until the application quits, or for the seconds given.
 // Usage: dotnet run --project example [-- SECONDS]
 using System;
+using System.IO;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
-static class Program
+public static class Program
 {
     static int Main(string[] args)
     {
         float seconds = args.Length > 0 ? float.Parse(args[0]) : float.PositiveInfinity;
-        EngineHost.Place("LogoMgr", typeof(LogoMgr));
+        Start();
         string scene = null;
         EngineHost.RunUntil(() =>
         {
@@ -19,5 +21,12 @@ static class Program
             return false;
         }, seconds);
         return 0;
+    }
+
+    // Scene 0 placed, the later scenes registered.
+    public static void Start()
+    {
+        EngineHost.UseScenes(Path.Combine(AppContext.BaseDirectory, "Scenes"));
+        EngineHost.Place("LogoMgr", typeof(LogoMgr));
     }
 }

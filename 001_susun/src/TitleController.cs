@@ -20,6 +20,8 @@ public class TitleController : MonoBehaviour
 	{
 		get
 		{
+			if (System.Environment.GetEnvironmentVariable ("SUSUN_CONFIG_URL") != null)
+				return System.Environment.GetEnvironmentVariable ("SUSUN_CONFIG_URL");
 			if (selectedServer == "live")
 			{
 				return "http://config.example/susun-live/susun-conf-live-new.json";

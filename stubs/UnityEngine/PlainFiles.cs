@@ -11,6 +11,7 @@
 //     .field = @Name                                      the object Name of this file (or its component)
 //     .field = 12 | 1.5 | true | "text" | EnumName        a value
 //     .field = "a", "b"                                   a list of values (or of objects made from them)
+//     .field = @A, @B                                     a list of objects of this file
 //     .field = null                                       stays null: no placeholder
 //     .onClick = Component.Method(argument)               a persistent call of a UnityEvent member
 //                                                         (an argument @Name: that object or its component)
@@ -181,22 +182,16 @@ namespace UnityEngine
                 Engine.keepNull.Add((spec.go.components.First(c => Engine.SerializedFields(c.GetType()).Any(x => x.Name == member)), member));
                 return null;
             }
-            if (value.StartsWith("@"))
-            {
-                Spec target = all.FirstOrDefault(s => s.name == value.Substring(1));
-                if (target == null) throw Error(spec.file, line, "no object " + value);
-                if (type == typeof(GameObject)) return target.go;
-                object found = target.go.components.FirstOrDefault(type.IsInstanceOfType);
-                return found ?? throw Error(spec.file, line, value + " has no " + type.Name);
-            }
             Type element = type.IsArray ? type.GetElementType()
                 : type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) ? type.GetGenericArguments()[0] : null;
-            if (element != null && value.StartsWith("\""))
+            if (value.StartsWith("@") && element == null) return Named(type, value, spec, line, all);
+            if (element != null && (value.StartsWith("\"") || value.StartsWith("@")))
             {
                 IList values = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(element));
-                foreach (string item in value.Split(',').Select(v => v.Trim().Trim('"')))
-                    values.Add(element == typeof(string) ? item : element.GetConstructor(new[] { typeof(string) }) != null
-                        ? Activator.CreateInstance(element, item) : Scalar(element, item, spec.file, line));
+                foreach (string item in value.Split(',').Select(v => v.Trim()))
+                    values.Add(item.StartsWith("@") ? Named(element, item, spec, line, all)
+                        : element == typeof(string) ? item.Trim('"') : element.GetConstructor(new[] { typeof(string) }) != null
+                        ? Activator.CreateInstance(element, item.Trim('"')) : Scalar(element, item.Trim('"'), spec.file, line));
                 if (!type.IsArray) return values;
                 Array array = Array.CreateInstance(element, values.Count);
                 values.CopyTo(array, 0);
@@ -216,6 +211,15 @@ namespace UnityEngine
                 return list;
             }
             return Scalar(type, value, spec.file, line);
+        }
+
+        static object Named(Type type, string value, Spec spec, int line, List<Spec> all)
+        {
+            Spec target = all.FirstOrDefault(s => s.name == value.Substring(1));
+            if (target == null) throw Error(spec.file, line, "no object " + value);
+            if (type == typeof(GameObject)) return target.go;
+            object found = target.go.components.FirstOrDefault(type.IsInstanceOfType);
+            return found ?? throw Error(spec.file, line, value + " has no " + type.Name);
         }
 
         // A blank object of that type, or for a GameObject or component a child object carrying it.
