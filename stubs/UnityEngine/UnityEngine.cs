@@ -60,6 +60,12 @@ namespace UnityEngine
             }
         }
 
+        internal static void Forget()
+        {
+            _persistentDataPath = null;
+            PlayerPrefs.Forget();
+        }
+
         public static string dataPath { get { return AppContext.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar); } }
 
         // A desktop player: the code's non-mobile branches.
@@ -177,6 +183,8 @@ namespace UnityEngine
         }
 
         static Store store;
+
+        internal static void Forget() { store = null; }
 
         static string FilePath { get { return Path.Combine(Application.persistentDataPath, "PlayerPrefs.json"); } }
 
