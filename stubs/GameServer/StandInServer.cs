@@ -3,6 +3,8 @@
 // ThriftFactory and the bridetia structs). It answers each request with the matching answer, echoing
 // Request_key and carrying values taken from the request and from its own small state (logged-in
 // users, rooms, friend lists). Backend answers come wrapped in the gateway's ForwardMessage.
+// The other parts of the class: World.cs (users and tables), Web.cs (the web pages behind
+// ReqBribevelBusinessContents), Pages.*.cs (the pages), Http.cs (the config file and images).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -10,7 +12,6 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
-using System.Text.Json;
 using System.Threading;
 using KLP;
 using Thrift.Protocol;
@@ -44,9 +45,28 @@ namespace GameServer
         public string LogLevel;
         /// <summary>Answer every login with IncorrectServer, pointing at this port on 127.0.0.1.</summary>
         public int RedirectPort;
+        /// <summary>HTTP port for the config file and images; 0 takes a free port.</summary>
+        public int HttpPort;
+        /// <summary>The config's mode: "qa", "dev" or "live" (only "live" checks Ver).</summary>
+        public string Mode = "qa";
+        /// <summary>The config's ver: in "live" mode a client newer than this is refused.</summary>
+        public string Ver = "2.0.2";
+        /// <summary>The config's min_ver: a client older than this must update.</summary>
+        public string MinVer = "2.0.2";
+        /// <summary>Maintenance: the title shows the inspect panel with these times and text.</summary>
+        public bool Inspect;
+        /// <summary>Maintenance start; null is the server's start time.</summary>
+        public DateTime? InspectStart;
+        /// <summary>Maintenance end; null is two hours after the start.</summary>
+        public DateTime? InspectEnd;
+        public string InspectNotice = "";
+        /// <summary>A notice the title shows before logging in; empty for none.</summary>
+        public string Notice = "";
+        /// <summary>The stand-in's data file; null is standin-data.json beside the program.</summary>
+        public string DataFile;
     }
 
-    public class StandInServer
+    public partial class StandInServer
     {
         const int ObfuscationKey = 3;
 
@@ -96,7 +116,11 @@ namespace GameServer
         public StandInServer(ServerOptions options)
         {
             this.options = options;
+            LoadData();
+            FindPages();
         }
+
+        public ServerOptions Options { get { return options; } }
 
         public int TcpPort { get; private set; }
         public int WsPort { get; private set; }
@@ -107,6 +131,7 @@ namespace GameServer
 
         public void Start()
         {
+            startTime = DateTime.Now;
             listener = new TcpListener(IPAddress.Loopback, options.TcpPort);
             listener.Start();
             TcpPort = ((IPEndPoint)listener.LocalEndpoint).Port;
@@ -126,12 +151,14 @@ namespace GameServer
                 wsServer.AddWebSocketService<WsSession>("/", () => new WsSession(this));
                 wsServer.Start();
             }
+            StartHttp();
         }
 
         public void Stop()
         {
             listener.Stop();
             if (wsServer != null) wsServer.Stop();
+            StopHttp();
             lock (sync)
             {
                 foreach (var socket in sockets) socket.Close();
@@ -329,7 +356,7 @@ namespace GameServer
                     Send(session, room_to_client.MessageType.kForwardFromRoomContents, new room_to_client.ForwardFromRoomContents { Contents_message = m.Contents_message });
                     break;
                 case client_to_web_gateway.ReqBribevelBusinessContents m:
-                    Send(session, web_gateway_to_client.MessageType.kAnsBribevelBusinessContents, WebAnswer(m));
+                    Send(session, web_gateway_to_client.MessageType.kAnsBribevelBusinessContents, WebAnswer(session, m));
                     break;
 
                 case client_to_friends.ReqUserLocations m:
@@ -339,7 +366,8 @@ namespace GameServer
                     Send(session, friends_to_client.MessageType.kAnsFriendLocations, new friends_to_client.AnsFriendLocations { Request_key = m.Request_key, Locations = Locations(session.Friends) });
                     break;
                 case client_to_friends.ReqUpdateFriends m:
-                    session.Friends = new HashSet<long>(m.Gsns);
+                    session.Friends.Clear();
+                    session.Friends.UnionWith(m.Gsns);
                     Send(session, friends_to_client.MessageType.kAnsUpdateFriends, new friends_to_client.AnsUpdateFriends { Request_key = m.Request_key, Result = Ok() });
                     break;
                 case client_to_friends.ReqAddFriends m:
@@ -383,37 +411,28 @@ namespace GameServer
                 });
                 return;
             }
-            // The member info of an account is its user id; a numeric id is the user's GSN.
+            // The member info of an account is its user id, or "ver2|" and a JSON object with the
+            // user's "gsn"; a numeric id is the user's GSN.
             long gsn;
             string memberInfo = m.Member_info == null ? "" : Encoding.UTF8.GetString(m.Member_info);
-            if (!long.TryParse(memberInfo, out gsn)) gsn = nextGsn++;
+            if (memberInfo.StartsWith("ver2|"))
+            {
+                var info = MiniJSON.Json.Deserialize(memberInfo.Substring(5)) as Dictionary<string, object>;
+                memberInfo = info != null && info.ContainsKey("gsn") && info["gsn"] != null ? info["gsn"].ToString() : "";
+            }
+            if (!long.TryParse(memberInfo, out gsn))
+            {
+                while (Users.ContainsKey(nextGsn)) nextGsn++;
+                gsn = nextGsn++;
+            }
             session.Gsn = gsn;
             session.LoggedIn = true;
+            User user = UserFor(gsn, m.Membership_type);
+            session.Friends = user.Friends;
             Send(session, ToClient.MessageType.kAnsLogin, new ToClient.AnsLogin
             { Request_key = m.Request_key, Result = Ok(), Ip = "127.0.0.1", Port = session.Port, Gsn = gsn, Contents_result = "" });
             Send(session, ToClient.MessageType.kNtfLoginComplete, new ToClient.NtfLoginComplete
             { Is_attached = false, User_location = Location(session), Session_info = new Proto.SessionInfo() });
-        }
-
-        web_gateway_to_client.AnsBribevelBusinessContents WebAnswer(client_to_web_gateway.ReqBribevelBusinessContents m)
-        {
-            string pg = null;
-            try
-            {
-                using (var doc = JsonDocument.Parse(m.Business_contents_message))
-                {
-                    JsonElement element;
-                    if (doc.RootElement.ValueKind == JsonValueKind.Object && doc.RootElement.TryGetProperty("pg", out element))
-                        pg = element.ToString();
-                }
-            }
-            catch (JsonException) { }
-            byte[] body = Encoding.UTF8.GetBytes(JsonSerializer.Serialize(new Dictionary<string, object> { { "pg", pg } }));
-            return new web_gateway_to_client.AnsBribevelBusinessContents
-            {
-                Request_key = m.Request_key, Result = Ok(), Url = m.Url, Compressed = m.Compress,
-                Business_contents_message = m.Compress ? GZipUtil.CompressGZip(body) : body
-            };
         }
 
         Room CreateRoom(int categoryId)
