@@ -70,7 +70,8 @@ namespace GameServer
     {
         const int ObfuscationKey = 3;
 
-        class Session
+        // Other parts of a session or a room may stand in other files of the server.
+        partial class Session
         {
             public Action<byte[]> SendDatagram;
             public int Port;
@@ -80,7 +81,7 @@ namespace GameServer
             public HashSet<long> Friends = new HashSet<long>();
         }
 
-        class Room
+        partial class Room
         {
             public long Id;
             public int CategoryId;

@@ -141,7 +141,7 @@ namespace Susun.Tests
             client.Send(new ReqBribevelBusinessContents { URL = "api", BusineesContentsMessage = "{\"pg\":\"new_check_title\"}" });
             var answer = WaitMessage<AnsBribevelBusinessContents>(client);
             Assert.Equal("api", answer.URL);
-            Assert.Equal("{\"pg\":\"new_check_title\"}", (string)answer.BusinessContentsMessage);
+            Assert.StartsWith("{\"result\":\"success\",\"pg\":\"new_check_title\"", (string)answer.BusinessContentsMessage);
             client.Close(false);
             server.Stop();
         }

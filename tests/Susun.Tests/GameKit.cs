@@ -1,0 +1,96 @@
+using System;
+using System.IO;
+using System.Linq;
+using GameServer;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+// Drives the program from its start against the stand-in game server, as shared/PLAN.md "Driving a
+// job" says: the start's scenes, the server on free loopback ports, frames paced to real time while
+// the network answers, and a user's action as the button or handler it calls.
+public sealed class GameKit : IDisposable
+{
+    public readonly StandInServer Server;
+    readonly string data;
+    // An exception logged in any callback: the program turns it into its error dialog and a restart.
+    readonly System.Collections.Generic.List<string> exceptions = new System.Collections.Generic.List<string>();
+
+    public GameKit(ServerOptions options = null)
+    {
+        Server = new StandInServer(options ?? new ServerOptions());
+        Server.Start();
+        data = Path.Combine(Path.GetTempPath(), "susun-test-" + Guid.NewGuid().ToString("N"));
+        Environment.SetEnvironmentVariable("SUSUN_CONFIG_URL", Server.ConfigUrl);
+        Environment.SetEnvironmentVariable("SUSUN_DATA", data);
+        EngineHost.Reset();
+        Application.logMessageReceived += Logged;
+        Program.Start();
+        Advance(() => Scene == "TitleScene", 10f);
+    }
+
+    public static string Scene { get { return SceneManager.GetActiveScene().name; } }
+
+    // Frames paced to real time, for what waits on the network.
+    public static void Until(Func<bool> done, float seconds = 20f)
+    {
+        Assert.True(EngineHost.RunUntil(done, seconds), "timed out");
+    }
+
+    // Frames as fast as they run, for what waits on the clock alone.
+    public static void Advance(Func<bool> done, float seconds)
+    {
+        for (float t = 0; !done(); t += 0.1f)
+        {
+            Assert.True(t < seconds, "timed out");
+            EngineHost.Advance(0.1f);
+        }
+    }
+
+    // An active object's component by the object's name.
+    public static T Find<T>(string name) where T : Component
+    {
+        return UnityEngine.Object.FindObjectsOfType<T>().FirstOrDefault(c => c.name == name);
+    }
+
+    public static void Click(string button)
+    {
+        Button found = Find<Button>(button);
+        Assert.True(found != null, "no button " + button);
+        found.onClick.Invoke();
+    }
+
+    public static void Type(string field, string text) { Find<InputField>(field).text = text; }
+
+    // The server choice and the test-ID login, as a desktop player does it.
+    public void Login(string gsn)
+    {
+        Click("btn_svSelect");
+        Until(() => Find<InputField>("ipl_testGsn") != null);
+        Type("ipl_testGsn", gsn);
+        Click("btn_TestLogin");
+    }
+
+    // From the title to the lobby's menu and channel wheel.
+    public void ToLobby(string gsn)
+    {
+        Login(gsn);
+        Until(() => Scene == "NewOutGame" && Find<MenuController>("Root_Menu") != null && Find<ChannelController>("Root_Lobby") != null);
+        EngineHost.RunFrames(2);
+    }
+
+    void Logged(string condition, string stackTrace, LogType type)
+    {
+        if (type == LogType.Exception) exceptions.Add(condition + "\n" + stackTrace);
+    }
+
+    public void Dispose()
+    {
+        Application.logMessageReceived -= Logged;
+        EngineHost.Reset();
+        Server.Stop();
+        try { Directory.Delete(data, true); } catch (IOException) { }
+        Assert.Empty(exceptions);
+    }
+}
