@@ -10,7 +10,7 @@ using System.Text.Json;
 
 namespace GameServer
 {
-    public class User
+    public partial class User
     {
         public long Gsn;
         public int MemberType;
@@ -77,7 +77,7 @@ namespace GameServer
     }
 
     /// <summary>The data file's shape (standin-data.json; keys are these names in camelCase).</summary>
-    public class StandInData
+    public partial class StandInData
     {
         public string RankUpdateStart;
         public string RankUpdateEnd;
