@@ -9,6 +9,7 @@ using System.Collections.Generic;
 using System.Linq;
 using DG.Tweening.Core;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.UI;
 
 namespace DG.Tweening.Core
@@ -387,6 +388,8 @@ namespace DG.Tweening
         public float duration = 1f;
         public int loops = 1;
         public LoopType loopType;
+        // Raised when the tween completes, as the paid edition's onComplete event.
+        public UnityEvent onComplete = new UnityEvent();
         float value;
         Tween tween;
 
@@ -396,7 +399,7 @@ namespace DG.Tweening
         public void DORestart(bool fromHere)
         {
             DORewind();
-            tween = TweenManager.Make(() => value, v => value = v, 1f, duration, this, null).SetDelay(delay).SetLoops(loops, loopType);
+            tween = TweenManager.Make(() => value, v => value = v, 1f, duration, this, null).SetDelay(delay).SetLoops(loops, loopType).OnComplete(onComplete.Invoke);
         }
 
         public void DORewind()

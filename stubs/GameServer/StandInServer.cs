@@ -4,7 +4,8 @@
 // Request_key and carrying values taken from the request and from its own small state (logged-in
 // users, rooms, friend lists). Backend answers come wrapped in the gateway's ForwardMessage.
 // The other parts of the class: World.cs (users and tables), Web.cs (the web pages behind
-// ReqBribevelBusinessContents), Pages.*.cs (the pages), Http.cs (the config file and images).
+// ReqBribevelBusinessContents), Pages.*.cs (the pages), Http.cs (the config file and images),
+// RoomGame.cs (the hand played in a room).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -174,7 +175,7 @@ namespace GameServer
                 try { socket = listener.AcceptSocket(); }
                 catch (Exception) { return; }
                 socket.NoDelay = true;
-                var session = new Session { Port = TcpPort };
+                var session = new Session { Port = TcpPort, Close = socket.Close };
                 session.SendDatagram = datagram =>
                 {
                     var frame = new byte[4 + datagram.Length];
@@ -232,7 +233,7 @@ namespace GameServer
             lock (sync)
             {
                 sessions.Remove(session);
-                LeaveRoom(session);
+                if (!KeepSeat(session)) LeaveRoom(session);
             }
         }
 
@@ -300,9 +301,10 @@ namespace GameServer
                 }
                 case Gw.ReqRandomJoinRoom m:
                 {
-                    Room room = rooms.Values.FirstOrDefault(r => r.CategoryId == m.Category_id && r.Members.Count < 4);
+                    bool mission = (m.Search_condition ?? "").Contains("mission=1");
+                    Room room = rooms.Values.FirstOrDefault(r => r.CategoryId == m.Category_id && r.Members.Count < 4 && r.Mission == mission);
                     var answer = new ToClient.AnsRandomJoinRoom { Request_key = m.Request_key, Category_id = m.Category_id, Contents_error_code = 0 };
-                    if (room == null && m.Auto_create) room = CreateRoom(m.Category_id);
+                    if (room == null && m.Auto_create) (room = CreateRoom(m.Category_id)).Mission = mission;
                     if (room != null)
                     {
                         JoinRoom(session, room);
@@ -354,7 +356,8 @@ namespace GameServer
                     Send(session, lobby_to_client.MessageType.kForwardFromLobbyContents, new lobby_to_client.ForwardFromLobbyContents { Contents_message = m.Contents_message });
                     break;
                 case client_to_room.ForwardToRoomContents m:
-                    Send(session, room_to_client.MessageType.kForwardFromRoomContents, new room_to_client.ForwardFromRoomContents { Contents_message = m.Contents_message });
+                    if (!RoomFrame(session, m.Contents_message))
+                        Send(session, room_to_client.MessageType.kForwardFromRoomContents, new room_to_client.ForwardFromRoomContents { Contents_message = m.Contents_message });
                     break;
                 case client_to_web_gateway.ReqBribevelBusinessContents m:
                     Send(session, web_gateway_to_client.MessageType.kAnsBribevelBusinessContents, WebAnswer(session, m));
@@ -432,8 +435,9 @@ namespace GameServer
             session.Friends = user.Friends;
             Send(session, ToClient.MessageType.kAnsLogin, new ToClient.AnsLogin
             { Request_key = m.Request_key, Result = Ok(), Ip = "127.0.0.1", Port = session.Port, Gsn = gsn, Contents_result = "" });
+            bool attached = Reattach(session);
             Send(session, ToClient.MessageType.kNtfLoginComplete, new ToClient.NtfLoginComplete
-            { Is_attached = false, User_location = Location(session), Session_info = new Proto.SessionInfo() });
+            { Is_attached = attached, User_location = Location(session), Session_info = new Proto.SessionInfo() });
         }
 
         Room CreateRoom(int categoryId)

@@ -80,6 +80,14 @@ public sealed class GameKit : IDisposable
         EngineHost.RunFrames(2);
     }
 
+    // From the title into a room of the channel by its card in the lobby, until the room state came.
+    public void ToRoom(string gsn, int channel)
+    {
+        ToLobby(gsn);
+        UnityEngine.Object.FindObjectsOfType<ChannelItem>().First(c => c.channelID == channel).OnEventTouch();
+        Until(() => InGameMgr.Instance != null && !InGameMgr.Instance.isSkipingPacketByAttach_);
+    }
+
     void Logged(string condition, string stackTrace, LogType type)
     {
         if (type == LogType.Exception) exceptions.Add(condition + "\n" + stackTrace);
