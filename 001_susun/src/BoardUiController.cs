@@ -624,7 +624,7 @@ public class BoardUiController : MonoBehaviour {
             ( (RectTransform)Obj_TopRankInfo.transform ).anchoredPosition = new Vector2(-150f, -10f);
         }
 
-		for( int i = 4; i >= 0; i-- ) {
+		for( int i = 3; i >= 0; i-- ) {
 			PlayerData pd = GameDataInst_.GetPlayerDataBySlot( i );
 			if( pd == null ) {
 				continue;

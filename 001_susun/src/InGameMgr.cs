@@ -2008,8 +2008,9 @@ public class InGameMgr : MonoBehaviour, KLP.MELDARA.MELDARARecvInterface
         else
         {
             GOSLog.Log("================Resume InGame==============");
-            // After more than 1800 s away the game restarts instead of resyncing.
-            if ((DateTime.Now - pauseTime).TotalSeconds > 1800d)
+            // After more than 1800 s away the game restarts instead of resyncing; a resume without
+            // a recorded pause (paused while disconnected) resyncs.
+            if (pauseTime != DateTime.MinValue && (DateTime.Now - pauseTime).TotalSeconds > 1800d)
             {
                 UiRootMgr.Instance.RestartGame();
             }

@@ -79,7 +79,7 @@ namespace GameServer
         /// <summary>The room where this user has a seat; null for none.</summary>
         public Room RoomOf(long gsn)
         {
-            return rooms.Values.FirstOrDefault(r => r.Seats.Any(s => s != null && s.Session != null && s.User.Gsn == gsn));
+            return rooms.Values.FirstOrDefault(r => r.Seats.Any(s => s != null && s.Session != null && s.Session.Room == r && s.User.Gsn == gsn));
         }
 
         /// <summary>Closes the user's connection from the server's side.</summary>

@@ -84,7 +84,14 @@ public sealed class GameKit : IDisposable
     public void ToRoom(string gsn, int channel)
     {
         ToLobby(gsn);
-        UnityEngine.Object.FindObjectsOfType<ChannelItem>().First(c => c.channelID == channel).OnEventTouch();
+        EnterRoom(channel);
+    }
+
+    public static void EnterRoom(int channel)
+    {
+        ChannelItem card = null;
+        Until(() => (card = UnityEngine.Object.FindObjectsOfType<ChannelItem>().FirstOrDefault(c => c.channelID == channel)) != null);
+        card.OnEventTouch();
         Until(() => InGameMgr.Instance != null && !InGameMgr.Instance.isSkipingPacketByAttach_);
     }
 

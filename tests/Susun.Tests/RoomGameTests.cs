@@ -1,10 +1,18 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using GameDefines;
 using GameServer;
+using KLP;
+using susun.protocol.from_room;
+using susun.protocol.to_room;
+using Thrift.Protocol;
+using Thrift.Transport;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Susun.Tests.KlpTestKit;
 
 // G8 Play a hand, G10 In the room, G24 Missions, G12 recommendation after going broke: run from the
 // start against the stand-in server's room, where a lone user plays the stand-in's seat.
@@ -29,6 +37,40 @@ public class RoomGameTests
     {
         return string.Join("|", new[] { hand.Take(3), hand.Skip(3).Take(5), hand.Skip(8) }.Select(l => string.Join(",", l.OrderBy(c => c))));
     }
+
+    // A second user: the project's KLP client, quick-joined to the channel (missions on, as the
+    // game client's default) and seated by its room state request; room frames as the client frames them.
+    static IKLPClient SecondUser(StandInServer server, string uid, int channel)
+    {
+        IKLPClient other = Login(server, uid);
+        other.Send(new ReqRandomJoinRoom { CategoryID = (CategoryID)channel, SearchCondition = "mission=1" });
+        WaitMessage<AnsRandomJoinRoom>(other);
+        Post(other, new ReqRoomStateDetail());
+        Receive<NtfRoomStateDetailForNew>(other);
+        return other;
+    }
+
+    static void Post(IKLPClient client, TBase message)
+    {
+        var frame = new MemoryStream();
+        frame.Write(BytesConversion.GetNetworkBytes((short)susun.protocol.MessageCategory.kToRoom), 0, 2);
+        frame.Write(BytesConversion.GetNetworkBytes((short)Enum.Parse<ToRoomType>("k" + message.GetType().Name)), 0, 2);
+        message.Write(new TBinaryProtocol(new TStreamTransport(null, frame)));
+        client.Send(new ForwardToRoomContents { ContentsMessage = frame.ToArray() });
+    }
+
+    static T Receive<T>(IKLPClient client) where T : TBase, new()
+    {
+        short type = (short)Enum.Parse<FromRoomType>("k" + typeof(T).Name);
+        byte[] frame = (byte[])((ForwardFromRoomContents)WaitEvent(client, e => e.Message is ForwardFromRoomContents f
+            && BytesConversion.GetHostInt16(((byte[])f.ContentsMessage).Skip(2).Take(2).ToArray()) == type).Message).ContentsMessage;
+        T message = new T();
+        message.Read(new TBinaryProtocol(new TStreamTransport(new MemoryStream(frame, 4, frame.Length - 4), null)));
+        return message;
+    }
+
+    // Seat 0 gets low cards, a run and three aces; seat 1 a pair, three queens and a flush.
+    static readonly List<byte> FirstDeal = Deck(51, 38, 12, 13, 1, 28, 44, 20, 3, 17, 32, 47, 9, 24, 37, 0, 10, 23, 36, 14, 15, 39, 40, 42, 46, 48);
 
     static void UntilCombine()
     {
@@ -99,6 +141,130 @@ public class RoomGameTests
             GameKit.Advance(() => Game.NowUiState == InGameMgr.InGameUiState.Result, 10);
             Assert.True(room.Seats[0].User.Chips > before);
             AssertBoardShows(room);
+        }
+    }
+
+    [Fact]
+    public void G10_EmoticonsRecordsAndGuidesInTheRoom()
+    {
+        using (GameKit game = new GameKit())
+        {
+            // A second user plays a hand against the stand-in seat; the game client joins to watch.
+            game.Server.ReadySeconds = 1;
+            IKLPClient other = SecondUser(game.Server, "2002", 1);
+            List<byte> dealt = Receive<NtfDeal>(other).Cards;
+            game.ToRoom("1001", 1);
+            StandInServer.Room room = game.Server.RoomOf(2002);
+            int slot = PlayerGameDataMgr.Instance.GetUserSlot(room.Seats.First(s => s != null && s.User.Gsn == 2002).Index);
+
+            // The guides open over the board.
+            GameKit.Until(() => GameKit.Find<Button>("btn_specialGuide") != null);
+            GameKit.Click("btn_specialGuide");
+            EngineHost.RunFrames(1);
+            InGameSpecialGuide special = Part<InGameSpecialGuide>(Game, "SpecialGuide");
+            Assert.True(special.gameObject.activeSelf);
+            Assert.Equal("X13", Part<Text>(special, "lbl_RateDragon").text);
+            GameKit.Click("btn_ruleGuide");
+            Assert.True(Part<InGameSpecialGuide>(Game, "RuleGuide").gameObject.activeSelf);
+
+            // An emoticon reaches the other seat (one in 2 s of real time since the start is sent);
+            // the other's texticon shows at its seat.
+            GameKit.Until(() => Time.realtimeSinceStartup > 2);
+            GameKit.Click("btn_emoticon");
+            GameKit.Click("btn_emoticon0");
+            Assert.Equal(Game.emoticonImage[0], Part<Image>(Game.UiCTR_Board, "emoticonImageObj3").sprite);
+            NtfChatEmoticon chat = Receive<NtfChatEmoticon>(other);
+            Assert.Equal(room.Seats.First(s => s != null && s.User.Gsn == 1001).Index, chat.Player_index);
+            Assert.Equal((byte)EmoticonType.kEmoticon0, chat.Emoticon_type);
+            Post(other, new ReqChatEmoticon { Emoticon_type = (byte)EmoticonType.kTexticon1 });
+            Text texticon = Part<Text>(Game.UiCTR_Board, "texticonText" + slot);
+            GameKit.Until(() => texticon.text == TableDataMgr.Instance.GetLocalizedTextFromKey(constTexticonData.kTexticon1ID));
+
+            // After the hand, the other's record as the server keeps it.
+            Post(other, new ReqDone { Sorted_cards = dealt });
+            GameKit.Until(() => Game.NowUiState == InGameMgr.InGameUiState.Compare);
+            GameKit.Advance(() => Game.NowUiState == InGameMgr.InGameUiState.Result, 20);
+            StandInServer.Seat seat = room.Seats.First(s => s != null && s.User.Gsn == 2002);
+            GameKit.Click("Profile" + slot);
+            Text wins = Part<Text>(Part<UserRecordInfo>(Game.UiCTR_Board, "UserRecords_" + slot), "lblWinInfo_");
+            GameKit.Until(() => wins.text.Contains("WIN"));
+            Assert.Equal(seat.Wins + " WIN (" + (100.0 * seat.Wins / seat.Plays).ToString("F2") + "%)", wins.text);
+            other.Close(false);
+        }
+    }
+
+    [Fact]
+    public void G10_LeavesAfterTheHandOrChangesRoom()
+    {
+        using (GameKit game = new GameKit())
+        {
+            game.Server.ReadySeconds = 1;
+            game.Server.ResultSeconds = 1;
+            game.Server.NextDeck = FirstDeal;
+            game.ToRoom("1001", 1);
+            UntilCombine();
+            StandInServer.Seat seat = game.Server.RoomOf(1001).Seats[0];
+
+            // Leaving reserved, cancelled, reserved again: back to the lobby after the hand.
+            GameKit.Click("btn_exit");
+            GameKit.Until(() => GameKit.Find<Button>("btn_exitCancel") != null);
+            Assert.True(seat.Exit);
+            GameKit.Click("btn_exitCancel");
+            GameKit.Until(() => GameKit.Find<Button>("btn_exit") != null);
+            Assert.False(seat.Exit);
+            GameKit.Click("btn_exit");
+            GameKit.Click("btn_recommend");
+            GameKit.Click("btn_done");
+            GameKit.Until(() => GameKit.Scene == "NewOutGame" && GameKit.Find<ChannelController>("Root_Lobby") != null);
+            Assert.Equal(AppDefines.SusunErrorReason.kReasonExitReserv, ServerConnectMgr.Instance.LastKickOutInfo_);
+            Assert.Null(game.Server.RoomOf(1001));
+
+            // Watching another user's hand, the user changes room: a new quick join in the channel.
+            IKLPClient other = SecondUser(game.Server, "2002", 1);
+            Receive<NtfDeal>(other);
+            GameKit.EnterRoom(1);
+            StandInServer.Room watched = game.Server.RoomOf(1001);
+            other.Send(new ReqLeaveRoom());
+            GameKit.Until(() => game.Server.RoomOf(2002) == null);
+            GameKit.Until(() => GameKit.Find<Button>("btn_shiftRoom") != null);
+            GameKit.Click("btn_shiftRoom");
+            GameKit.Until(() => game.Server.RoomOf(1001) != watched && game.Server.RoomOf(1001) != null && !Game.isSkipingPacketByAttach_);
+            Assert.Equal(watched.CategoryId, game.Server.RoomOf(1001).CategoryId);
+            other.Close(false);
+        }
+    }
+
+    [Fact]
+    public void G10_PausesAndReconnectsIntoTheRoom()
+    {
+        using (GameKit game = new GameKit())
+        {
+            game.Server.ReadySeconds = 1;
+            game.Server.NextDeck = FirstDeal;
+            game.ToRoom("1001", 1);
+            UntilCombine();
+            StandInServer.Seat seat = game.Server.RoomOf(1001).Seats[0];
+            PlayerGameDataMgr.Instance.SwapPlayerCard(1, 0, 2, 2);
+
+            // A pause sends the arrangement held; the resume asks for the room's state again.
+            EngineHost.Pause(true);
+            Assert.True(Game.isSkipingPacketByAttach_);
+            GameKit.Until(() => seat.Hand.SequenceEqual(CardIndexConvertor.Instance.DicToArrayList(PlayerGameDataMgr.Instance.TotalHand)));
+            EngineHost.Pause(false);
+            GameKit.Until(() => !Game.isSkipingPacketByAttach_);
+
+            // The connection drops and, paused meanwhile, the client reconnects into its seat.
+            game.Server.Drop(1001);
+            GameKit.Until(() => !ServerConnectMgr.Instance.isConnectServer);
+            EngineHost.Pause(true);
+            GameKit.Until(() => ServerConnectMgr.Instance.isLoginServer && seat.Session != null && !seat.Offline);
+            EngineHost.Pause(false);
+            EngineHost.RunFrames(2);
+            Assert.Equal("SusunGame", GameKit.Scene);
+            GameKit.Until(() => !Game.isSkipingPacketByAttach_);
+            GameKit.Click("btn_done");
+            GameKit.Until(() => Game.NowUiState == InGameMgr.InGameUiState.Compare);
+            Assert.Equal(UserState.UserState_Done, seat.State);
         }
     }
 }
