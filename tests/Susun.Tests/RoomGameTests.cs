@@ -145,6 +145,35 @@ public class RoomGameTests
     }
 
     [Fact]
+    public void G8_TimeOverSendsTheSortedHandAndOutOfTurnRequestsAreRefused()
+    {
+        using (GameKit game = new GameKit())
+        {
+            game.Server.ReadySeconds = 1;
+            game.Server.PlaySeconds = 6;
+            game.Server.NextDeck = FirstDeal;
+            game.ToRoom("1001", 1);
+            UntilCombine();
+            StandInServer.Seat seat = game.Server.RoomOf(1001).Seats[0];
+
+            // A waiting seat's Done and a cancel with no exit reserved are refused.
+            IKLPClient other = SecondUser(game.Server, "2002", 1);
+            Post(other, new ReqDone { Sorted_cards = seat.Cards });
+            Assert.Equal(1, Receive<AnsDoneFailed>(other).Reason);
+            Post(other, new ReqExitCancel());
+            Assert.Equal(1, Receive<AnsExitCancelFailed>(other).Reason);
+
+            // Time over: the hand is sorted and sent as a correction, and it is played as sent.
+            GameKit.Until(() => Game.NowUiState != InGameMgr.InGameUiState.Combine);
+            List<byte> sorted = CardIndexConvertor.Instance.DicToArrayList(PlayerGameDataMgr.Instance.TotalHand);
+            GameKit.Until(() => Game.NowUiState == InGameMgr.InGameUiState.Compare);
+            Assert.Equal(sorted, seat.Hand);
+            Assert.Equal(UserState.UserState_Playing, seat.State);
+            other.Close(false);
+        }
+    }
+
+    [Fact]
     public void G10_EmoticonsRecordsAndGuidesInTheRoom()
     {
         using (GameKit game = new GameKit())
@@ -265,6 +294,72 @@ public class RoomGameTests
             GameKit.Click("btn_done");
             GameKit.Until(() => Game.NowUiState == InGameMgr.InGameUiState.Compare);
             Assert.Equal(UserState.UserState_Done, seat.State);
+        }
+    }
+
+    [Fact]
+    public void G24_AMissionRoomDealsAMissionHand()
+    {
+        using (GameKit game = new GameKit())
+        {
+            game.Server.ReadySeconds = 1;
+            game.ToLobby("1001");
+            // The mission-room choice (a hidden button off Android) toggles and is kept.
+            Button choice = Part<Button>(GameKit.Find<MenuController>("Root_Menu"), "btn_joinMisi");
+            choice.onClick.Invoke();
+            Assert.Equal(0, PlayerPrefs.GetInt("MisiRoomJoin", -1));
+            choice.onClick.Invoke();
+            Assert.Equal(1, PlayerPrefs.GetInt("MisiRoomJoin", -1));
+
+            GameKit.EnterRoom(1);
+            StandInServer.Room room = game.Server.RoomOf(1001);
+            Assert.True(room.Mission);
+            Assert.True(Game.isMisiRoom);
+            UntilCombine();
+            // The banner shows the mission's line, hand and rate.
+            Assert.Equal(new[] { "Front", "Middle", "Back" }[room.MissionHand], Part<Text>(Game.UiCTR_Board, "misiHandText").text);
+            Assert.Equal(JOKBO_NAME_STR.Mission_[room.MissionJokbo], Part<Text>(Game.UiCTR_Board, "misiJokboText").text);
+            Assert.Equal("misiRatioSpriteList" + (room.MissionRate - 2), Part<Image>(Game.UiCTR_Board, "misiRatioimg").sprite.name);
+            Assert.Equal("MissionRatioSpriteList_" + (room.MissionRate - 2), Part<Image>(Game.UiCTR_Combine, "imgMissionRatio").sprite.name);
+        }
+    }
+
+    [Fact]
+    public void G12_GoingBrokeRecommendsAVideoAProductOrTheLobby()
+    {
+        using (GameKit game = new GameKit())
+        {
+            game.Server.ReadySeconds = 1;
+            game.Server.ResultSeconds = 1;
+            User user;
+            lock (game.Server.SyncRoot) user = game.Server.UserFor(1001, 1);
+            user.Chips = 5000;
+            // Seat 0 gets high cards and a pair of aces; the stand-in's seat kings, a full house and a straight flush.
+            game.Server.NextDeck = Deck(0, 14, 28, 42, 5, 19, 33, 9, 48, 10, 24, 38, 25, 11, 37, 50, 8, 21, 34, 39, 26, 43, 44, 45, 46, 47);
+            game.ToRoom("1001", 2);
+            UntilCombine();
+            GameKit.Click("btn_done");
+
+            // Broke under the channel's minimum, the user is sent out with that reason.
+            GameKit.Until(() => GameKit.Find<ProductRecommendationMgr>("Pan_PopupAdvice") != null);
+            Assert.Equal(0, user.Chips);
+            Assert.Equal(AppDefines.SusunErrorReason.kReasonNotAutoRefillChannel, ServerConnectMgr.Instance.LastKickOutInfo_);
+            Assert.Null(game.Server.RoomOf(1001));
+            ProductRecommendationMgr advice = GameKit.Find<ProductRecommendationMgr>("Pan_PopupAdvice");
+            EngineHost.RunFrames(1);
+            Assert.Equal("IDR " + AppUtilities.GetCommaNumber(15000), Part<Text>(advice, "productBtnGold1").text);
+
+            // The video: the channel videos left come from the server; the ads stand-in plays none.
+            user.LeftChVideoCnt = 2;
+            GameKit.Click("btn_video");
+            GameKit.Until(() => ServerConnectMgr.Instance.UserGameInfo.leftChWatchCount == 2);
+            // Buying: nothing is paid off the phones, the chips stay.
+            GameKit.Click("btn_buy");
+            Assert.StartsWith("Editor is No Pay", Part<Text>(UiRootMgr.Instance.Dialog, "lbl_Alert").text);
+            Assert.Equal(0, user.Chips);
+            GameKit.Click("btn_alertOk");
+            GameKit.Click("btn_toLobby");
+            GameKit.Until(() => GameKit.Scene == "NewOutGame" && GameKit.Find<MenuController>("Root_Menu") != null);
         }
     }
 }
