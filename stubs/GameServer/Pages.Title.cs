@@ -31,21 +31,14 @@ namespace GameServer
                 { "product", ProductTable(request.Text("productVer")) },
                 { "shop", ShopTable(request.Text("shopVer")) },
                 { "friend_gift", FriendGiftTable(request.Text("friendVer")) },
-                { "announce_info", new Dictionary<string, object> { { "Announce", Data.Announcements.Select(a => new Dictionary<string, object>
-                    {
-                        { "platform", a.Platform }, { "status", a.Status }, { "seq", a.Seq }, { "startDate", a.StartDate }, { "endDate", a.EndDate },
-                        { "repeatYN", a.Repeat ? "1" : "0" }, { "repeatSec", a.RepeatSec }, { "display_loc", a.DisplayLoc }, { "description", a.Description }
-                    }).ToList() } } },
+                { "announce_info", new Dictionary<string, object> { { "Announce", Data.Announcements.Select(AnnounceInfo).ToList() } } },
                 { "event_popup", Data.EventPopups.Select(e => new Dictionary<string, object>
                     {
                         { "seq", e.Seq }, { "imgUrl", ImageUrl(e.Img) }, { "linkType", e.LinkType }, { "linkUrl", e.LinkUrl },
                         { "startDate", e.StartDate }, { "endDate", e.EndDate }
                     }).ToList() },
                 { "lucky_bonus", LuckyBonusTable() },
-                { "hot_time", Data.HotTimes.Select(h => new Dictionary<string, object>
-                    {
-                        { "group_id", h.GroupId }, { "startDate", h.StartDate }, { "endDate", h.EndDate }, { "rewardPlay", h.RewardPlay }
-                    }).ToList() },
+                { "hot_time", HotTimeTable() },
                 { "top_ranker", TopRankerInfo() },
                 { "myRankChannel", rankChannels.Count == 0 ? "none" : string.Join(",", rankChannels) }
             };
@@ -106,6 +99,23 @@ namespace GameServer
             };
             if (request.Text("user") == "true") data.Add("user_info", UserInfo(user));
             return data;
+        }
+
+        static Dictionary<string, object> AnnounceInfo(Announcement a)
+        {
+            return new Dictionary<string, object>
+            {
+                { "platform", a.Platform }, { "status", a.Status }, { "seq", a.Seq }, { "startDate", a.StartDate }, { "endDate", a.EndDate },
+                { "repeatYN", a.Repeat ? "1" : "0" }, { "repeatSec", a.RepeatSec }, { "display_loc", a.DisplayLoc }, { "description", a.Description }
+            };
+        }
+
+        List<Dictionary<string, object>> HotTimeTable()
+        {
+            return Data.HotTimes.Select(h => new Dictionary<string, object>
+            {
+                { "group_id", h.GroupId }, { "startDate", h.StartDate }, { "endDate", h.EndDate }, { "rewardPlay", h.RewardPlay }
+            }).ToList();
         }
 
         static int ThisMonth()
@@ -188,15 +198,17 @@ namespace GameServer
             return new Dictionary<string, object> { { "Config", config }, { "MaxReward", maxReward } };
         }
 
-        /// <summary>The last ranking's winner; gsn "-1" when there is none (the client reads the object either way).</summary>
+        /// <summary>The last ranking's winner, else the data file's top ranker; gsn "-1" when there is none (the client reads the object either way).</summary>
         Dictionary<string, object> TopRankerInfo()
         {
             User winner;
             if (TopRanker == null || !Users.TryGetValue(TopRanker.Gsn, out winner))
             {
+                TopRankerEntry listed = Data.TopRanker ?? new TopRankerEntry { Gsn = -1, Nickname = "", ProfileUrl = "0" };
                 return new Dictionary<string, object>
                 {
-                    { "gsn", "-1" }, { "nickname", "" }, { "profileUrl", "0" }, { "memberType", 0 }, { "channel", 0 }, { "money", 0 }
+                    { "gsn", listed.Gsn.ToString() }, { "nickname", listed.Nickname }, { "profileUrl", listed.ProfileUrl },
+                    { "memberType", listed.MemberType }, { "channel", listed.Channel }, { "money", listed.Money }
                 };
             }
             return new Dictionary<string, object>
