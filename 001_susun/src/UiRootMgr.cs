@@ -830,6 +830,8 @@ public class UiRootMgr : MonoBehaviour
     /// </summary>
     public void RestartGame()
     {
+        // Leaves the scene as LoadScene does, so the notice check stops before the restart scene.
+        ServerConnectMgr.Instance.OutScene();
         // Removed at once rather than at frame end, before the restart scene loads.
         DestroyImmediate(UiPoolMgr.Instance.gameObject);
         ServerConnectMgr.Instance.RemoveDebugLogView();

@@ -27,6 +27,11 @@ namespace UnityEngine
 
         public static implicit operator bool(Object o) { return !(o is null) && !o.destroyed; }
 
+        // A destroyed object also Equals null, as in the engine.
+        public override bool Equals(object other) { return other is null ? this == null : ReferenceEquals(this, other); }
+
+        public override int GetHashCode() { return base.GetHashCode(); }
+
         public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
         public static Object Instantiate(Object original)

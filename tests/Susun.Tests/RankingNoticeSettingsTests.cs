@@ -153,4 +153,189 @@ public class RankingNoticeSettingsTests
             Assert.Equal(1, PlayerPrefs.GetInt("ReviewCnt", 0));
         }
     }
+
+    [Fact]
+    public void G23_HotTimeIsAnnouncedAndShownWhileItLasts()
+    {
+        using (GameKit game = new GameKit())
+        {
+            lock (game.Server.SyncRoot) game.Server.Data.Announcements.Clear();
+            game.ToLobby("1001");
+            DateTime start = ServerConnectMgr.Instance.NowServerTime.AddSeconds(1);
+            lock (game.Server.SyncRoot)
+                game.Server.Data.HotTimes.Add(new HotTime
+                {
+                    GroupId = 1, RewardPlay = 5,
+                    StartDate = start.ToString("yyyy-MM-dd HH:mm:ss"), EndDate = start.AddSeconds(5).ToString("yyyy-MM-dd HH:mm:ss")
+                });
+            game.Server.PushHotTimes();
+
+            GameKit.Until(() => GameKit.Find<HottimeOutgameController>("hottimeCtrl") != null);
+            Assert.Equal(Text("LC_033"), GameKit.Find<Text>("lbl_Notice").text);
+            GameKit.Click("hottimeCtrl");
+            Assert.Contains(string.Format(Text("LC_037"), 5), GameKit.Find<Text>("lbl_tooltip02").text);
+
+            GameKit.Until(() => GameKit.Find<HottimeOutgameController>("hottimeCtrl") == null);
+            Assert.Equal(Text("LC_034"), GameKit.Find<Text>("lbl_Notice").text);
+        }
+    }
+
+    [Fact]
+    public void G25_SettingsChangeSoundInvitationsLanguageAndFrameRateAndMailCustomerService()
+    {
+        using (GameKit game = new GameKit())
+        {
+            game.ToLobby("1001");
+            GameKit.Click("btn_Setting");
+            EngineHost.RunFrames(1);
+            Assert.Equal("1001", GameKit.Find<Text>("lbl_uId").text);
+
+            GameKit.Click("btn_bgmOff");
+            Assert.False(SoundPlayer.instance.IsPlayingBGM());
+            GameKit.Click("btn_bgmOn");
+            Assert.True(SoundPlayer.instance.IsPlayingBGM());
+            GameKit.Click("btn_efsOff");
+            Assert.Equal(0f, SoundPlayer.instance.volumeEFS);
+
+            GameKit.Click("btn_inviteBlockOn");
+            Assert.Equal("True", PlayerPrefs.GetString("RefuseRoomInvitationSetting", ""));
+
+            string notice = Text("LC_033");
+            GameKit.Click("btn_language");
+            Assert.Equal("English", GameKit.Find<Text>("languageSelectionText").text);
+            Assert.NotEqual(notice, Text("LC_033"));
+
+            GameKit.Click("btn_fpsLow");
+            Assert.Equal(30, Application.targetFrameRate);
+
+            GameKit.Click("btn_cs");
+            GameKit.Click("btn_csOk");
+            Assert.StartsWith("mailto:cs@helpdesk.example?subject=[BRIBEVEL Capsa Susun] C1001", EngineHost.OpenedUrls.Last());
+
+            // A guest (the test ID) has nothing to log out of: the login is offered.
+            GameKit.Click("btn_Login");
+            Assert.NotNull(GameKit.Find<LoginController>("PopupLogin"));
+        }
+    }
+
+    [Fact]
+    public void G25_LoggingOutRestartsToTheTitle()
+    {
+        using (GameKit game = new GameKit())
+        {
+            game.ToLobby("1001");
+            // A Google member, as the Google sign-in (Android only) makes one.
+            ServerConnectMgr.Instance.UserGameInfo.memberType = (int)KLP.MembershipType.kMemberShipTypeGoogle;
+            GameKit.Click("btn_Setting");
+            EngineHost.RunFrames(1);
+            GameKit.Click("btn_logout");
+            GameKit.Click("btn_confirmOk");
+            GameKit.Until(() => GameKit.Scene == "TitleScene" && GameKit.Find<Button>("btn_svSelect") != null);
+        }
+    }
+
+    [Fact]
+    public void G26_NewsAndTheMenusBannersAndAnEventPopUpNotShownAgain()
+    {
+        using (GameKit game = new GameKit())
+        {
+            game.ToLobby("1001");
+            GameKit.Until(() => GameKit.Find<Transform>("Trans_BannerParent") != null && GameKit.Find<Transform>("Trans_BannerParent").childCount == 2);
+
+            // The first banner links to the news, shown in the web view.
+            GameKit.Click("btn_News");
+            Assert.Equal(game.Server.HttpBase + "/news", WebviewHelper.Instance.Url);
+            Assert.Equal("Web Loading...", GameKit.Find<Text>("lbl_loadWebView").text);
+            GameKit.Click("btn_Close");
+            Assert.Null(WebviewHelper.Instance.Url);
+
+            // The banners turn; the second links to event pop-up 1.
+            EngineHost.Advance(0.5f);
+            GameKit.Click("btn_News");
+            GameKit.Until(() => GameKit.Find<Image>("img_event") != null);
+            Toggle noView = GameKit.Find<Toggle>("tog_noView");
+            noView.isOn = true;
+            GameKit.Find<EventPopupController>("Root_EventPopup").ToggleClicked(noView);
+            Assert.Null(GameKit.Find<EventPopupController>("Root_EventPopup"));
+            Assert.Contains(1, TableDataMgr.Instance.Data_EventPopupNoViewList);
+        }
+    }
+
+    [Fact]
+    public void G26_AnEventPopUpAfterTheAttendanceLinksToItsPanel()
+    {
+        using (GameKit game = new GameKit())
+        {
+            game.ToLobby("1001");
+            AfterAttendance(1);
+            GameKit.Until(() => GameKit.Find<Image>("img_event") != null);
+            Assert.Equal(1, GameKit.Find<Image>("img_event").sprite.texture.width);
+            GameKit.Click("img_event");
+            Assert.Null(GameKit.Find<EventPopupController>("Root_EventPopup"));
+            Assert.NotNull(GameKit.Find<SettingsController>("Root_Settings_New"));
+        }
+    }
+
+    [Fact]
+    public void G26_NoticesFromTheTitleDataAndPushesAndMaintenanceRestarts()
+    {
+        using (GameKit game = new GameKit())
+        {
+            lock (game.Server.SyncRoot) game.Server.UserFor(2001, 1);
+            game.ToLobby("1001");
+            GameKit.Until(() => GameKit.Find<Text>("lbl_Notice") != null && GameKit.Find<Text>("lbl_Notice").text == "Welcome to the stand-in server.");
+
+            game.Server.Announce(new Announcement
+            {
+                Seq = 2, Platform = 1, Status = 1, StartDate = "2020-01-01 00:00:00", EndDate = "2099-12-31 23:59:59", DisplayLoc = 3, Description = "Restart at midnight."
+            });
+            GameKit.Until(() => GameKit.Find<Text>("lbl_Notice").text == "Restart at midnight.");
+
+            game.Server.BroadcastSpecialHand(2001, 12, 5000000);
+            GameKit.Until(() => GameKit.Find<Transform>("Pan_SpecialBroadCast") != null);
+            Assert.True(GameKit.Find<Image>("img_specialhand1").enabled);
+
+            // Maintenance: everyone is told and sent back to the title.
+            game.Server.Announce(new Announcement
+            {
+                Seq = 3, Platform = 1, Status = 4, StartDate = "2020-01-01 00:00:00", EndDate = "2099-12-31 23:59:59", DisplayLoc = 3, Description = "Maintenance"
+            });
+            GameKit.Until(() => GameKit.Find<Text>("lbl_Alert") != null);
+            Assert.Equal(Text("LA_023"), GameKit.Find<Text>("lbl_Alert").text);
+            GameKit.Click("btn_alertOk");
+            GameKit.Until(() => GameKit.Scene == "TitleScene" && GameKit.Find<Button>("btn_svSelect") != null);
+        }
+    }
+
+    [Fact]
+    public void G27_TheTutorialTurnsItsPagesAndTabs()
+    {
+        using (GameKit game = new GameKit())
+        {
+            game.ToLobby("1001");
+            GameKit.Click("btn_Setting");
+            EngineHost.RunFrames(1);
+            GameKit.Click("btn_tutorial");
+            EngineHost.RunFrames(1);
+            Assert.Null(GameKit.Find<SettingsController>("Root_Settings_New"));
+            Assert.Equal("X13", GameKit.Find<Text>("lbl_RateDragon").text);
+            Assert.Equal("X20", GameKit.Find<Text>("lbl_RateRoyalFlush_M").text);
+
+            GameKit.Click("btn_right");
+            EngineHost.Advance(0.5f);
+            Assert.NotNull(GameKit.Find<Transform>("page2"));
+            Assert.Null(GameKit.Find<Transform>("page1"));
+            Assert.NotNull(GameKit.Find<Button>("btn_left"));
+
+            Toggle lastTab = GameKit.Find<Toggle>("tab5");
+            GameKit.Find<GuideController>("Root_Guide").ToggleClick(lastTab);
+            EngineHost.Advance(0.5f);
+            Assert.NotNull(GameKit.Find<Transform>("page9"));
+            Assert.True(lastTab.isOn);
+            Assert.Null(GameKit.Find<Button>("btn_right"));
+
+            GameKit.Click("btn_guideClose");
+            Assert.Null(GameKit.Find<GuideController>("Root_Guide"));
+        }
+    }
 }
