@@ -51,9 +51,9 @@ public class ScrollSpinnerUtil : MonoBehaviour, IEndDragHandler, IDragHandler
         {
             for (int i = targetContentTrans.childCount - 1; i >= 0; i--)
             {
-                // Destroy runs at the end of the frame, so child indices still include these items
-                // until then.
-                Destroy(targetContentTrans.GetChild(i).gameObject);
+                // DestroyImmediate, so the child indices SetItemSelected takes count only the items
+                // added after this.
+                DestroyImmediate(targetContentTrans.GetChild(i).gameObject);
             }
         }
     }

@@ -4,7 +4,8 @@
 // Request_key and carrying values taken from the request and from its own small state (logged-in
 // users, rooms, friend lists). Backend answers come wrapped in the gateway's ForwardMessage.
 // The other parts of the class: World.cs (users and tables), Web.cs (the web pages behind
-// ReqBribevelBusinessContents), Pages.*.cs (the pages), Http.cs (the config file and images).
+// ReqBribevelBusinessContents), Pages.*.cs (the pages), Http.cs (the config file and images),
+// Rooms.cs (rooms: numbers, options, joining and search).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -274,48 +275,14 @@ namespace GameServer
                     Send(session, ToClient.MessageType.kAnsLogout, new ToClient.AnsLogout { Request_key = m.Request_key, Result = Ok() });
                     break;
                 case Gw.ReqCreateAndJoinRoom m:
-                {
-                    Room room = CreateRoom(m.Category_id);
-                    JoinRoom(session, room);
-                    Send(session, ToClient.MessageType.kAnsCreateAndJoinRoom, new ToClient.AnsCreateAndJoinRoom
-                    { Request_key = m.Request_key, Category_id = room.CategoryId, Result = Ok(), Room_id = room.Id, Contents_error_code = 0 });
+                    CreateAndJoin(session, m);
                     break;
-                }
                 case Gw.ReqJoinRoom m:
-                {
-                    Room room;
-                    var answer = new ToClient.AnsJoinRoom { Request_key = m.Request_key, Room_id = m.Room_id, Contents_error_code = 0 };
-                    if (rooms.TryGetValue(m.Room_id, out room))
-                    {
-                        JoinRoom(session, room);
-                        answer.Category_id = room.CategoryId;
-                        answer.Result = Ok();
-                    }
-                    else
-                    {
-                        answer.Result = new error.Error { Error_code = error.ErrorCode.kNotExist, Error_string = "no room " + m.Room_id };
-                    }
-                    Send(session, ToClient.MessageType.kAnsJoinRoom, answer);
+                    Join(session, m);
                     break;
-                }
                 case Gw.ReqRandomJoinRoom m:
-                {
-                    Room room = rooms.Values.FirstOrDefault(r => r.CategoryId == m.Category_id && r.Members.Count < 4);
-                    var answer = new ToClient.AnsRandomJoinRoom { Request_key = m.Request_key, Category_id = m.Category_id, Contents_error_code = 0 };
-                    if (room == null && m.Auto_create) room = CreateRoom(m.Category_id);
-                    if (room != null)
-                    {
-                        JoinRoom(session, room);
-                        answer.Room_id = room.Id;
-                        answer.Result = Ok();
-                    }
-                    else
-                    {
-                        answer.Result = new error.Error { Error_code = error.ErrorCode.kNotExist, Error_string = "no room in category " + m.Category_id };
-                    }
-                    Send(session, ToClient.MessageType.kAnsRandomJoinRoom, answer);
+                    RandomJoin(session, m);
                     break;
-                }
                 case Gw.ReqLeaveRoom m:
                     LeaveRoom(session);
                     Send(session, ToClient.MessageType.kAnsLeaveRoom, new ToClient.AnsLeaveRoom { Request_key = m.Request_key, Result = Ok() });
@@ -337,11 +304,7 @@ namespace GameServer
                     });
                     break;
                 case client_to_lobby.ReqSearchRoom m:
-                    Send(session, lobby_to_client.MessageType.kAnsSearchRoom, new lobby_to_client.AnsSearchRoom
-                    {
-                        Request_key = m.Request_key, Result = Ok(),
-                        Room_infos = rooms.Values.Where(r => r.CategoryId == m.Category_id).Take(m.Max_room_count).Select(Info).ToList()
-                    });
+                    Search(session, m);
                     break;
                 case client_to_lobby.ReqRoomInfoList m:
                     Send(session, lobby_to_client.MessageType.kAnsRoomInfoList, new lobby_to_client.AnsRoomInfoList
