@@ -18,9 +18,7 @@ namespace GameServer
 {
     public partial class StandInServer
     {
-        public partial class Session { }
-
-        public partial class Room
+        partial class Room
         {
             /// <summary>0 for a quick-join room.</summary>
             public int Number;
@@ -31,10 +29,15 @@ namespace GameServer
 
         int nextRoomNumber = 10001;
 
-        /// <summary>The room the user with this GSN is seated in; null for none.</summary>
-        public Room RoomOf(long gsn)
+        /// <summary>The room the user with this GSN is seated in, with the GSNs seated there; null for none.</summary>
+        public (long Id, int Number, int CategoryId, int MaxUser, bool Private, bool Mission, long[] Seated)? RoomOf(long gsn)
         {
-            return sessions.Where(s => s.LoggedIn && s.Gsn == gsn).Select(s => s.Room).FirstOrDefault(r => r != null);
+            lock (sync)
+            {
+                Room room = sessions.Where(s => s.LoggedIn && s.Gsn == gsn).Select(s => s.Room).FirstOrDefault(r => r != null);
+                if (room == null) return null;
+                return (room.Id, room.Number, room.CategoryId, room.MaxUser, room.Private, room.Mission, room.Members.Select(s => s.Gsn).ToArray());
+            }
         }
 
         /// <summary>A value of the RoomOption ("susun\0__" and a JSON object); otherwise when it has none.</summary>

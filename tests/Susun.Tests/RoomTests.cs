@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using GameServer;
 using KLP;
 using MiniJSON;
 using Susun.Tests;
@@ -39,7 +38,7 @@ public class RoomTests
 
     static long RoomIdOf(GameKit game, long gsn)
     {
-        lock (game.Server.SyncRoot) return game.Server.RoomOf(gsn).Id;
+        return game.Server.RoomOf(gsn).Value.Id;
     }
 
     [Fact]
@@ -56,14 +55,11 @@ public class RoomTests
             KlpTestKit.WaitMessage<AnsRandomJoinRoom>(other);
             Card(1).GetComponent<Button>().onClick.Invoke();
             GameKit.Until(() => GameKit.Scene == "SusunGame");
-            lock (game.Server.SyncRoot)
-            {
-                StandInServer.Room room = game.Server.RoomOf(1001);
-                Assert.Equal(new long[] { 2002, 1001 }, room.Members.Select(s => s.Gsn));
-                Assert.Equal(1, room.CategoryId);
-                Assert.Equal(0, room.Number);
-                Assert.Equal(room.Id, ServerConnectMgr.Instance.curRoomNumber);
-            }
+            var room = game.Server.RoomOf(1001).Value;
+            Assert.Equal(new long[] { 2002, 1001 }, room.Seated);
+            Assert.Equal(1, room.CategoryId);
+            Assert.Equal(0, room.Number);
+            Assert.Equal(room.Id, ServerConnectMgr.Instance.curRoomNumber);
             other.Close(false);
         }
     }
@@ -117,16 +113,13 @@ public class RoomTests
             GameKit.Find<Toggle>("toggle_misi").isOn = true;
             GameKit.Click("btn_Create");
             GameKit.Until(() => GameKit.Scene == "SusunGame");
-            lock (game.Server.SyncRoot)
-            {
-                StandInServer.Room room = game.Server.RoomOf(1001);
-                Assert.Equal(3, room.CategoryId);
-                Assert.Equal(2, room.MaxUser);
-                Assert.False(room.Private);
-                Assert.True(room.Mission);
-                Assert.True(room.Number > 0);
-                Assert.Equal(room.Id, ServerConnectMgr.Instance.curRoomNumber);
-            }
+            var room = game.Server.RoomOf(1001).Value;
+            Assert.Equal(3, room.CategoryId);
+            Assert.Equal(2, room.MaxUser);
+            Assert.False(room.Private);
+            Assert.True(room.Mission);
+            Assert.True(room.Number > 0);
+            Assert.Equal(room.Id, ServerConnectMgr.Instance.curRoomNumber);
         }
     }
 
@@ -141,8 +134,7 @@ public class RoomTests
             IKLPClient guest = KlpTestKit.Login(game.Server, "3003");
             guest.Send(new ReqJoinRoom { RoomID = RoomIdOf(game, 2002) });
             KlpTestKit.WaitMessage<AnsJoinRoom>(guest);
-            int number;
-            lock (game.Server.SyncRoot) number = game.Server.RoomOf(2002).Number;
+            int number = game.Server.RoomOf(2002).Value.Number;
 
             game.ToLobby("1001");
             SignedIn();
