@@ -920,6 +920,9 @@ public class ServerConnectMgr : MonoBehaviour
 	#region ServerAccess
 	public void InitServerMgr()
 	{
+		// A restart keeps this manager: the last run's client is closed and its state cleared.
+		if (klpClient != null) klpClient.Close(false);
+		_isConnectServer = _isLoginServer = false;
 		klpClient = KLPClient.CreateClient();
 		IOptUnity optUnity = OptUnity.InitOptUnity(klpClient);
 	}

@@ -337,12 +337,13 @@ public class TitleController : MonoBehaviour
 
 		ServerConnectMgr.Instance.StartSdk_DepenanceGooglePS ();
 
+		ServerConnectMgr.Instance.DefaultAvatarList.Clear ();
 		for (int i = 0; i < sprite_AvatarList.Count; i++)
 		{
 			ServerConnectMgr.Instance.DefaultAvatarList.Add (sprite_AvatarList [i]);
 		}
 
-        ServerConnectMgr.Instance.UserAvatarDic.Add ("Default", sprite_BBMDefault);
+        ServerConnectMgr.Instance.UserAvatarDic ["Default"] = sprite_BBMDefault;
 
         Application.targetFrameRate = 60; 
         SoundPlayer.instance.volumeBGM = PlayerPrefs.GetFloat ("BGMVolumeSetting", 1f);
@@ -1119,6 +1120,7 @@ public class TitleController : MonoBehaviour
 	{
 		List<object> getData = _reponseData ["data"] as List<object>;
 
+		ServerConnectMgr.Instance.List_MyBribevelFrirendsGSN.Clear ();
 		for (int i = 0, max = getData.Count; i < max; i++)
 		{
 			ServerConnectMgr.Instance.List_MyBribevelFrirendsGSN.Add (getData [i].ToString ());
