@@ -21,7 +21,7 @@
 //                                                   (OnApplicationPause)
 //   void EngineHost.PressKey(KeyCode key)           Input.GetKeyDown(key) is true during the next frame
 //   void EngineHost.Reset()                         destroys every object, DontDestroyOnLoad ones too, and
-//                                                   forgets a quit or scene load asked for; the next run
+//                                                   forgets the scene, a quit or scene load asked for; the next run
 //                                                   reads SUSUN_DATA and its PlayerPrefs again
 //   bool EngineHost.QuitRequested                   Application.Quit was called
 //   IReadOnlyList<string> EngineHost.OpenedUrls     what Application.OpenURL was given
@@ -103,6 +103,7 @@ namespace UnityEngine
                 if (go._transform._parent == null) Engine.DestroyNow(go);
             Engine.toDestroy.Clear();
             Engine.pendingScene = null;
+            Engine.activeScene = "";
             Engine.quitting = false;
             Application.Forget();
         }

@@ -27,7 +27,7 @@ public sealed class GameKit : IDisposable
         EngineHost.Reset();
         Application.logMessageReceived += Logged;
         Program.Start();
-        Advance(() => Scene == "TitleScene", 10f);
+        Advance(() => Scene == "TitleScene" && Find<Button>("btn_svSelect") != null, 10f);
     }
 
     public static string Scene { get { return SceneManager.GetActiveScene().name; } }
@@ -91,6 +91,6 @@ public sealed class GameKit : IDisposable
         EngineHost.Reset();
         Server.Stop();
         try { Directory.Delete(data, true); } catch (IOException) { }
-        Assert.Empty(exceptions);
+        Assert.True(exceptions.Count == 0, string.Join("\n", exceptions));
     }
 }

@@ -70,12 +70,69 @@ public class TitleTests
             KlpTestKit.Login(game.Server, "1001").Close(false);
             lock (game.Server.SyncRoot) game.Server.Users[1001].Friends.Add(2002);
             game.ToLobby("1001");
+            // The menu's banner downloads first: its answer is not awaited by a restart.
+            GameKit.Until(() => GameKit.Find<Image>("Obj_bannerPrefab(Clone)") != null);
             UiRootMgr.Instance.RestartGame();
             GameKit.Advance(() => GameKit.Scene == "RestartScene", 1f);
             GameKit.Until(() => GameKit.Scene == "TitleScene" && GameKit.Find<Button>("btn_svSelect") != null);
             game.ToLobby("1001");
             Assert.Equal(10, ServerConnectMgr.Instance.DefaultAvatarList.Count);
             Assert.Equal(new[] { "2002" }, ServerConnectMgr.Instance.List_MyBribevelFrirendsGSN);
+        }
+    }
+
+    static string Localized(string key) { return TableDataMgr.Instance.GetLocalizedTextFromKey(key); }
+
+    [Fact]
+    public void G2_MaintenanceShowsItsPanelAndANoticeWaitsForOk()
+    {
+        using (GameKit game = new GameKit(new ServerOptions { Inspect = true, InspectNotice = "Server work" }))
+        {
+            GameKit.Click("btn_svSelect");
+            GameKit.Until(() => GameKit.Find<Text>("lbl_inspectReason") != null);
+            Assert.Equal("Server work", GameKit.Find<Text>("lbl_inspectReason").text);
+            // A desktop player is a super-pass user: the panel goes after a second and the login comes.
+            GameKit.Advance(() => GameKit.Find<Text>("lbl_inspectReason") == null, 2f);
+            Assert.NotNull(GameKit.Find<InputField>("ipl_testGsn"));
+        }
+        using (GameKit game = new GameKit(new ServerOptions { Notice = "Hello" }))
+        {
+            GameKit.Click("btn_svSelect");
+            GameKit.Until(() => GameKit.Find<Text>("lbl_Alert") != null);
+            Assert.Equal("Hello", GameKit.Find<Text>("lbl_Alert").text);
+            Assert.Null(GameKit.Find<InputField>("ipl_testGsn"));
+            GameKit.Click("btn_alertOk");
+            Assert.NotNull(GameKit.Find<InputField>("ipl_testGsn"));
+        }
+    }
+
+    [Fact]
+    public void G2_AnOlderAppMustUpdateFromTheInstallUrl()
+    {
+        using (GameKit game = new GameKit(new ServerOptions { MinVer = "2.0.3" }))
+        {
+            GameKit.Click("btn_svSelect");
+            GameKit.Until(() => GameKit.Find<Text>("lbl_Alert") != null);
+            Assert.Equal(Localized("LB_018"), GameKit.Find<Text>("lbl_Alert").text);
+            GameKit.Click("btn_alertOk");
+            Assert.Equal(ServerConnectMgr.Instance.ConfigData.url_install, EngineHost.OpenedUrls[EngineHost.OpenedUrls.Count - 1]);
+            Assert.Null(GameKit.Find<InputField>("ipl_testGsn"));
+        }
+    }
+
+    [Fact]
+    public void G2_InviteTestIdsAreRefusedAndAnEmptyIdDoesNothing()
+    {
+        using (GameKit game = new GameKit())
+        {
+            game.Login("");
+            EngineHost.RunFrames(5);
+            Assert.False(ServerConnectMgr.Instance.isConnectServer);
+            GameKit.Type("ipl_testGsn", "551");
+            GameKit.Click("btn_TestLogin");
+            Assert.Equal("550 ~ 661 is Invite Test ID!!", GameKit.Find<Text>("lbl_Alert").text);
+            EngineHost.RunFrames(5);
+            Assert.False(ServerConnectMgr.Instance.isConnectServer);
         }
     }
 }
