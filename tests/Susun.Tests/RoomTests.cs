@@ -204,7 +204,7 @@ public class RoomTests
     }
 
     [Fact]
-    public void G11_NoInvitationShowsWhenTheSettingsRefuseOrTheChipsAreOutOfRange()
+    public void G11_NoInvitationShowsWhenRefusedOrOutOfRangeAndAGoneRoomIsNotJoined()
     {
         using (GameKit game = new GameKit())
         {
@@ -221,6 +221,12 @@ public class RoomTests
             Forward(host, new Dictionary<string, object> { { "rq", "msg" }, { "msg", "b" } });
             GameKit.Until(() => GameKit.Find<Text>("lbl_Toast").text == "From User 2002 : b");
             Assert.Null(GameKit.Find<InGameInviteMgr>("Pan_InGameInvite"));
+
+            Forward(host, Invitation(999, 1000));
+            GameKit.Until(() => GameKit.Find<InGameInviteMgr>("Pan_InGameInvite") != null);
+            GameKit.Click("btn_OK");
+            GameKit.Until(() => GameKit.Find<Text>("lbl_Alert")?.text == TableDataMgr.Instance.GetLocalizedTextFromKey("LC_008"));
+            Assert.Equal("NewOutGame", GameKit.Scene);
             host.Close(false);
         }
     }
