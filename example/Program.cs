@@ -1,23 +1,32 @@
 // The start: it plays the engine's part and no more. It places scene 0 (a GameObject with LogoMgr),
 // has each later scene placed from its plain scene file in Scenes/ when SceneManager loads it, then
 // runs the engine stand-in's frame loop until the application quits, or for the seconds given.
+// Nothing is drawn; input is a line on the console: a button's name presses it, "field=text" types
+// into an input field (e.g. "btn_svSelect", "ipl_testGsn=1001", "btn_TestLogin").
 // Usage: dotnet run --project example [-- SECONDS]
 using System;
+using System.Collections.Concurrent;
 using System.IO;
+using System.Linq;
+using System.Threading;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 
 public static class Program
 {
     static int Main(string[] args)
     {
         float seconds = args.Length > 0 ? float.Parse(args[0]) : float.PositiveInfinity;
+        ConcurrentQueue<string> lines = new ConcurrentQueue<string>();
+        new Thread(() => { for (string line; (line = Console.ReadLine()) != null;) lines.Enqueue(line.Trim()); }) { IsBackground = true }.Start();
         Start();
         string scene = null;
         EngineHost.RunUntil(() =>
         {
             string now = SceneManager.GetActiveScene().name;
             if (now != scene) Console.WriteLine("scene: " + (scene = now));
+            if (lines.TryDequeue(out string line)) Input(line);
             return false;
         }, seconds);
         return 0;
@@ -28,5 +37,20 @@ public static class Program
     {
         EngineHost.UseScenes(Path.Combine(AppContext.BaseDirectory, "Scenes"));
         EngineHost.Place("LogoMgr", typeof(LogoMgr));
+    }
+
+    static void Input(string line)
+    {
+        string[] parts = line.Split('=', 2);
+        if (parts.Length == 2)
+        {
+            InputField field = UnityEngine.Object.FindObjectsOfType<InputField>().FirstOrDefault(f => f.name == parts[0]);
+            if (field != null) field.text = parts[1];
+            else Console.WriteLine("no input field " + parts[0]);
+            return;
+        }
+        Button button = UnityEngine.Object.FindObjectsOfType<Button>().FirstOrDefault(b => b.name == line);
+        if (button != null) button.onClick.Invoke();
+        else Console.WriteLine("no button " + line);
     }
 }
