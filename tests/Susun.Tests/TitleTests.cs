@@ -24,6 +24,21 @@ public class TitleTests
     }
 
     [Fact]
+    public void G2_DevModeConnectsToATypedAddress()
+    {
+        using (GameKit game = new GameKit(new ServerOptions { Mode = "dev" }))
+        {
+            game.Login("1001");
+            GameKit.Until(() => GameKit.Find<Button>("btn_testServer") != null);
+            GameKit.Find<Dropdown>("dpd_testServer").value = 1;
+            GameKit.Type("ipl_serverIp", "127.0.0.1");
+            GameKit.Click("btn_testServer");
+            GameKit.Until(() => GameKit.Scene == "NewOutGame");
+            Assert.Equal("127.0.0.1", PlayerPrefs.GetString("DebugCustomIp"));
+        }
+    }
+
+    [Fact]
     public void G3_LobbyShowsTheUserAndTheChannelsOpenByChips()
     {
         using (GameKit game = new GameKit())
