@@ -21,9 +21,8 @@
 //                                                   (OnApplicationPause)
 //   void EngineHost.PressKey(KeyCode key)           Input.GetKeyDown(key) is true during the next frame
 //   void EngineHost.Reset()                         destroys every object, DontDestroyOnLoad ones too, and
-//                                                   forgets the active scene and a quit or scene load
-//                                                   asked for; the next run reads SUSUN_DATA and its
-//                                                   PlayerPrefs again
+//                                                   forgets the scene, a quit or scene load asked for; the next run
+//                                                   reads SUSUN_DATA and its PlayerPrefs again
 //   bool EngineHost.QuitRequested                   Application.Quit was called
 //   IReadOnlyList<string> EngineHost.OpenedUrls     what Application.OpenURL was given
 using System;
