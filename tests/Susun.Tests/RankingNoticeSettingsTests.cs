@@ -30,6 +30,14 @@ public class RankingNoticeSettingsTests
 
     static string Text(string key) { return TableDataMgr.Instance.GetLocalizedTextFromKey(key); }
 
+    // Event pop-up 1, which the menu's second banner links to; its image links to the settings.
+    static void AddEventPopUp(GameKit game)
+    {
+        lock (game.Server.SyncRoot)
+            game.Server.Data.EventPopups.Add(new EventPopup
+            { Seq = 1, Img = "event_1", LinkType = 1, LinkUrl = "5", StartDate = "2020-01-01 00:00:00", EndDate = "2099-12-31 23:59:59" });
+    }
+
     [Fact]
     public void G20_TheRankingBoardShowsTheTotalAndEachChannel()
     {
@@ -40,15 +48,16 @@ public class RankingNoticeSettingsTests
                 game.Server.UserFor(2001, 1).RankMoney[1] = 70000;
                 game.Server.UserFor(2002, 1).RankMoney[1] = 50000;
                 game.Server.UserFor(2002, 1).RankMoney[2] = 900000;
+                game.Server.TopRanker = new Ranker { Gsn = 2002, Channel = 2, Money = 800000 };
             }
             game.ToLobby("1001");
             UnityEngine.Object.FindObjectOfType<ChannelPlayWithFriendItem>().OnEventRankingTouch();
             GameKit.Until(() => GameKit.Find<RankingboardItem>("rank2") != null);
-            // The total: each player's best channel; the last winner is the data file's top ranker.
+            // The total: each player's best channel, under the last ranking's winner.
             Assert.Equal("Player2002", Label("rank1", "nickname1"));
             Assert.Equal("CH.2", Label("rank1", "channel"));
             Assert.Equal("Player2001", Label("rank2", "nickname1"));
-            Assert.Equal("Ace", Label("winnerRanker", "nickname1"));
+            Assert.Equal("Player2002", Label("winnerRanker", "nickname1"));
 
             GameKit.Click("btn_tabCh1");
             GameKit.Until(() => GameKit.Find<RankingboardItem>("rank2") != null && Label("rank2", "nickname0") == "Player2002");
@@ -68,7 +77,7 @@ public class RankingNoticeSettingsTests
         {
             lock (game.Server.SyncRoot)
             {
-                game.Server.Data.EventPopups.Clear();
+                game.Server.Data.TopRanker = new TopRankerEntry { Gsn = 900001, Nickname = "Ace", ProfileUrl = "3", Channel = 5, Money = 12000000 };
                 game.Server.UserFor(2001, 1).RankMoney[3] = 70000;
             }
             game.ToLobby("1001");
@@ -115,11 +124,7 @@ public class RankingNoticeSettingsTests
         using (GameKit game = new GameKit())
         {
             lock (game.Server.SyncRoot)
-            {
-                game.Server.Data.EventPopups.Clear();
-                game.Server.Data.TopRanker = null;
                 game.Server.UserFor(1001, 1).KingsOrder = new KingsOrder { State = -1, CurrentStep = 31, EndDate = DateTime.Now.AddMinutes(-1) };
-            }
             game.ToLobby("1001");
             AfterAttendance(1);
             EngineHost.RunFrames(1);
@@ -145,7 +150,6 @@ public class RankingNoticeSettingsTests
     {
         using (GameKit game = new GameKit())
         {
-            lock (game.Server.SyncRoot) game.Server.Data.EventPopups.Clear();
             game.ToLobby("1001");
             AfterAttendance(3);
             GameKit.Click("btn_reviewOk");
@@ -239,6 +243,7 @@ public class RankingNoticeSettingsTests
     {
         using (GameKit game = new GameKit())
         {
+            AddEventPopUp(game);
             game.ToLobby("1001");
             GameKit.Until(() => GameKit.Find<Transform>("Trans_BannerParent") != null && GameKit.Find<Transform>("Trans_BannerParent").childCount == 2);
 
@@ -266,6 +271,7 @@ public class RankingNoticeSettingsTests
     {
         using (GameKit game = new GameKit())
         {
+            AddEventPopUp(game);
             game.ToLobby("1001");
             AfterAttendance(1);
             GameKit.Until(() => GameKit.Find<Image>("img_event") != null);
