@@ -51,7 +51,7 @@ public class RankingNoticeSettingsTests
                 game.Server.TopRanker = new Ranker { Gsn = 2002, Channel = 2, Money = 800000 };
             }
             game.ToLobby("1001");
-            UnityEngine.Object.FindObjectOfType<ChannelPlayWithFriendItem>().OnEventRankingTouch();
+            GameKit.Click("btn_ranking");
             GameKit.Until(() => GameKit.Find<RankingboardItem>("rank2") != null);
             // The total: each player's best channel, under the last ranking's winner.
             Assert.Equal("Player2002", Label("rank1", "nickname1"));
