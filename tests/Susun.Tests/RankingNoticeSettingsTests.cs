@@ -131,7 +131,7 @@ public class RankingNoticeSettingsTests
             Assert.NotNull(GameKit.Find<Transform>("FailedObj"));
             Assert.Equal("IDR " + AppUtilities.GetCommaNumber(10000), GameKit.Find<Text>("missionFailedTimeMoney").text);
 
-            // The billing stand-in answers unpaid.
+            // No billing on this player: the purchase fails unpaid.
             GameKit.Click("btn_freePass");
             Assert.Equal(Text("LD_017"), GameKit.Find<Text>("lbl_Alert").text);
             GameKit.Click("btn_alertOk");
