@@ -255,7 +255,7 @@ public class LuckyBonusController : RootPanUi {
 
         ServerConnectMgr.Instance.UserGameInfo.leftLuckyCount = int.Parse (data["leftCount"].ToString ());
 
-        int accChips = 0;
+        long accChips = 0;
         int accStars = 0;
         int accHearts = 0;
         string bonusRewardType = data["rewardType"].ToString ();
@@ -263,7 +263,7 @@ public class LuckyBonusController : RootPanUi {
 
         // These are server totals that replace the local balances; they are not added to them. An
         // unparsable total sets that balance to 0.
-        if(int.TryParse (data["accChips"].ToString (), out accChips) == false) accChips = 0;
+        if(long.TryParse (data["accChips"].ToString (), out accChips) == false) accChips = 0;
         if(int.TryParse (data["accStars"].ToString (), out accStars) == false) accStars = 0;
         if(int.TryParse (data["accHearts"].ToString (), out accHearts) == false) accHearts = 0;
         if(int.TryParse (data["rewardValue"].ToString (), out bonusValue) == false) bonusValue = 0;

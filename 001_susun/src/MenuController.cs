@@ -116,7 +116,7 @@ public class MenuController : RootPanUi
         // Waits one frame after requesting the lobby objects before any follow-up panel opens.
         yield return null;
 
-		if(ServerConnectMgr.Instance.LastScene == AppDefines.SceneType.Login)
+		if(ServerConnectMgr.Instance.LastScene == AppDefines.SceneType.Title)
 		{
 			yield return new WaitForSeconds(0.1f);
 			UiRootMgr.Instance.SetActiveRootPan("Root_AttendanceBonus", true);

@@ -84,15 +84,7 @@ namespace GameServer
             {
                 { "product", ProductTable(request.Text("productVer")) },
                 { "shop", ShopTable(request.Text("shopVer")) },
-                { "mail_count", new Dictionary<string, object>
-                    {
-                        { "untotal", user.Mail.Count(m => !m.Read) },
-                        { "ungift", user.Mail.Count(m => !m.Read && m.Kind == "gift") },
-                        { "unmsg", user.Mail.Count(m => !m.Read && m.Kind == "msg") },
-                        { "readMsg", user.Mail.Count(m => m.Read && m.Kind == "msg") },
-                        { "allMsg", Notices.Select(n => n.Id.ToString()).ToList() },
-                        { "unheart", user.Mail.Count(m => !m.Read && m.Kind == "heart") }
-                    } },
+                { "mail_count", MailCount(user) },
                 { "leftLuckyCnt", user.LeftLuckyCnt },
                 { "refill_info", new Dictionary<string, object> { { "leftCount", user.RefillLeft }, { "lastTime", DateOrNone(user.LastRefill) } } },
                 { "game_channel", Data.Channels.Select(c => SeatedIn(c.Seq)).ToList() },

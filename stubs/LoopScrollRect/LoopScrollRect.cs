@@ -1,7 +1,8 @@
 // Stand-in for LoopScrollRect (UnityEngine.UI), the third-party base of the project's
 // LoopHorizontalScrollRect and LoopVerticalScrollRect: a scroll list that keeps cells for items
 // [start, end) under its content and tells each cell its item with SendMessage("ScrollCellIndex", i).
-// Nothing is drawn, so the view holds every item: RefillCells and RefreshCells fill up to totalCount.
+// Nothing is drawn, so the view holds every item: RefillCells and RefreshCells fill up to totalCount,
+// and each frame gives cells to the items the list has grown by, as the engine's layout pass does.
 // Cells come from the cell pool on this object or below it: the component with GetObjectFromPool and
 // ReturnObjectToPool (the project's LoopScrollPool), called by name.
 using UnityEngine.EventSystems;
@@ -76,6 +77,8 @@ namespace UnityEngine.UI
             totalCount--;
             RefreshCells();
         }
+
+        void Update() { Fill(); }
 
         void Fill()
         {

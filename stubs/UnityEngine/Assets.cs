@@ -264,12 +264,17 @@ namespace UnityEngine
         public float speed { get; set; } = 1f;
     }
 
-    // Its clips are blank: a state asked for by name exists, and a play lasts no time.
+    // Its clips are blank: a state asked for by name exists, and a play lasts no time. The clip's
+    // animation events (clipEvents, wired in a scene or prefab file) are raised on the frame after a
+    // play, unless a state's speed of 0 holds the play; a disabled object stops its play. With
+    // playAutomatically the clip plays when the object is enabled.
     public class Animation : Behaviour
     {
+        static readonly List<Animation> playing = new List<Animation>();
+        public bool playAutomatically;
+        [SerializeField] Events.UnityEvent clipEvents = new Events.UnityEvent();
         readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
         double startedAt;
-        bool playing;
 
         public AnimationState this[string name]
         {
@@ -282,14 +287,29 @@ namespace UnityEngine
 
         public bool Play()
         {
-            playing = true;
             startedAt = Engine.time;
+            if (!playing.Contains(this)) playing.Add(this);
+            if (!Engine.frameHooks.Contains(Advance)) Engine.frameHooks.Add(Advance);
             return true;
         }
 
         public void Rewind() { startedAt = Engine.time; }
 
-        public bool isPlaying { get { return playing && Engine.time - startedAt <= 0; } }
+        public bool isPlaying { get { return playing.Contains(this); } }
+
+        static void Advance()
+        {
+            foreach (Animation a in playing.ToArray())
+            {
+                if (a.destroyed || !a.go.activeInHierarchy) playing.Remove(a);
+                else if (Engine.time > a.startedAt && a.states.Values.All(s => s.speed != 0))
+                {
+                    playing.Remove(a);
+                    a.clipEvents.Invoke();
+                }
+            }
+        }
+
     }
 
     public struct AnimatorTransitionInfo

@@ -122,13 +122,15 @@ namespace UnityEngine
             if (mb.m_Enabled && !mb.destroyed && mb.go.activeInHierarchy) Call(mb, "OnEnable");
         }
 
-        // Runs Awake/OnEnable or OnDisable down a hierarchy whose activeInHierarchy just changed.
+        // Runs Awake/OnEnable or OnDisable down a hierarchy whose activeInHierarchy just changed, and plays
+        // the Animations set to play automatically.
         // Deactivation stops the coroutines of its behaviours, as in the engine.
         internal static void Propagate(GameObject go, bool active)
         {
             foreach (Component c in go.components.ToArray())
             {
                 if (go.destroyed || go.activeInHierarchy != active) return;
+                if (active && c is Animation a && a.playAutomatically && a.m_Enabled) a.Play();
                 if (!(c is MonoBehaviour mb) || mb.destroyed) continue;
                 if (active) Activate(mb);
                 else
