@@ -13,6 +13,7 @@ public class ProfileMedalItem : MonoBehaviour
     [SerializeField] GameObject achievementObj;
 
     [HideInInspector] public bool isPopupEmblem;
+    bool isTodayShifted;
     
     /// <summary>
     /// Channels outside 0–9 fall back to sprite 0, so img_emblem needs at least 10 entries. The
@@ -52,9 +53,10 @@ public class ProfileMedalItem : MonoBehaviour
         {
             img_todayAchievement.enabled = _isGetToday;
             // Channel text longer than one character (10 and up, or negative) shifts the marker
-            // right by its y offset. The shift is added to the current position on each call.
-            if (_channel.ToString().Length > 1)
+            // right by its y offset, once for the medal.
+            if (_channel.ToString().Length > 1 && !isTodayShifted)
             {
+                isTodayShifted = true;
                 img_todayAchievement.rectTransform.anchoredPosition = new Vector2(img_todayAchievement.rectTransform.anchoredPosition.x + img_todayAchievement.rectTransform.anchoredPosition.y, img_todayAchievement.rectTransform.anchoredPosition.y);
             }
             lbl_channel.text = "CH." + _channel.ToString();

@@ -27,7 +27,8 @@ public sealed class GameKit : IDisposable
         EngineHost.Reset();
         Application.logMessageReceived += Logged;
         Program.Start();
-        Advance(() => Scene == "TitleScene", 10f);
+        // The title of this run: its server choice shown (a run before may have left the scene name).
+        Advance(() => Scene == "TitleScene" && Find<Button>("btn_svSelect") != null, 10f);
     }
 
     public static string Scene { get { return SceneManager.GetActiveScene().name; } }

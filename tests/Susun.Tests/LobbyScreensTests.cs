@@ -146,4 +146,172 @@ public class LobbyScreensTests
             Assert.Equal(Text("LG_005"), GameKit.Find<Text>("lbl_Toast").text);
         }
     }
+
+    // A menu button's panel, once the server has answered and the panel has started.
+    static T Open<T>(string button, string panel) where T : Component
+    {
+        GameKit.Click(button);
+        GameKit.Until(() => GameKit.Find<T>(panel) != null);
+        EngineHost.RunFrames(2);
+        return GameKit.Find<T>(panel);
+    }
+
+    // Clicks a tab until it shows (a tab ignores clicks while a list is asked for), then lets its
+    // change run out.
+    static T Tab<T>(string button, string shown) where T : Component
+    {
+        GameKit.Until(() => { GameKit.Click(button); return GameKit.Find<T>(shown) != null; });
+        EngineHost.Advance(0.3f);
+        return GameKit.Find<T>(shown);
+    }
+
+    [Fact]
+    public void G16_MailBoxTakesHeartsAndGiftsPageByPageReadsAndDeletesMessagesAndShowsNotices()
+    {
+        using (GameKit game = new GameKit())
+        {
+            User user = Settled(game, 1601);
+            IKLPClient other = KlpTestKit.Login(game.Server, "1602");
+            Web(other, "{\"pg\":\"new_money_friendsend\",\"receiver\":\"1601\"}");
+            Web(other, "{\"pg\":\"new_mail_send\",\"receiver\":[\"1601\"],\"msgContent\":\"Hello 1601\"}");
+            for (int i = 0; i < 11; i++) user.Mail.Add(new Mail { Id = 100 + i, Kind = "gift", Product = "C1000", Text = "Gift", Sent = DateTime.Now });
+            game.Server.Notices.Add(new Mail { Id = 1, Text = "Notice", Sent = DateTime.Now });
+            Lobby(game, 1601);
+
+            GameKit.Click("btn_Post");
+            GameKit.Until(() => GameKit.Find<Button>("btn_Accept") != null);
+            GameKit.Click("btn_Accept");
+            GameKit.Until(() => GameKit.Find<Button>("btn_SendBack") != null);
+            Assert.Equal(11, Me.hearts);
+            GameKit.Click("btn_SendBack");
+            GameKit.Until(() => GameKit.Find<Text>("lbl_emptyMailText")?.text == Text("LH_014"));
+            lock (game.Server.SyncRoot) Assert.Contains(game.Server.Users[1602].Mail, m => m.Kind == "heart" && m.FromGsn == 1601);
+
+            LoopScrollRect gifts = Tab<LoopScrollRect>("btn_tabGift", "scroll_giftMail");
+            GameKit.Until(() => gifts.content.childCount == 10);
+            GameKit.Find<PostController>("Root_Post").EndScroll_GiftMail();
+            GameKit.Until(() => gifts.content.childCount == 11);
+            GameKit.Click("btn_getGift");
+            GameKit.Until(() => Me.chips == 51000 && gifts.content.childCount == 10);
+
+            LoopScrollRect messages = Tab<LoopScrollRect>("btn_tabMsg", "scroll_msgMail");
+            GameKit.Until(() => messages.content.childCount == 2);
+            ScrollItem_MailMsg notice = messages.content.GetChild(0).GetComponent<ScrollItem_MailMsg>();
+            Assert.Equal("Notice", Label(notice, "description"));
+            Press(notice, "btn_read");
+            Assert.Contains("a1", TableDataMgr.Instance.Data_PostReadNoticeList);
+            GameKit.Click("Btn_close");
+            Press(messages.content.GetChild(1), "btn_read");
+            GameKit.Until(() => ServerConnectMgr.Instance.UserPostCount.msgCount == 1);
+            Assert.Equal("Hello 1601", Label(GameKit.Find<PostMsgRecivePopup>("Pan_msgRecive"), "lbl_contencts"));
+            lock (game.Server.SyncRoot) Assert.True(user.Mail.Single(m => m.Kind == "msg").Read);
+            GameKit.Click("btn_delete");
+            GameKit.Until(() => messages.content.childCount == 1);
+            lock (game.Server.SyncRoot) Assert.DoesNotContain(user.Mail, m => m.Kind == "msg");
+            other.Close(true);
+        }
+    }
+
+    [Fact]
+    public void G17_MessageGoesToAChosenPlayerOnlyWithARecipientAndTextAndLeavesTheSentBox()
+    {
+        using (GameKit game = new GameKit())
+        {
+            User user = Settled(game, 1701);
+            IKLPClient other = KlpTestKit.Login(game.Server, "1702");
+            Lobby(game, 1701);
+            Open<PostController>("btn_Post", "Root_Post");
+            Tab<Button>("btn_tabMsg", "btn_write");
+            GameKit.Click("btn_write");
+            Assert.Null(GameKit.Find<Button>("btn_EnableSendMsg"));
+            GameKit.Click("btn_userSelect");
+            Tab<scrollItem_msgUserSelect>("btn_choicePlayers", "cell_player").GetComponent<Button>().onClick.Invoke();
+            GameKit.Click("Btn_select_on");
+            Assert.Null(GameKit.Find<Button>("btn_EnableSendMsg"));
+            GameKit.Click("btn_msgText");
+            GameKit.Type("lpl_sendMsgText", "Hi 1702");
+            GameKit.Find<InputField>("lpl_sendMsgText").onEndEdit.Invoke("Hi 1702");
+            GameKit.Click("btn_EnableSendMsg");
+            GameKit.Until(() => GameKit.Find<PostMsgSendPopup>("Pan_msgSend") == null);
+            lock (game.Server.SyncRoot)
+            {
+                Assert.Equal("Hi 1702", game.Server.Users[1702].Mail.Single(m => m.FromGsn == 1701).Text);
+                Assert.Single(user.Sent);
+            }
+
+            GameKit.Click("btn_pesan_Mailbox");
+            GameKit.Until(() => GameKit.Find<ScrollItem_MailSendMsg>("cell_sent") != null);
+            ScrollItem_MailSendMsg sent = GameKit.Find<ScrollItem_MailSendMsg>("cell_sent");
+            Assert.Equal("Player1702", Label(sent, "lbl_ReciverNickname"));
+            sent.GetComponent<Button>().onClick.Invoke();
+            GameKit.Click("btn_sentDelete");
+            GameKit.Until(() => GameKit.Find<ScrollItem_MailSendMsg>("cell_sent") == null);
+            lock (game.Server.SyncRoot) Assert.Empty(user.Sent);
+            other.Close(true);
+        }
+    }
+
+    [Fact]
+    public void G18_FriendsAddAPlayerFromTheProfileSendAHeartAndRemoveTheFriendAGuestGetsTheLoginPrompt()
+    {
+        using (GameKit game = new GameKit())
+        {
+            User user = Settled(game, 1801);
+            IKLPClient other = KlpTestKit.Login(game.Server, "1802");
+            Lobby(game, 1801);
+            Open<FriendsController>("btn_Friends", "Root_Friends_New");
+            GameKit.Click("btn_loginAuth");
+            Assert.NotNull(GameKit.Find<LoginController>("PopupLogin"));
+            GameKit.Click("btn_loginBack");
+
+            Tab<gridItem_Players>("btn_tabPlayers", "player");
+            GameKit.Click("btn_playerProfile");
+            GameKit.Until(() => GameKit.Find<ProfileController>("Pan_ProfilePopup") is ProfileController p && Label(p, "lbl_nickName") == "Player1802");
+            GameKit.Click("btn_addFriend");
+            GameKit.Until(() => GameKit.Find<Transform>("Obj_MyFriendCover") != null);
+            lock (game.Server.SyncRoot) Assert.Contains(1802L, user.Friends);
+            Press(GameKit.Find<ProfileController>("Pan_ProfilePopup"), "btn_Close");
+
+            Button heart = Tab<Button>("btn_tabFriends", "btn_giftF");
+            GameKit.Until(() => heart.interactable);
+            GameKit.Click("btn_giftF");
+            GameKit.Until(() => GameKit.Find<FriendsController>("Root_Friends_New").List_BribevelFriends[0].sendAbleTime > DateTime.Now);
+            Assert.False(heart.interactable);
+            lock (game.Server.SyncRoot) Assert.Contains(game.Server.Users[1802].Mail, m => m.Kind == "heart" && m.FromGsn == 1801);
+
+            GameKit.Click("btn_friendProfile");
+            GameKit.Until(() => GameKit.Find<Button>("btn_removeFriend") != null);
+            GameKit.Click("btn_removeFriend");
+            GameKit.Until(() => GameKit.Find<ScrollItem_FriendBribevel>("cell_friend") == null);
+            lock (game.Server.SyncRoot) Assert.Empty(user.Friends);
+            other.Close(true);
+        }
+    }
+
+    [Fact]
+    public void G19_ProfileShowsTheRecordAndMedalsTheSameOnEachOpening()
+    {
+        using (GameKit game = new GameKit())
+        {
+            User user = Settled(game, 1901);
+            user.TotalGame = 8;
+            user.WinCount = 2;
+            user.BestChip = 7000;
+            user.Emblems[10] = 3;
+            game.Server.Data.Channels.Add(new Channel { Seq = 10, Name = "Legend", TableMoney = 1, MinMoney = 1, MaxMoney = 1 });
+            Lobby(game, 1901);
+            ProfileController profile = Open<ProfileController>("btn_profile", "Root_Profile_New");
+            Assert.Equal(("50,000", "25.0%", "7,000"), (Label(profile, "lbl_chipAmount"), Label(profile, "lbl_winPoint"), Label(profile, "lbl_bestChipGet")));
+            ProfileMedalItem medal = profile.GetComponentsInChildren<ProfileMedalItem>(false).Single(m => Label(m, "lbl_channel") == "CH.10");
+            Assert.Equal("3", Label(medal, "lbl_achievementCnt"));
+            // The "today" marker where the art places it, beside a two-digit channel.
+            RectTransform marker = medal.GetComponentsInChildren<Image>(true).First(i => i.name == "img_todayAchievement").rectTransform;
+            marker.anchoredPosition = new Vector2(20, 8);
+
+            GameKit.Click("btn_Close");
+            Open<ProfileController>("btn_profile", "Root_Profile_New");
+            Assert.Equal(new Vector2(20, 8), marker.anchoredPosition);
+            Assert.Equal(8, profile.GetComponentsInChildren<ProfileMedalItem>(false).Length);
+        }
+    }
 }
