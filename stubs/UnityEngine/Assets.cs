@@ -309,7 +309,6 @@ namespace UnityEngine
                 }
             }
         }
-
     }
 
     public struct AnimatorTransitionInfo

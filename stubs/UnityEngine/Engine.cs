@@ -122,8 +122,8 @@ namespace UnityEngine
             if (mb.m_Enabled && !mb.destroyed && mb.go.activeInHierarchy) Call(mb, "OnEnable");
         }
 
-        // Runs Awake/OnEnable or OnDisable down a hierarchy whose activeInHierarchy just changed, and plays
-        // the Animations set to play automatically.
+        // Runs Awake/OnEnable or OnDisable down a hierarchy whose activeInHierarchy just changed, and
+        // plays the Animations set to play automatically.
         // Deactivation stops the coroutines of its behaviours, as in the engine.
         internal static void Propagate(GameObject go, bool active)
         {

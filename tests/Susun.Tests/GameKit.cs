@@ -81,6 +81,23 @@ public sealed class GameKit : IDisposable
         EngineHost.RunFrames(2);
     }
 
+    // The lobby of a user who joined days ago and took today's attendance bonus, so no pop-up waits;
+    // setup changes the user's record before the login.
+    public User ToSettledLobby(long gsn, Action<User> setup = null)
+    {
+        User user;
+        lock (Server.SyncRoot)
+        {
+            user = Server.UserFor(gsn, 1);
+            user.RegDate = DateTime.Now.AddDays(-3);
+            user.LastAttend = DateTime.Today;
+            setup?.Invoke(user);
+        }
+        ToLobby(gsn.ToString());
+        Until(() => UiRootMgr.Instance.GetComponentsInChildren<AttendanceBonusController>(true).Length > 0 && UiRootMgr.Instance.NowActiveRootPan == null);
+        return user;
+    }
+
     void Logged(string condition, string stackTrace, LogType type)
     {
         if (type == LogType.Exception) exceptions.Add(condition + "\n" + stackTrace);

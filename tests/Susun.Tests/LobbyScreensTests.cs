@@ -13,24 +13,6 @@ using Xunit;
 [Collection("engine")]
 public class LobbyScreensTests
 {
-    // A user who joined days ago and took today's attendance bonus: the lobby opens with no pop-up.
-    static User Settled(GameKit game, long gsn)
-    {
-        lock (game.Server.SyncRoot)
-        {
-            User user = game.Server.UserFor(gsn, 1);
-            user.RegDate = DateTime.Now.AddDays(-3);
-            user.LastAttend = DateTime.Today;
-            return user;
-        }
-    }
-
-    static void Lobby(GameKit game, long gsn)
-    {
-        game.ToLobby(gsn.ToString());
-        GameKit.Until(() => UiRootMgr.Instance.GetComponentsInChildren<AttendanceBonusController>(true).Length > 0 && UiRootMgr.Instance.NowActiveRootPan == null);
-    }
-
     static void Press(Component under, string button)
     {
         under.GetComponentsInChildren<Button>(false).First(b => b.name == button).onClick.Invoke();
@@ -57,9 +39,7 @@ public class LobbyScreensTests
     {
         using (GameKit game = new GameKit())
         {
-            User user = Settled(game, 1201);
-            user.Chips = 0;
-            Lobby(game, 1201);
+            User user = game.ToSettledLobby(1201, u => u.Chips = 0);
             GameKit.Click("btn_Shop");
             GameKit.Until(() => GameKit.Find<ScrollItem_Shop>("shopItem") != null);
             ShopController shop = GameKit.Find<ShopController>("Root_Shop_New");
@@ -108,8 +88,7 @@ public class LobbyScreensTests
     {
         using (GameKit game = new GameKit())
         {
-            User user = Settled(game, 1401);
-            Lobby(game, 1401);
+            User user = game.ToSettledLobby(1401);
             GameKit.Until(() => GameKit.Find<Button>("btn_TimeBonus")?.interactable == true);
             GameKit.Click("btn_TimeBonus");
             GameKit.Until(() => Me.chips == 51000 && GameKit.Find<TimeBonusController>("Root_TimeBonus") == null);
@@ -125,10 +104,7 @@ public class LobbyScreensTests
     {
         using (GameKit game = new GameKit())
         {
-            User user = Settled(game, 1501);
-            user.Chips = 3000000000;
-            user.Hearts = 4;
-            Lobby(game, 1501);
+            User user = game.ToSettledLobby(1501, u => { u.Chips = 3000000000; u.Hearts = 4; });
             GameKit.Click("btn_LuckyBonus");
             GameKit.Until(() => GameKit.Find<LuckyBonusController>("Root_LuckyBonus") != null);
             GameKit.Click("btn_luckyBig");
@@ -170,13 +146,15 @@ public class LobbyScreensTests
     {
         using (GameKit game = new GameKit())
         {
-            User user = Settled(game, 1601);
             IKLPClient other = KlpTestKit.Login(game.Server, "1602");
+            lock (game.Server.SyncRoot) game.Server.UserFor(1601, 1);
             Web(other, "{\"pg\":\"new_money_friendsend\",\"receiver\":\"1601\"}");
             Web(other, "{\"pg\":\"new_mail_send\",\"receiver\":[\"1601\"],\"msgContent\":\"Hello 1601\"}");
-            for (int i = 0; i < 11; i++) user.Mail.Add(new Mail { Id = 100 + i, Kind = "gift", Product = "C1000", Text = "Gift", Sent = DateTime.Now });
-            game.Server.Notices.Add(new Mail { Id = 1, Text = "Notice", Sent = DateTime.Now });
-            Lobby(game, 1601);
+            User user = game.ToSettledLobby(1601, u =>
+            {
+                for (int i = 0; i < 11; i++) u.Mail.Add(new Mail { Id = 100 + i, Kind = "gift", Product = "C1000", Text = "Gift", Sent = DateTime.Now });
+                game.Server.Notices.Add(new Mail { Id = 1, Text = "Notice", Sent = DateTime.Now });
+            });
 
             GameKit.Click("btn_Post");
             GameKit.Until(() => GameKit.Find<Button>("btn_Accept") != null);
@@ -217,9 +195,8 @@ public class LobbyScreensTests
     {
         using (GameKit game = new GameKit())
         {
-            User user = Settled(game, 1701);
             IKLPClient other = KlpTestKit.Login(game.Server, "1702");
-            Lobby(game, 1701);
+            User user = game.ToSettledLobby(1701);
             Open<PostController>("btn_Post", "Root_Post");
             Tab<Button>("btn_tabMsg", "btn_write");
             GameKit.Click("btn_write");
@@ -256,9 +233,8 @@ public class LobbyScreensTests
     {
         using (GameKit game = new GameKit())
         {
-            User user = Settled(game, 1801);
             IKLPClient other = KlpTestKit.Login(game.Server, "1802");
-            Lobby(game, 1801);
+            User user = game.ToSettledLobby(1801);
             Open<FriendsController>("btn_Friends", "Root_Friends_New");
             GameKit.Click("btn_loginAuth");
             Assert.NotNull(GameKit.Find<LoginController>("PopupLogin"));
@@ -293,13 +269,8 @@ public class LobbyScreensTests
     {
         using (GameKit game = new GameKit())
         {
-            User user = Settled(game, 1901);
-            user.TotalGame = 8;
-            user.WinCount = 2;
-            user.BestChip = 7000;
-            user.Emblems[10] = 3;
             game.Server.Data.Channels.Add(new Channel { Seq = 10, Name = "Legend", TableMoney = 1, MinMoney = 1, MaxMoney = 1 });
-            Lobby(game, 1901);
+            game.ToSettledLobby(1901, u => { u.TotalGame = 8; u.WinCount = 2; u.BestChip = 7000; u.Emblems[10] = 3; });
             ProfileController profile = Open<ProfileController>("btn_profile", "Root_Profile_New");
             Assert.Equal(("50,000", "25.0%", "7,000"), (Label(profile, "lbl_chipAmount"), Label(profile, "lbl_winPoint"), Label(profile, "lbl_bestChipGet")));
             ProfileMedalItem medal = profile.GetComponentsInChildren<ProfileMedalItem>(false).Single(m => Label(m, "lbl_channel") == "CH.10");
