@@ -67,16 +67,16 @@ namespace GameServer
         [WebPage("new_user_visitor")]
         object UserVisitor(WebRequest request)
         {
-            return Profile(Users[request.Number("visitor", 0)]);
+            return ProfileOf(Users[request.Number("visitor", 0)]);
         }
 
         [WebPage("new_user_profile")]
         object UserProfile(WebRequest request)
         {
-            return Profile(request.User);
+            return ProfileOf(request.User);
         }
 
-        static Dictionary<string, object> Profile(User user)
+        static Dictionary<string, object> ProfileOf(User user)
         {
             return new Dictionary<string, object>
             {

@@ -46,13 +46,13 @@ namespace GameServer
         const int MailPage = 10;
         long lastMailId;
 
-        DateTime Expiry(Mail mail)
+        DateTime MailExpiry(Mail mail)
         {
             return mail.Kind == "heart" ? mail.Sent.AddHours(Data.Post.HeartHours) : mail.Sent.AddDays(Data.Post.KeepDays);
         }
 
         /// <summary>A new mail in the user's box.</summary>
-        Mail Post(User to, string kind, long from, string text)
+        Mail PostMail(User to, string kind, long from, string text)
         {
             Mail mail = new Mail { Id = Math.Max(lastMailId, to.Mail.Select(m => m.Id).DefaultIfEmpty(0).Max()) + 1, Kind = kind, FromGsn = from, Text = text, Sent = DateTime.Now };
             lastMailId = mail.Id;
@@ -61,26 +61,26 @@ namespace GameServer
         }
 
         /// <summary>The user's unread mail of a kind, newest first, after dropping what has expired.</summary>
-        List<Mail> Unread(User user, string kind)
+        List<Mail> UnreadMail(User user, string kind)
         {
-            user.Mail.RemoveAll(m => Expiry(m) < DateTime.Now);
+            user.Mail.RemoveAll(m => MailExpiry(m) < DateTime.Now);
             return user.Mail.Where(m => m.Kind == kind && !m.Read).OrderByDescending(m => m.Id).ToList();
         }
 
         /// <summary>The counts the lobby and the mail box read (mail_count).</summary>
         Dictionary<string, object> MailCount(User user)
         {
-            int hearts = Unread(user, "heart").Count, gifts = Unread(user, "gift").Count, messages = Unread(user, "msg").Count;
+            int hearts = UnreadMail(user, "heart").Count, gifts = UnreadMail(user, "gift").Count, messages = UnreadMail(user, "msg").Count;
             return new Dictionary<string, object>
             {
                 { "untotal", hearts + gifts + messages }, { "unheart", hearts }, { "ungift", gifts }, { "unmsg", messages },
                 { "readMsg", user.Mail.Count(m => m.Read && m.Kind == "msg") },
-                { "allMsg", Notices.Where(n => Expiry(n) > DateTime.Now).Select(n => "a" + n.Id).ToList() }
+                { "allMsg", Notices.Where(n => MailExpiry(n) > DateTime.Now).Select(n => "a" + n.Id).ToList() }
             };
         }
 
         /// <summary>The page after (orderType "down") or before ("up") the one with the id in postId; without one, the first.</summary>
-        static IEnumerable<T> Page<T>(List<T> newestFirst, Func<T, long> id, WebRequest request)
+        static IEnumerable<T> MailPageOf<T>(List<T> newestFirst, Func<T, long> id, WebRequest request)
         {
             long at = request.Number("postId", 0);
             string order = request.Text("orderType");
@@ -88,7 +88,7 @@ namespace GameServer
             return newestFirst.Where(m => order != "down" || id(m) < at).Take(MailPage);
         }
 
-        Dictionary<string, object> Sender(Dictionary<string, object> item, long gsn)
+        Dictionary<string, object> WithSender(Dictionary<string, object> item, long gsn)
         {
             User from;
             if (!Users.TryGetValue(gsn, out from)) return item;
@@ -111,20 +111,20 @@ namespace GameServer
         {
             User user = request.User;
             string kind = request.Text("msgType");
-            Unread(user, kind);
+            UnreadMail(user, kind); // drops the mail past its keeping time
             List<Mail> box = user.Mail.Where(m => m.Kind == kind && (kind == "msg" || !m.Read)).OrderByDescending(m => m.Id).ToList();
             return new Dictionary<string, object>
             {
                 { "unmail", box.Count(m => !m.Read) },
-                { "Mail", Page(box, m => m.Id, request).Select(m =>
+                { "Mail", MailPageOf(box, m => m.Id, request).Select(m =>
                     {
                         var item = new Dictionary<string, object>
                         {
                             { "postId", m.Id.ToString() }, { "msgText", kind == "gift" ? m.Text : "" }, { "msgContent", m.Text },
-                            { "getTime", Date(m.Sent) }, { "expireTime", Date(Expiry(m)) }, { "hasGot", m.Read }
+                            { "getTime", Date(m.Sent) }, { "expireTime", Date(MailExpiry(m)) }, { "hasGot", m.Read }
                         };
                         if (kind == "gift") item.Add("productId", m.Product);
-                        return Sender(item, m.FromGsn);
+                        return WithSender(item, m.FromGsn);
                     }).ToList() }
             };
         }
@@ -134,19 +134,19 @@ namespace GameServer
         object MailFriendList(WebRequest request)
         {
             User user = request.User;
-            List<Mail> hearts = Unread(user, "heart");
+            List<Mail> hearts = UnreadMail(user, "heart");
             string order = request.Text("orderType");
             DateTime at = order == null ? DateTime.MinValue : DateTime.Parse(request.Text("lastTime"));
             return new Dictionary<string, object>
             {
                 { "unmail", hearts.Count },
-                { "Mail", hearts.Where(m => order == "up" ? Expiry(m) > at : order != "down" || Expiry(m) < at).Take(MailPage).Select(m =>
+                { "Mail", hearts.Where(m => order == "up" ? MailExpiry(m) > at : order != "down" || MailExpiry(m) < at).Take(MailPage).Select(m =>
                     {
                         var item = new Dictionary<string, object>
                         {
-                            { "expireTime", Date(Expiry(m)) }, { "interaction", user.HeartsTaken.Contains(m.Id) ? 1 : 0 }
+                            { "expireTime", Date(MailExpiry(m)) }, { "interaction", user.HeartsTaken.Contains(m.Id) ? 1 : 0 }
                         };
-                        return Sender(item, m.FromGsn);
+                        return WithSender(item, m.FromGsn);
                     }).ToList() }
             };
         }
@@ -156,9 +156,9 @@ namespace GameServer
         {
             return new Dictionary<string, object>
             {
-                { "NoticeMail", Notices.Where(n => Expiry(n) > DateTime.Now).OrderByDescending(n => n.Id).Select(n => new Dictionary<string, object>
+                { "NoticeMail", Notices.Where(n => MailExpiry(n) > DateTime.Now).OrderByDescending(n => n.Id).Select(n => new Dictionary<string, object>
                     {
-                        { "postId", "a" + n.Id }, { "msgText", n.Text }, { "msgContent", n.Text }, { "getTime", Date(n.Sent) }, { "expireTime", Date(Expiry(n)) }
+                        { "postId", "a" + n.Id }, { "msgText", n.Text }, { "msgContent", n.Text }, { "getTime", Date(n.Sent) }, { "expireTime", Date(MailExpiry(n)) }
                     }).ToList() }
             };
         }
@@ -167,7 +167,7 @@ namespace GameServer
         object MailSendList(WebRequest request)
         {
             List<SentMail> sent = request.User.Sent.Where(s => Users.ContainsKey(s.To)).OrderByDescending(s => s.Id).ToList();
-            return Page(sent, s => s.Id, request).Select(s => new Dictionary<string, object>
+            return MailPageOf(sent, s => s.Id, request).Select(s => new Dictionary<string, object>
             {
                 { "postId", s.Id.ToString() }, { "msgText", "" }, { "msgContent", s.Text }, { "receiver", s.To.ToString() },
                 { "nickname", Users[s.To].Nickname }, { "profileUrl", Users[s.To].ProfileUrl }, { "memberType", Users[s.To].MemberType }
@@ -188,7 +188,7 @@ namespace GameServer
                 {
                     User to;
                     if (!Users.TryGetValue(long.Parse(receiver.ToString()), out to)) continue;
-                    Mail mail = Post(to, "msg", user.Gsn, text);
+                    Mail mail = PostMail(to, "msg", user.Gsn, text);
                     user.Sent.Add(new SentMail { Id = mail.Id, To = to.Gsn, Text = text });
                     send.Add(new Dictionary<string, object> { { "gsn", to.Gsn.ToString() }, { "postId", mail.Id.ToString() } });
                 }
@@ -223,7 +223,7 @@ namespace GameServer
         object MoneyGift(WebRequest request)
         {
             User user = request.User;
-            Mail gift = Unread(user, "gift").FirstOrDefault(m => m.Id == request.Number("giftId", 0));
+            Mail gift = UnreadMail(user, "gift").FirstOrDefault(m => m.Id == request.Number("giftId", 0));
             string type = "item";
             long total = 0;
             if (gift != null)
@@ -248,7 +248,7 @@ namespace GameServer
         {
             User user = request.User;
             long sender = request.Number("sender", 0);
-            Mail heart = Unread(user, "heart").LastOrDefault(m => m.FromGsn == sender && !user.HeartsTaken.Contains(m.Id));
+            Mail heart = UnreadMail(user, "heart").LastOrDefault(m => m.FromGsn == sender && !user.HeartsTaken.Contains(m.Id));
             int interaction = 0;
             if (heart != null)
             {
@@ -274,7 +274,7 @@ namespace GameServer
             int result = !Users.TryGetValue(receiver, out to) ? -1 : user.NextHeart.TryGetValue(receiver, out next) && next > DateTime.Now ? -2 : 1;
             if (result == 1)
             {
-                Post(to, "heart", user.Gsn, "");
+                PostMail(to, "heart", user.Gsn, "");
                 user.NextHeart[receiver] = DateTime.Now.AddMinutes(Data.Post.HeartCoolMinutes);
                 foreach (Mail mail in user.Mail.Where(m => m.FromGsn == receiver && user.HeartsTaken.Contains(m.Id)))
                 {
