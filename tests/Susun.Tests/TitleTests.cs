@@ -46,9 +46,7 @@ public class TitleTests
             IKLPClient other = KlpTestKit.Login(game.Server, "2002");
             other.Send(new ReqRandomJoinRoom { CategoryID = 2 });
             KlpTestKit.WaitMessage<AnsRandomJoinRoom>(other);
-            KlpTestKit.Login(game.Server, "1001").Close(false);
-            lock (game.Server.SyncRoot) game.Server.Users[1001].Mail.Add(new Mail { Id = 1, Kind = "heart", FromGsn = 2002 });
-            game.ToLobby("1001");
+            game.ToSettledLobby(1001, user => user.Mail.Add(new Mail { Id = 1, Kind = "heart", FromGsn = 2002, Sent = System.DateTime.Now }));
 
             Assert.Equal("Player1001", GameKit.Find<Text>("lbl_UserName").text);
             Assert.Contains("1", GameKit.Find<Text>("lbl_UserLevel").text);
