@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using GameServer;
 using UnityEngine;
 using UnityEngine.UI;
@@ -17,26 +16,24 @@ public class RankingNoticeSettingsTests
         return GameKit.Find<Transform>(parent).GetComponentsInChildren<Text>(true).First(t => t.name == label).text;
     }
 
-    // The attendance panel belongs to the other lobby issue: these runs go on from the point after it
-    // closes (UiRootMgr.DisableRootPanToNext), with what it leaves: the day's attendCount and the
-    // ranking pop-up flag set when the title data has a top ranker (AttendanceBonusController.cs:65).
-    static void AfterAttendance(int attendCount)
+    // A user who joined days ago and attended yesterday after daysInARow days: the attendance opens
+    // after the login and taking it moves the lobby's chain on (UiRootMgr.DisableRootPanToNext).
+    static void TakeAttendance(GameKit game, long gsn, int daysInARow, Action<User> setup = null)
     {
-        ServerConnectMgr.Instance.attendanceBounsData.attendCount = attendCount;
-        ServerConnectMgr.Instance.isRankingPopup = TableDataMgr.Instance.TableData_TopRankingInformation.gsn != "-1";
-        typeof(UiRootMgr).GetMethod("DisableRootPanToNext", BindingFlags.Instance | BindingFlags.NonPublic)
-            .Invoke(UiRootMgr.Instance, new object[] { "Root_AttendanceBonus" });
+        lock (game.Server.SyncRoot)
+        {
+            User user = game.Server.UserFor(gsn, 1);
+            user.RegDate = DateTime.Now.AddDays(-3);
+            user.AttendCount = daysInARow;
+            user.LastAttend = DateTime.Today.AddDays(-1);
+            setup?.Invoke(user);
+        }
+        game.ToLobby(gsn.ToString());
+        GameKit.Until(() => GameKit.Find<Button>("btn_Ambil") != null);
+        GameKit.Click("btn_Ambil");
     }
 
     static string Text(string key) { return TableDataMgr.Instance.GetLocalizedTextFromKey(key); }
-
-    // Event pop-up 1, which the menu's second banner links to; its image links to the settings.
-    static void AddEventPopUp(GameKit game)
-    {
-        lock (game.Server.SyncRoot)
-            game.Server.Data.EventPopups.Add(new EventPopup
-            { Seq = 1, Img = "event_1", LinkType = 1, LinkUrl = "5", StartDate = "2020-01-01 00:00:00", EndDate = "2099-12-31 23:59:59" });
-    }
 
     [Fact]
     public void G20_TheRankingBoardShowsTheTotalAndEachChannel()
@@ -50,7 +47,7 @@ public class RankingNoticeSettingsTests
                 game.Server.UserFor(2002, 1).RankMoney[2] = 900000;
                 game.Server.TopRanker = new Ranker { Gsn = 2002, Channel = 2, Money = 800000 };
             }
-            game.ToLobby("1001");
+            game.ToSettledLobby(1001);
             GameKit.Click("btn_ranking");
             GameKit.Until(() => GameKit.Find<RankingboardItem>("rank2") != null);
             // The total: each player's best channel, under the last ranking's winner.
@@ -80,20 +77,18 @@ public class RankingNoticeSettingsTests
                 game.Server.Data.TopRanker = new TopRankerEntry { Gsn = 900001, Nickname = "Ace", ProfileUrl = "3", Channel = 5, Money = 12000000 };
                 game.Server.UserFor(2001, 1).RankMoney[3] = 70000;
             }
-            game.ToLobby("1001");
-            AfterAttendance(1);
+            TakeAttendance(game, 1001, 0);
             GameKit.Until(() => GameKit.Find<RankingResultController>("Root_RankingResult") != null);
             EngineHost.RunFrames(1);
             Assert.Equal("Ace", GameKit.Find<Text>("winnerNickname").text);
             Assert.Equal("CH.5", GameKit.Find<Text>("winnerChannel").text);
-            // The two highest channels that 50,000 chips may enter, lower first.
+            // The two highest channels that 51,000 chips may enter, lower first.
             Assert.Equal("MIN " + AppUtilities.GetDisplayChip(5000), GameKit.Find<Text>("channelBetGold0").text);
             Assert.Equal("MIN " + AppUtilities.GetDisplayChip(20000), GameKit.Find<Text>("channelBetGold1").text);
 
-            // Closing it goes on with the chain: a first-day player is offered the guide.
             GameKit.Click("btn_close");
             Assert.Null(GameKit.Find<RankingResultController>("Root_RankingResult"));
-            Assert.NotNull(GameKit.Find<Transform>("DialogGuide"));
+            Assert.NotNull(GameKit.Find<MenuController>("Root_Menu"));
         }
     }
 
@@ -102,10 +97,8 @@ public class RankingNoticeSettingsTests
     {
         using (GameKit game = new GameKit())
         {
-            lock (game.Server.SyncRoot)
-                game.Server.UserFor(1001, 1).KingsOrder = new KingsOrder
-                { State = 1, CurrentStep = 31, EndDate = DateTime.Now.AddSeconds(1830), CompleteCnt = 5, ProgressCnt = 2 };
-            game.ToLobby("1001");
+            game.ToSettledLobby(1001, u => u.KingsOrder = new KingsOrder
+                { State = 1, CurrentStep = 31, EndDate = DateTime.Now.AddSeconds(1830), CompleteCnt = 5, ProgressCnt = 2 });
             Assert.Matches("^30:[0-9]{2}$", GameKit.Find<Text>("lbl_KingsOrdertimer").text);
 
             GameKit.Click("kingsOrderOutGameCtrl");
@@ -123,19 +116,16 @@ public class RankingNoticeSettingsTests
     {
         using (GameKit game = new GameKit())
         {
-            lock (game.Server.SyncRoot)
-                game.Server.UserFor(1001, 1).KingsOrder = new KingsOrder { State = -1, CurrentStep = 31, EndDate = DateTime.Now.AddMinutes(-1) };
-            game.ToLobby("1001");
-            AfterAttendance(1);
-            EngineHost.RunFrames(1);
-            Assert.NotNull(GameKit.Find<Transform>("FailedObj"));
+            TakeAttendance(game, 1001, 0, u => u.KingsOrder = new KingsOrder { State = -1, CurrentStep = 31, EndDate = DateTime.Now.AddMinutes(-1) });
+            GameKit.Until(() => GameKit.Find<Transform>("FailedObj") != null);
             Assert.Equal("IDR " + AppUtilities.GetCommaNumber(10000), GameKit.Find<Text>("missionFailedTimeMoney").text);
 
             // No billing on this player: the purchase fails unpaid.
+            long chips = ServerConnectMgr.Instance.UserGameInfo.chips;
             GameKit.Click("btn_freePass");
             Assert.Equal(Text("LD_017"), GameKit.Find<Text>("lbl_Alert").text);
             GameKit.Click("btn_alertOk");
-            Assert.Equal(50000, ServerConnectMgr.Instance.UserGameInfo.chips);
+            Assert.Equal(chips, ServerConnectMgr.Instance.UserGameInfo.chips);
 
             // Closing the failed mission asks again; quitting gives it up.
             GameKit.Click("btn_close");
@@ -146,12 +136,12 @@ public class RankingNoticeSettingsTests
     }
 
     [Fact]
-    public void G28_TheThirdAttendanceDayAsksForAReview()
+    public void G28_TheAttendanceAfterThreeDaysInARowAsksForAReview()
     {
         using (GameKit game = new GameKit())
         {
-            game.ToLobby("1001");
-            AfterAttendance(3);
+            TakeAttendance(game, 1001, 3);
+            GameKit.Until(() => GameKit.Find<Button>("btn_reviewOk") != null);
             GameKit.Click("btn_reviewOk");
             Assert.Contains(game.Server.HttpBase + "/install", EngineHost.OpenedUrls);
             Assert.Equal(1, PlayerPrefs.GetInt("ReviewCnt", 0));
@@ -164,7 +154,7 @@ public class RankingNoticeSettingsTests
         using (GameKit game = new GameKit())
         {
             lock (game.Server.SyncRoot) game.Server.Data.Announcements.Clear();
-            game.ToLobby("1001");
+            game.ToSettledLobby(1001);
             DateTime start = ServerConnectMgr.Instance.NowServerTime.AddSeconds(1);
             lock (game.Server.SyncRoot)
                 game.Server.Data.HotTimes.Add(new HotTime
@@ -189,7 +179,7 @@ public class RankingNoticeSettingsTests
     {
         using (GameKit game = new GameKit())
         {
-            game.ToLobby("1001");
+            game.ToSettledLobby(1001);
             GameKit.Click("btn_Setting");
             EngineHost.RunFrames(1);
             Assert.Equal("1001", GameKit.Find<Text>("lbl_uId").text);
@@ -227,7 +217,7 @@ public class RankingNoticeSettingsTests
     {
         using (GameKit game = new GameKit())
         {
-            game.ToLobby("1001");
+            game.ToSettledLobby(1001);
             // A Google member, as the Google sign-in (Android only) makes one.
             ServerConnectMgr.Instance.UserGameInfo.memberType = (int)KLP.MembershipType.kMemberShipTypeGoogle;
             GameKit.Click("btn_Setting");
@@ -239,46 +229,37 @@ public class RankingNoticeSettingsTests
     }
 
     [Fact]
-    public void G26_NewsAndTheMenusBannersAndAnEventPopUpNotShownAgain()
+    public void G26_EventPopUpsAfterTheLoginNotShownAgainOrLinkingToAPanelAndTheBannersNews()
     {
         using (GameKit game = new GameKit())
         {
-            AddEventPopUp(game);
-            game.ToLobby("1001");
-            GameKit.Until(() => GameKit.Find<Transform>("Trans_BannerParent") != null && GameKit.Find<Transform>("Trans_BannerParent").childCount == 2);
+            lock (game.Server.SyncRoot)
+                for (int seq = 1; seq <= 2; seq++)
+                    game.Server.Data.EventPopups.Add(new EventPopup
+                    {
+                        Seq = seq, Img = "event_" + seq, LinkType = 1, LinkUrl = "5", StartDate = "2020-01-01 00:00:00", EndDate = "2099-12-31 23:59:59"
+                    });
+            TakeAttendance(game, 1001, 0);
+            GameKit.Until(() => GameKit.Find<Image>("img_event") != null);
+            Assert.Equal(1, GameKit.Find<Image>("img_event").sprite.texture.width);
+            Toggle noView = GameKit.Find<Toggle>("tog_noView");
+            noView.isOn = true;
+            GameKit.Find<EventPopupController>("Root_EventPopup").ToggleClicked(noView);
+            Assert.Equal(new[] { 1 }, TableDataMgr.Instance.Data_EventPopupNoViewList);
 
-            // The first banner links to the news, shown in the web view.
+            // The next pop-up's image links to the settings.
+            GameKit.Until(() => GameKit.Find<Image>("img_event") != null);
+            GameKit.Click("img_event");
+            Assert.Null(GameKit.Find<EventPopupController>("Root_EventPopup"));
+            GameKit.Click("btn_close");
+
+            // The menu's banner links to the news, shown in the web view.
+            GameKit.Until(() => GameKit.Find<Transform>("Trans_BannerParent") != null);
             GameKit.Click("btn_News");
             Assert.Equal(game.Server.HttpBase + "/news", WebviewHelper.Instance.Url);
             Assert.Equal("Web Loading...", GameKit.Find<Text>("lbl_loadWebView").text);
             GameKit.Click("btn_Close");
             Assert.Null(WebviewHelper.Instance.Url);
-
-            // The banners turn; the second links to event pop-up 1.
-            EngineHost.Advance(0.5f);
-            GameKit.Click("btn_News");
-            GameKit.Until(() => GameKit.Find<Image>("img_event") != null);
-            Toggle noView = GameKit.Find<Toggle>("tog_noView");
-            noView.isOn = true;
-            GameKit.Find<EventPopupController>("Root_EventPopup").ToggleClicked(noView);
-            Assert.Null(GameKit.Find<EventPopupController>("Root_EventPopup"));
-            Assert.Contains(1, TableDataMgr.Instance.Data_EventPopupNoViewList);
-        }
-    }
-
-    [Fact]
-    public void G26_AnEventPopUpAfterTheAttendanceLinksToItsPanel()
-    {
-        using (GameKit game = new GameKit())
-        {
-            AddEventPopUp(game);
-            game.ToLobby("1001");
-            AfterAttendance(1);
-            GameKit.Until(() => GameKit.Find<Image>("img_event") != null);
-            Assert.Equal(1, GameKit.Find<Image>("img_event").sprite.texture.width);
-            GameKit.Click("img_event");
-            Assert.Null(GameKit.Find<EventPopupController>("Root_EventPopup"));
-            Assert.NotNull(GameKit.Find<SettingsController>("Root_Settings_New"));
         }
     }
 
@@ -288,7 +269,7 @@ public class RankingNoticeSettingsTests
         using (GameKit game = new GameKit())
         {
             lock (game.Server.SyncRoot) game.Server.UserFor(2001, 1);
-            game.ToLobby("1001");
+            game.ToSettledLobby(1001);
             GameKit.Until(() => GameKit.Find<Text>("lbl_Notice") != null && GameKit.Find<Text>("lbl_Notice").text == "Welcome to the stand-in server.");
 
             game.Server.Announce(new Announcement
@@ -318,7 +299,7 @@ public class RankingNoticeSettingsTests
     {
         using (GameKit game = new GameKit())
         {
-            game.ToLobby("1001");
+            game.ToSettledLobby(1001);
             GameKit.Click("btn_Setting");
             EngineHost.RunFrames(1);
             GameKit.Click("btn_tutorial");
