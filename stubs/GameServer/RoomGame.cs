@@ -52,12 +52,11 @@ namespace GameServer
 
         public partial class Room
         {
-            /// <summary>A mission room deals a mission hand: a line, a hand and a rate.</summary>
-            public bool Mission;
             public readonly Seat[] Seats = new Seat[4];
             public GameState State;
             /// <summary>The end of the state's key time (room seconds).</summary>
             public int StateEnd;
+            /// <summary>A mission room's mission: a line, a hand and a rate (3, 0, 2 when none).</summary>
             public int MissionHand = 3, MissionJokbo, MissionRate = 2;
             internal Timer Timer;
         }
@@ -76,8 +75,8 @@ namespace GameServer
             public long Gain;
         }
 
-        /// <summary>The room where this user has a seat; null for none.</summary>
-        public Room RoomOf(long gsn)
+        /// <summary>The room where this user has a seat, with its hand; null for none.</summary>
+        public Room TableOf(long gsn)
         {
             return rooms.Values.FirstOrDefault(r => r.Seats.Any(s => s != null && s.Session != null && s.Session.Room == r && s.User.Gsn == gsn));
         }
@@ -430,7 +429,7 @@ namespace GameServer
         // At a login, the seat the user's dropped connection kept: the new session takes it.
         bool Reattach(Session session)
         {
-            Room room = RoomOf(session.Gsn);
+            Room room = TableOf(session.Gsn);
             Seat seat = room?.Seats.FirstOrDefault(s => s != null && s.Offline && s.User.Gsn == session.Gsn);
             if (seat == null) return false;
             room.Members[room.Members.IndexOf(seat.Session)] = session;
@@ -444,9 +443,9 @@ namespace GameServer
         {
             var detail = new NtfRoomStateDetailForNew
             {
-                Players = Others(room, seat), Cur_key_state_end_time = room.StateEnd, Cur_server_time = Now, Room_number = 0,
+                Players = Others(room, seat), Cur_key_state_end_time = room.StateEnd, Cur_server_time = Now, Room_number = room.Number,
                 Short_gold = Gold(seat.User.Chips), Level = (short)seat.User.Level, Player_index = (byte)seat.Index, Player_state = (byte)seat.State,
-                Game_state = (byte)room.State, Max_user = 4, Is_hot_time = 0, Hot_time_reward_count = 0, Hot_time_play_count = 0, Is_mission = (byte)(room.Mission ? 1 : 0)
+                Game_state = (byte)room.State, Max_user = (byte)room.MaxUser, Is_hot_time = 0, Hot_time_reward_count = 0, Hot_time_play_count = 0, Is_mission = (byte)(room.Mission ? 1 : 0)
             };
             return detail;
         }

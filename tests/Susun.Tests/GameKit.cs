@@ -27,7 +27,7 @@ public sealed class GameKit : IDisposable
         EngineHost.Reset();
         Application.logMessageReceived += Logged;
         Program.Start();
-        Advance(() => Scene == "TitleScene", 10f);
+        Advance(() => Scene == "TitleScene" && Find<Button>("btn_svSelect") != null, 10f);
     }
 
     public static string Scene { get { return SceneManager.GetActiveScene().name; } }
@@ -80,11 +80,30 @@ public sealed class GameKit : IDisposable
         EngineHost.RunFrames(2);
     }
 
-    // From the title into a room of the channel by its card in the lobby, until the room state came.
-    public void ToRoom(string gsn, int channel)
+    // The lobby of a user who joined days ago and took today's attendance bonus, so no pop-up waits;
+    // setup changes the user's record before the login.
+    public User ToSettledLobby(long gsn, Action<User> setup = null)
     {
-        ToLobby(gsn);
+        User user;
+        lock (Server.SyncRoot)
+        {
+            user = Server.UserFor(gsn, 1);
+            user.RegDate = DateTime.Now.AddDays(-3);
+            user.LastAttend = DateTime.Today;
+            setup?.Invoke(user);
+        }
+        ToLobby(gsn.ToString());
+        Until(() => UiRootMgr.Instance.GetComponentsInChildren<AttendanceBonusController>(true).Length > 0 && UiRootMgr.Instance.NowActiveRootPan == null);
+        return user;
+    }
+
+    // From the title into a room of the channel by its card in a settled lobby, until the room
+    // state came.
+    public User ToRoom(long gsn, int channel, Action<User> setup = null)
+    {
+        User user = ToSettledLobby(gsn, setup);
         EnterRoom(channel);
+        return user;
     }
 
     public static void EnterRoom(int channel)
@@ -106,6 +125,6 @@ public sealed class GameKit : IDisposable
         EngineHost.Reset();
         Server.Stop();
         try { Directory.Delete(data, true); } catch (IOException) { }
-        Assert.Empty(exceptions);
+        Assert.True(exceptions.Count == 0, string.Join("\n", exceptions));
     }
 }

@@ -43,7 +43,7 @@ public class RoomGameTests
     static IKLPClient SecondUser(StandInServer server, string uid, int channel)
     {
         IKLPClient other = Login(server, uid);
-        other.Send(new ReqRandomJoinRoom { CategoryID = (CategoryID)channel, SearchCondition = "mission=1" });
+        other.Send(new ReqRandomJoinRoom { CategoryID = (CategoryID)channel, RoomOption = "susun\0__{\"private_room\":0,\"max_user\":4,\"mission\":1}" });
         WaitMessage<AnsRandomJoinRoom>(other);
         Post(other, new ReqRoomStateDetail());
         Receive<NtfRoomStateDetailForNew>(other);
@@ -98,9 +98,9 @@ public class RoomGameTests
             game.Server.ResultSeconds = 2;
             // Seat 0 gets low cards, a run and three aces; seat 1 a pair, three queens and a flush.
             game.Server.NextDeck = Deck(51, 38, 12, 13, 1, 28, 44, 20, 3, 17, 32, 47, 9, 24, 37, 0, 10, 23, 36, 14, 15, 39, 40, 42, 46, 48);
-            game.ToRoom("1001", 1);
+            game.ToRoom(1001, 1);
             UntilCombine();
-            StandInServer.Room room = game.Server.RoomOf(1001);
+            StandInServer.Room room = game.Server.TableOf(1001);
             PlayerGameDataMgr data = PlayerGameDataMgr.Instance;
             Assert.Equal(room.Seats[0].Cards.OrderBy(c => c), CardIndexConvertor.Instance.DicToArrayList(data.TotalHand).OrderBy(c => c));
             GameObject warning = Part<Transform>(Game.UiCTR_Combine, "badArrangeObj").gameObject;
@@ -152,9 +152,9 @@ public class RoomGameTests
             game.Server.ReadySeconds = 1;
             game.Server.PlaySeconds = 6;
             game.Server.NextDeck = FirstDeal;
-            game.ToRoom("1001", 1);
+            game.ToRoom(1001, 1);
             UntilCombine();
-            StandInServer.Seat seat = game.Server.RoomOf(1001).Seats[0];
+            StandInServer.Seat seat = game.Server.TableOf(1001).Seats[0];
 
             // A waiting seat's Done and a cancel with no exit reserved are refused.
             IKLPClient other = SecondUser(game.Server, "2002", 1);
@@ -182,8 +182,8 @@ public class RoomGameTests
             game.Server.ReadySeconds = 1;
             IKLPClient other = SecondUser(game.Server, "2002", 1);
             List<byte> dealt = Receive<NtfDeal>(other).Cards;
-            game.ToRoom("1001", 1);
-            StandInServer.Room room = game.Server.RoomOf(2002);
+            game.ToRoom(1001, 1);
+            StandInServer.Room room = game.Server.TableOf(2002);
             int slot = PlayerGameDataMgr.Instance.GetUserSlot(room.Seats.First(s => s != null && s.User.Gsn == 2002).Index);
 
             // The guides open over the board.
@@ -230,9 +230,9 @@ public class RoomGameTests
             game.Server.ReadySeconds = 1;
             game.Server.ResultSeconds = 1;
             game.Server.NextDeck = FirstDeal;
-            game.ToRoom("1001", 1);
+            game.ToRoom(1001, 1);
             UntilCombine();
-            StandInServer.Seat seat = game.Server.RoomOf(1001).Seats[0];
+            StandInServer.Seat seat = game.Server.TableOf(1001).Seats[0];
 
             // Leaving reserved, cancelled, reserved again: back to the lobby after the hand.
             GameKit.Click("btn_exit");
@@ -246,19 +246,19 @@ public class RoomGameTests
             GameKit.Click("btn_done");
             GameKit.Until(() => GameKit.Scene == "NewOutGame" && GameKit.Find<ChannelController>("Root_Lobby") != null);
             Assert.Equal(AppDefines.SusunErrorReason.kReasonExitReserv, ServerConnectMgr.Instance.LastKickOutInfo_);
-            Assert.Null(game.Server.RoomOf(1001));
+            Assert.Null(game.Server.TableOf(1001));
 
             // Watching another user's hand, the user changes room: a new quick join in the channel.
             IKLPClient other = SecondUser(game.Server, "2002", 1);
             Receive<NtfDeal>(other);
             GameKit.EnterRoom(1);
-            StandInServer.Room watched = game.Server.RoomOf(1001);
+            StandInServer.Room watched = game.Server.TableOf(1001);
             other.Send(new ReqLeaveRoom());
-            GameKit.Until(() => game.Server.RoomOf(2002) == null);
+            GameKit.Until(() => game.Server.TableOf(2002) == null);
             GameKit.Until(() => GameKit.Find<Button>("btn_shiftRoom") != null);
             GameKit.Click("btn_shiftRoom");
-            GameKit.Until(() => game.Server.RoomOf(1001) != watched && game.Server.RoomOf(1001) != null && !Game.isSkipingPacketByAttach_);
-            Assert.Equal(watched.CategoryId, game.Server.RoomOf(1001).CategoryId);
+            GameKit.Until(() => game.Server.TableOf(1001) != watched && game.Server.TableOf(1001) != null && !Game.isSkipingPacketByAttach_);
+            Assert.Equal(watched.CategoryId, game.Server.TableOf(1001).CategoryId);
             other.Close(false);
         }
     }
@@ -270,9 +270,9 @@ public class RoomGameTests
         {
             game.Server.ReadySeconds = 1;
             game.Server.NextDeck = FirstDeal;
-            game.ToRoom("1001", 1);
+            game.ToRoom(1001, 1);
             UntilCombine();
-            StandInServer.Seat seat = game.Server.RoomOf(1001).Seats[0];
+            StandInServer.Seat seat = game.Server.TableOf(1001).Seats[0];
             PlayerGameDataMgr.Instance.SwapPlayerCard(1, 0, 2, 2);
 
             // A pause sends the arrangement held; the resume asks for the room's state again.
@@ -303,7 +303,7 @@ public class RoomGameTests
         using (GameKit game = new GameKit())
         {
             game.Server.ReadySeconds = 1;
-            game.ToLobby("1001");
+            game.ToSettledLobby(1001);
             // The mission-room choice (a hidden button off Android) toggles and is kept.
             Button choice = Part<Button>(GameKit.Find<MenuController>("Root_Menu"), "btn_joinMisi");
             choice.onClick.Invoke();
@@ -312,7 +312,7 @@ public class RoomGameTests
             Assert.Equal(1, PlayerPrefs.GetInt("MisiRoomJoin", -1));
 
             GameKit.EnterRoom(1);
-            StandInServer.Room room = game.Server.RoomOf(1001);
+            StandInServer.Room room = game.Server.TableOf(1001);
             Assert.True(room.Mission);
             Assert.True(Game.isMisiRoom);
             UntilCombine();
@@ -331,12 +331,9 @@ public class RoomGameTests
         {
             game.Server.ReadySeconds = 1;
             game.Server.ResultSeconds = 1;
-            User user;
-            lock (game.Server.SyncRoot) user = game.Server.UserFor(1001, 1);
-            user.Chips = 5000;
             // Seat 0 gets high cards and a pair of aces; the stand-in's seat kings, a full house and a straight flush.
             game.Server.NextDeck = Deck(0, 14, 28, 42, 5, 19, 33, 9, 48, 10, 24, 38, 25, 11, 37, 50, 8, 21, 34, 39, 26, 43, 44, 45, 46, 47);
-            game.ToRoom("1001", 2);
+            User user = game.ToRoom(1001, 2, u => u.Chips = 5000);
             UntilCombine();
             GameKit.Click("btn_done");
 
@@ -344,7 +341,7 @@ public class RoomGameTests
             GameKit.Until(() => GameKit.Find<ProductRecommendationMgr>("Pan_PopupAdvice") != null);
             Assert.Equal(0, user.Chips);
             Assert.Equal(AppDefines.SusunErrorReason.kReasonNotAutoRefillChannel, ServerConnectMgr.Instance.LastKickOutInfo_);
-            Assert.Null(game.Server.RoomOf(1001));
+            Assert.Null(game.Server.TableOf(1001));
             ProductRecommendationMgr advice = GameKit.Find<ProductRecommendationMgr>("Pan_PopupAdvice");
             EngineHost.RunFrames(1);
             Assert.Equal("IDR " + AppUtilities.GetCommaNumber(15000), Part<Text>(advice, "productBtnGold1").text);
