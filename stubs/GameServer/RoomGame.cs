@@ -78,7 +78,7 @@ namespace GameServer
         /// <summary>The room where this user has a seat, with its hand; null for none.</summary>
         public Room TableOf(long gsn)
         {
-            return rooms.Values.FirstOrDefault(r => r.Seats.Any(s => s != null && s.Session != null && s.Session.Room == r && s.User.Gsn == gsn));
+            lock (sync) return rooms.Values.FirstOrDefault(r => r.Seats.Any(s => s != null && s.Session != null && s.Session.Room == r && s.User.Gsn == gsn));
         }
 
         /// <summary>Closes the user's connection from the server's side.</summary>
@@ -383,7 +383,8 @@ namespace GameServer
             return units;
         }
 
-        // After the results: who reserved the exit, fell under the channel's minimum or dropped
+        // After the results: who reserved the exit, fell under the channel's minimum (in a refill
+        // channel with the refill limit's reason: the stand-in refills nothing in a room) or dropped
         // leaves; then the next hand.
         void EndHand(Room room)
         {
@@ -441,13 +442,12 @@ namespace GameServer
 
         NtfRoomStateDetailForNew Detail(Room room, Seat seat)
         {
-            var detail = new NtfRoomStateDetailForNew
+            return new NtfRoomStateDetailForNew
             {
                 Players = Others(room, seat), Cur_key_state_end_time = room.StateEnd, Cur_server_time = Now, Room_number = room.Number,
                 Short_gold = Gold(seat.User.Chips), Level = (short)seat.User.Level, Player_index = (byte)seat.Index, Player_state = (byte)seat.State,
                 Game_state = (byte)room.State, Max_user = (byte)room.MaxUser, Is_hot_time = 0, Hot_time_reward_count = 0, Hot_time_play_count = 0, Is_mission = (byte)(room.Mission ? 1 : 0)
             };
-            return detail;
         }
 
         List<PlayerForNew> Others(Room room, Seat seat)

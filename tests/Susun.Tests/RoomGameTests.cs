@@ -95,9 +95,8 @@ public class RoomGameTests
         using (GameKit game = new GameKit())
         {
             game.Server.ReadySeconds = 1;
-            game.Server.ResultSeconds = 2;
-            // Seat 0 gets low cards, a run and three aces; seat 1 a pair, three queens and a flush.
-            game.Server.NextDeck = Deck(51, 38, 12, 13, 1, 28, 44, 20, 3, 17, 32, 47, 9, 24, 37, 0, 10, 23, 36, 14, 15, 39, 40, 42, 46, 48);
+            game.Server.ResultSeconds = 4;
+            game.Server.NextDeck = FirstDeal;
             game.ToRoom(1001, 1);
             UntilCombine();
             StandInServer.Room room = game.Server.TableOf(1001);
