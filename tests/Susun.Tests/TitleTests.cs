@@ -58,6 +58,18 @@ public class TitleTests
             Assert.Equal(new[] { true, true, true, false, false, false }, cards.Select(c => c.ActiveInList).ToArray());
             Assert.Equal(new[] { "0", "1", "0", "0", "0", "0" }, cards.Select(c => c.Participant).ToArray());
             other.Close(false);
+
+            // Each menu button opens its panel (the attendance's opens only on a new day: G13).
+            foreach (string[] pair in new[] { new[] { "btn_Shop", "Root_Shop_New" }, new[] { "btn_Chips", "Root_Shop_New" },
+                new[] { "btn_Heart", "Root_Friends_New" }, new[] { "btn_Friends", "Root_Friends_New" }, new[] { "btn_profile", "Root_Profile_New" },
+                new[] { "btn_Setting", "Root_Settings_New" }, new[] { "btn_Post", "Root_Post" }, new[] { "btn_LuckyBonus", "Root_LuckyBonus" },
+                new[] { "btn_TimeBonus", "Root_TimeBonus" }, new[] { "btn_News", "Root_News" } })
+            {
+                GameKit.Until(() => GameKit.Find<Button>(pair[0]) != null);
+                GameKit.Click(pair[0]);
+                GameKit.Until(() => GameKit.Find<RootPanUi>(pair[1]) != null);
+                UiRootMgr.Instance.SetActiveRootPan(pair[1], false);
+            }
         }
     }
 
