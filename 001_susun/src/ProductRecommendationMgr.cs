@@ -276,12 +276,6 @@ public class ProductRecommendationMgr : RootPanUi
 			UiRootMgr.Instance.Dialog.ShowAlert(TableDataMgr.Instance.GetLocalizedTextFromKey("LD_002"), null, "OK");
 			return;
 		}
-		// Off the phones there is no store to pay in: the shop's own answer (ShopController).
-		if (Application.platform != RuntimePlatform.Android && Application.platform != RuntimePlatform.IPhonePlayer)
-		{
-			UiRootMgr.Instance.Dialog.ShowAlert(string.Format("Editor is No Pay No Ads!!\n{0}", productItem.product));
-			return;
-		}
 		UiRootMgr.Instance.SetVisibleLoading(true);
 		if (ServerConnectMgr.Instance.isReadyIAP)
 		{

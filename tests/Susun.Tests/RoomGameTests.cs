@@ -349,9 +349,9 @@ public class RoomGameTests
             user.LeftChVideoCnt = 2;
             GameKit.Click("btn_video");
             GameKit.Until(() => ServerConnectMgr.Instance.UserGameInfo.leftChWatchCount == 2);
-            // Buying: nothing is paid off the phones, the chips stay.
+            // Buying: billing is unavailable off the phones, the purchase fails and the chips stay.
             GameKit.Click("btn_buy");
-            Assert.StartsWith("Editor is No Pay", Part<Text>(UiRootMgr.Instance.Dialog, "lbl_Alert").text);
+            Assert.Equal(TableDataMgr.Instance.GetLocalizedTextFromKey("LD_017"), Part<Text>(UiRootMgr.Instance.Dialog, "lbl_Alert").text);
             Assert.Equal(0, user.Chips);
             GameKit.Click("btn_alertOk");
             GameKit.Click("btn_toLobby");
