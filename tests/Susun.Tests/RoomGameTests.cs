@@ -40,7 +40,7 @@ public class RoomGameTests
 
     // A second user: the project's KLP client, quick-joined to the channel (missions on, as the
     // game client's default) and seated by its room state request; room frames as the client frames them.
-    static IKLPClient SecondUser(StandInServer server, string uid, int channel)
+    internal static IKLPClient SecondUser(StandInServer server, string uid, int channel)
     {
         IKLPClient other = Login(server, uid);
         other.Send(new ReqRandomJoinRoom { CategoryID = (CategoryID)channel, RoomOption = "susun\0__{\"private_room\":0,\"max_user\":4,\"mission\":1}" });
@@ -50,7 +50,7 @@ public class RoomGameTests
         return other;
     }
 
-    static void Post(IKLPClient client, TBase message)
+    internal static void Post(IKLPClient client, TBase message)
     {
         var frame = new MemoryStream();
         frame.Write(BytesConversion.GetNetworkBytes((short)susun.protocol.MessageCategory.kToRoom), 0, 2);
@@ -59,7 +59,7 @@ public class RoomGameTests
         client.Send(new ForwardToRoomContents { ContentsMessage = frame.ToArray() });
     }
 
-    static T Receive<T>(IKLPClient client) where T : TBase, new()
+    internal static T Receive<T>(IKLPClient client) where T : TBase, new()
     {
         short type = (short)Enum.Parse<FromRoomType>("k" + typeof(T).Name);
         byte[] frame = (byte[])((ForwardFromRoomContents)WaitEvent(client, e => e.Message is ForwardFromRoomContents f

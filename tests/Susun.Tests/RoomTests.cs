@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using GameServer;
 using KLP;
 using MiniJSON;
 using Susun.Tests;
@@ -41,6 +42,17 @@ public class RoomTests
         return game.Server.RoomOf(gsn).Value.Id;
     }
 
+    // Once the room state came, the board shows each seat's nickname at that seat's slot.
+    static void AssertSeats(GameKit game, long gsn)
+    {
+        GameKit.Until(() => InGameMgr.Instance != null && !InGameMgr.Instance.isSkipingPacketByAttach_);
+        foreach (StandInServer.Seat seat in game.Server.TableOf(gsn).Seats.Where(s => s != null))
+        {
+            UserProfile profile = InGameMgr.Instance.UiCTR_Board.userProfileController.userProfiles[PlayerGameDataMgr.Instance.GetUserSlot(seat.Index)];
+            Assert.Equal(seat.User.Nickname, profile.GetComponentsInChildren<Text>(true).First(t => t.name == "userNickName").text);
+        }
+    }
+
     [Fact]
     public void G4_AChannelCardSeatsTheUserAndAClosedOneGivesItsToast()
     {
@@ -50,11 +62,10 @@ public class RoomTests
             Card(4).GetComponentsInChildren<Button>(false).First(b => b.name == "disableSet").onClick.Invoke();
             Assert.Equal(TableDataMgr.Instance.GetLocalizedTextFromKey("LC_010"), GameKit.Find<Text>("lbl_Toast").text);
 
-            IKLPClient other = KlpTestKit.Login(game.Server, "2002");
-            other.Send(new ReqRandomJoinRoom { CategoryID = 1, RoomOption = "susun\0__{\"private_room\":0,\"max_user\":4,\"mission\":1}" });
-            KlpTestKit.WaitMessage<AnsRandomJoinRoom>(other);
+            IKLPClient other = RoomGameTests.SecondUser(game.Server, "2002", 1);
             Card(1).GetComponent<Button>().onClick.Invoke();
             GameKit.Until(() => GameKit.Scene == "SusunGame");
+            AssertSeats(game, 1001);
             var room = game.Server.RoomOf(1001).Value;
             Assert.Equal(new long[] { 2002, 1001 }, room.Seated);
             Assert.Equal(1, room.CategoryId);
@@ -120,6 +131,7 @@ public class RoomTests
             Assert.True(room.Mission);
             Assert.True(room.Number > 0);
             Assert.Equal(room.Id, ServerConnectMgr.Instance.curRoomNumber);
+            GameKit.Until(() => GameKit.Find<Text>("roomNumberText")?.text == room.Number.ToString());
         }
     }
 
@@ -131,6 +143,7 @@ public class RoomTests
             IKLPClient host = KlpTestKit.Login(game.Server, "2002");
             host.Send(new ReqCreateAndJoinRoom { CategoryID = 1, RoomOption = "susun\0__{\"private_room\":1,\"max_user\":2,\"mission\":0}" });
             KlpTestKit.WaitMessage<AnsCreateAndJoinRoom>(host);
+            RoomGameTests.Post(host, new susun.protocol.to_room.ReqRoomStateDetail());
             IKLPClient guest = KlpTestKit.Login(game.Server, "3003");
             guest.Send(new ReqJoinRoom { RoomID = RoomIdOf(game, 2002) });
             KlpTestKit.WaitMessage<AnsJoinRoom>(guest);
@@ -152,6 +165,7 @@ public class RoomTests
             EnterNumber(number);
             GameKit.Until(() => GameKit.Scene == "SusunGame");
             Assert.Equal(RoomIdOf(game, 2002), RoomIdOf(game, 1001));
+            AssertSeats(game, 1001);
             host.Close(false);
             guest.Close(false);
         }
@@ -178,18 +192,17 @@ public class RoomTests
             IKLPClient host = KlpTestKit.Login(game.Server, "2002");
             host.Send(new ReqRandomJoinRoom { CategoryID = 1 });
             long room = (long)KlpTestKit.WaitMessage<AnsRandomJoinRoom>(host).RoomID;
+            RoomGameTests.Post(host, new susun.protocol.to_room.ReqRoomStateDetail());
             Forward(host, Invitation(room, 1000));
             GameKit.Until(() => GameKit.Find<InGameInviteMgr>("Pan_InGameInvite") != null);
             Assert.Equal("100", GameKit.Find<Text>("lblBetText").text);
             Assert.Equal(TableDataMgr.Instance.GetLocalizedTextFromKey("LC_030"), GameKit.Find<Text>("lblMsgText").text);
             GameKit.Click("btn_OK");
             GameKit.Until(() => GameKit.Scene == "SusunGame");
-            EngineHost.RunFrames(2);
             Assert.Equal(room, RoomIdOf(game, 1001));
+            AssertSeats(game, 1001);
 
             IKLPClient lobby = KlpTestKit.Login(game.Server, "3003");
-            // What the room state (NtfRoomStateDetailForNew, the room frames) sets: seats are free.
-            PlayerGameDataMgr.Instance.MaxUserCount = 4;
             GameKit.Find<BoardUiController>("Board").OnClickInviteDeck();
             GameKit.Until(() => Object.FindObjectsOfType<Text>().Any(t => t.text == "Player3003"));
             Object.FindObjectsOfType<InviteUIItem>().First(i => i.GetComponentsInChildren<Text>(false).Any(t => t.text == "Player3003")).OnClickInvite();
