@@ -217,6 +217,38 @@ public class RoomTests
     }
 
     [Fact]
+    public void G11_ACreatedRoomInvitesTheUsersFriendsInTheLobby()
+    {
+        using (GameKit game = new GameKit())
+        {
+            lock (game.Server.SyncRoot) game.Server.UserFor(1001, 1).Friends.UnionWith(new long[] { 2002, 3003 });
+            IKLPClient away = RoomGameTests.SecondUser(game.Server, "2002", 1);
+            IKLPClient friend = KlpTestKit.Login(game.Server, "3003");
+            IKLPClient stranger = KlpTestKit.Login(game.Server, "4004");
+            game.ToLobby("1001");
+            SignedIn();
+            OpenHub();
+            GameKit.Click("btn_CreateRoom");
+            EngineHost.RunFrames(2);
+            GameKit.Click("btn_Create");
+            GameKit.Until(() => GameKit.Scene == "SusunGame" && InGameMgr.Instance != null && !InGameMgr.Instance.isSkipingPacketByAttach_);
+
+            // Of the friends, the one in the lobby; not the lobby's other users.
+            GameKit.Find<BoardUiController>("Board").OnClickInviteDeck();
+            GameKit.Until(() => Object.FindObjectsOfType<InviteUIItem>().Length > 0);
+            InviteUIItem row = Object.FindObjectsOfType<InviteUIItem>().Single();
+            Assert.Contains(row.GetComponentsInChildren<Text>(false), t => t.text == "Player3003");
+            row.OnClickInvite();
+            var invitation = (Dictionary<string, object>)Json.Deserialize((string)KlpTestKit.WaitMessage<ForwardFromObject>(friend).Message);
+            Assert.Equal("friend", invitation["type"]);
+            Assert.Equal(RoomIdOf(game, 1001), (long)invitation["room"]);
+            away.Close(false);
+            friend.Close(false);
+            stranger.Close(false);
+        }
+    }
+
+    [Fact]
     public void G11_NoInvitationShowsWhenRefusedOrOutOfRangeAndAGoneRoomIsNotJoined()
     {
         using (GameKit game = new GameKit())
