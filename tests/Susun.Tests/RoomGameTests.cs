@@ -173,6 +173,55 @@ public class RoomGameTests
     }
 
     [Fact]
+    public void G8_AfterDoneTheUserReArrangesWhileAnotherArrangesAndTheTanToolAnswers()
+    {
+        using (GameKit game = new GameKit())
+        {
+            // A second user plays a hand against the stand-in seat while the game client watches;
+            // the next hand deals to both users, the client FirstDeal's seat 0 cards.
+            game.Server.ReadySeconds = 1;
+            game.Server.ResultSeconds = 1;
+            IKLPClient other = SecondUser(game.Server, "2002", 1);
+            List<byte> first = Receive<NtfDeal>(other).Cards;
+            game.ToRoom(1001, 1);
+            StandInServer.Seat seat = game.Server.TableOf(1001).Seats.First(s => s != null && s.User.Gsn == 1001);
+            List<byte> deck = FirstDeal.Skip(13).ToList();
+            deck.InsertRange(13 * seat.Index, FirstDeal.Take(13));
+            game.Server.NextDeck = deck;
+
+            // The tan tool's editor (a super-pass user's on the phones; anyone's here) sends its line.
+            Game.OnClickTan();
+            GameKit.Type("editorChat", "tan");
+            Game.UiCTR_Board.EndChatEdior(GameKit.Find<InputField>("editorChat"));
+            GameKit.Until(() => GameKit.Find<Text>("lbl_Toast")?.text == "Tan Tool : " + AppDefines.SusunErrorReason.kReasonOK);
+
+            Post(other, new ReqDone { Sorted_cards = first });
+            List<byte> dealt = Receive<NtfDeal>(other).Cards;
+            UntilCombine();
+            // Only a seat that is done may re-arrange.
+            Post(other, new ReqResort());
+            Assert.Equal(1, Receive<AnsResortFailed>(other).Reason);
+            PlayerGameDataMgr.Instance.SwapPlayerCard(1, 0, 2, 2);
+            GameKit.Click("btn_done");
+            GameKit.Until(() => seat.State == UserState.UserState_Done && GameKit.Find<Button>("btn_resort") != null);
+            List<byte> done = seat.Hand;
+            GameKit.Click("btn_resort");
+            Assert.Equal(seat.Index, Receive<NtfUserResort>(other).Player_index);
+            Assert.Equal(UserState.UserState_Playing, seat.State);
+            UntilCombine();
+            GameKit.Click("btn_recommend");
+            List<byte> held = CardIndexConvertor.Instance.DicToArrayList(PlayerGameDataMgr.Instance.TotalHand);
+            GameKit.Click("btn_done");
+            GameKit.Until(() => seat.State == UserState.UserState_Done);
+            Assert.NotEqual(Lines(done), Lines(seat.Hand));
+            Assert.Equal(Lines(held), Lines(seat.Hand));
+            Post(other, new ReqDone { Sorted_cards = dealt });
+            GameKit.Until(() => Game.NowUiState == InGameMgr.InGameUiState.Compare);
+            other.Close(false);
+        }
+    }
+
+    [Fact]
     public void G10_EmoticonsRecordsAndGuidesInTheRoom()
     {
         using (GameKit game = new GameKit())
