@@ -426,7 +426,7 @@ namespace UnityEngine
             }
         }
 
-        static Object Placeholder(Type t, string name, GameObject owner, List<object> chain)
+        internal static Object Placeholder(Type t, string name, GameObject owner, List<object> chain)
         {
             foreach (object o in chain)
                 if (t.IsInstanceOfType(o)) return (Object)o;
@@ -448,13 +448,19 @@ namespace UnityEngine
 
         static readonly Dictionary<Type, Type> concrete = new Dictionary<Type, Type>();
 
+        // Every type of the loaded assemblies (those that load, where an assembly has some that don't).
+        internal static IEnumerable<Type> LoadedTypes()
+        {
+            return AppDomain.CurrentDomain.GetAssemblies()
+                .SelectMany(a => { try { return a.GetTypes(); } catch (ReflectionTypeLoadException e) { return e.Types.Where(x => x != null).ToArray(); } });
+        }
+
         // An abstract type's placeholder is its first concrete subclass, from its own assembly first.
         static Type Concrete(Type t)
         {
             if (!t.IsAbstract) return t;
             if (concrete.TryGetValue(t, out Type found)) return found;
-            return concrete[t] = AppDomain.CurrentDomain.GetAssemblies().OrderBy(a => a == t.Assembly ? 0 : 1)
-                .SelectMany(a => { try { return a.GetTypes(); } catch (ReflectionTypeLoadException e) { return e.Types.Where(x => x != null).ToArray(); } })
+            return concrete[t] = LoadedTypes()
                 .Where(x => !x.IsAbstract && t.IsAssignableFrom(x) && x.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
                 .OrderBy(x => x.Assembly == t.Assembly ? 0 : 1).ThenBy(x => x.FullName, StringComparer.Ordinal)
                 .FirstOrDefault();

@@ -47,9 +47,9 @@ namespace UnityEngine
         // A prefab: its root, kept out of the scene as an inactive template that Instantiate copies.
         internal static GameObject ReadPrefab(string file)
         {
-            List<GameObject> roots = Build(file);
+            List<Spec> roots = Build(file);
             if (roots.Count != 1) throw new FormatException(file + ": a prefab holds one root object");
-            GameObject root = roots[0];
+            GameObject root = roots[0].go;
             root.asset = true;
             foreach (GameObject go in root.GetComponentsInChildren<Transform>(true).Select(t => t.go))
             {
@@ -57,25 +57,19 @@ namespace UnityEngine
                 foreach (Component c in go.components)
                     if (c is MonoBehaviour mb) Engine.behaviours.Remove(mb);
             }
-            root._activeSelf = activeRoots[root];
-            activeRoots.Remove(root);
+            root._activeSelf = roots[0].active;
             return root;
         }
 
         // A scene: its root objects placed, then each made active as the file says (Awake, OnEnable).
         internal static void PlaceScene(string file)
         {
-            foreach (GameObject root in Build(file))
-            {
-                bool active = activeRoots[root];
-                activeRoots.Remove(root);
-                if (active) root.SetActive(true);
-            }
+            foreach (Spec root in Build(file))
+                if (root.active) root.go.SetActive(true);
         }
 
-        static readonly Dictionary<GameObject, bool> activeRoots = new Dictionary<GameObject, bool>();
-
-        static List<GameObject> Build(string file)
+        // The file's objects, each root left inactive until its caller decides.
+        static List<Spec> Build(string file)
         {
             List<Spec> roots = Parse(file);
             List<Spec> all = new List<Spec>();
@@ -83,7 +77,7 @@ namespace UnityEngine
             foreach (Spec spec in all)
                 foreach (var field in spec.fields) Apply(spec, field.member, field.value, field.line, all);
             foreach (Spec spec in all) Engine.Fill(spec.go, new List<object>());
-            return roots.Select(r => r.go).ToList();
+            return roots;
         }
 
         static List<Spec> Parse(string file)
@@ -136,11 +130,7 @@ namespace UnityEngine
             go.tag = spec.tag;
             spec.go = go;
             all.Add(spec);
-            if (parent == null)
-            {
-                go._activeSelf = false;
-                activeRoots[go] = spec.active;
-            }
+            if (parent == null) go._activeSelf = false;
             else
             {
                 go._activeSelf = spec.active;
@@ -225,22 +215,15 @@ namespace UnityEngine
         // A blank object of that type, or for a GameObject or component a child object carrying it.
         static object Placeholder(Type type, string name, Type carried, GameObject owner)
         {
-            if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
-            {
-                GameObject go = new GameObject(name, new RectTransform());
-                go._transform.SetParent(owner._transform, false);
-                if (carried != null) go.AddComponent(carried);
-                if (type != typeof(GameObject) && Find(go, type) == null) go.AddComponent(type);
-                Engine.Fill(go, new List<object>());
-                return type == typeof(GameObject) ? go : (object)Find(go, type);
-            }
-            if (typeof(Object).IsAssignableFrom(type))
-            {
-                Object asset = (Object)Activator.CreateInstance(type, true);
-                asset.name = name;
-                return asset;
-            }
-            return type.IsValueType ? Activator.CreateInstance(type) : type == typeof(string) ? "" : Activator.CreateInstance(type, true);
+            if (!typeof(Object).IsAssignableFrom(type))
+                return type.IsValueType ? Activator.CreateInstance(type) : type == typeof(string) ? "" : Activator.CreateInstance(type, true);
+            if (carried == null) return Engine.Placeholder(type, name, owner, new List<object>());
+            GameObject go = new GameObject(name, new RectTransform());
+            go._transform.SetParent(owner._transform, false);
+            go.AddComponent(carried);
+            if (type != typeof(GameObject) && Find(go, type) == null) go.AddComponent(type);
+            Engine.Fill(go, new List<object>());
+            return type == typeof(GameObject) ? go : (object)Find(go, type);
         }
 
         static object Scalar(Type type, string value, string file, int line)
@@ -280,8 +263,7 @@ namespace UnityEngine
             lock (types)
             {
                 if (types.TryGetValue(name, out Type found)) return found;
-                Type[] all = AppDomain.CurrentDomain.GetAssemblies()
-                    .SelectMany(a => { try { return a.GetTypes(); } catch (ReflectionTypeLoadException e) { return e.Types.Where(x => x != null).ToArray(); } })
+                Type[] all = Engine.LoadedTypes()
                     .Where(t => typeof(Component).IsAssignableFrom(t) && (t.FullName == name || t.Name == name)).ToArray();
                 found = all.FirstOrDefault(t => t.FullName == name) ?? (all.Length == 1 ? all[0] : null);
                 if (found == null) throw Error(file, line, (all.Length == 0 ? "no component type " : "more than one component type ") + name);
