@@ -213,7 +213,7 @@ public class ServerConnectMgr : MonoBehaviour
 		ApiQueList.Add(api);
 		if (reserveCount == 0)
 		{
-			StartCoroutine(ApiSyncAccessKLP());
+			StartCoroutine("ApiSyncAccessKLP");
 		}
     }
 
@@ -922,7 +922,9 @@ public class ServerConnectMgr : MonoBehaviour
 	{
 		// A restart keeps this manager: the last run's client is closed and its state cleared.
 		if (klpClient != null) klpClient.Close(false);
-		_isConnectServer = _isLoginServer = false;
+		_isConnectServer = _isLoginServer = isRequestApiKLP = false;
+		StopCoroutine("ApiSyncAccessKLP");
+		ApiQueList.Clear();
 		klpClient = KLPClient.CreateClient();
 		IOptUnity optUnity = OptUnity.InitOptUnity(klpClient);
 	}

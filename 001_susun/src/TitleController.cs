@@ -1080,6 +1080,8 @@ public class TitleController : MonoBehaviour
 	{
 		List<object> tmpAnnounceList = _getData ["Announce"] as List<object>;
 
+		ServerConnectMgr.Instance.NoticeList.Clear ();
+
 		for (int i = 0, max = tmpAnnounceList.Count; i < max; i++)
 		{
 			ServerConnectMgr.Instance.CheckNoticeInfo (tmpAnnounceList [i] as Dictionary<string, object>);
@@ -1102,6 +1104,7 @@ public class TitleController : MonoBehaviour
 			}
 		}
 
+		ServerConnectMgr.Instance.EventPopupList.Clear ();
 		for (int i = 0, max = _getData.Count; i < max; i++)
 		{
 			Dictionary<string , object>	tmpEventData = _getData [i] as Dictionary<string , object>;

@@ -832,6 +832,8 @@ public class UiRootMgr : MonoBehaviour
     {
         // Leaves the scene as LoadScene does, so the notice check stops before the restart scene.
         ServerConnectMgr.Instance.OutScene();
+        // The last session's client and requests end here, so no answer reaches the restart scene.
+        ServerConnectMgr.Instance.InitServerMgr();
         // Removed at once rather than at frame end, before the restart scene loads.
         DestroyImmediate(UiPoolMgr.Instance.gameObject);
         ServerConnectMgr.Instance.RemoveDebugLogView();

@@ -34,6 +34,7 @@ namespace UnityEngine
         {
             internal MonoBehaviour owner;
             internal IEnumerator root;
+            internal string name;
             internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
             internal double wakeAt;
             internal Routine waitFor;

@@ -371,6 +371,13 @@ namespace UnityEngine
             return new Coroutine(r);
         }
 
+        public Coroutine StartCoroutine(string methodName)
+        {
+            Coroutine c = StartCoroutine((IEnumerator)Engine.Call(this, methodName));
+            if (c != null) c.routine.name = methodName;
+            return c;
+        }
+
         public void StopCoroutine(Coroutine routine)
         {
             if (routine != null && routine.routine.owner == this) Engine.Finish(routine.routine);
@@ -381,8 +388,8 @@ namespace UnityEngine
             Engine.routines.FindAll(r => r.owner == this && r.root == routine).ForEach(Engine.Finish);
         }
 
-        // Stops only coroutines started by name, and none are here.
-        public void StopCoroutine(string methodName) { }
+        // Stops only coroutines started by name.
+        public void StopCoroutine(string methodName) { Engine.routines.FindAll(r => r.owner == this && r.name == methodName).ForEach(Engine.Finish); }
 
         public void StopAllCoroutines() { Engine.routines.FindAll(r => r.owner == this).ForEach(Engine.Finish); }
 

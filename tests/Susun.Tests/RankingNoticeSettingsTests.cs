@@ -260,6 +260,14 @@ public class RankingNoticeSettingsTests
             Assert.Equal("Web Loading...", GameKit.Find<Text>("lbl_loadWebView").text);
             GameKit.Click("btn_Close");
             Assert.Null(WebviewHelper.Instance.Url);
+
+            // The next login shows the second pop-up once.
+            UiRootMgr.Instance.RestartGame();
+            GameKit.Until(() => GameKit.Scene == "TitleScene" && GameKit.Find<Button>("btn_svSelect") != null);
+            game.ToLobby("1001");
+            GameKit.Until(() => GameKit.Find<Image>("img_event") != null);
+            GameKit.Click("btn_close");
+            Assert.False(EngineHost.RunUntil(() => GameKit.Find<Image>("img_event") != null, 1f));
         }
     }
 
@@ -291,6 +299,11 @@ public class RankingNoticeSettingsTests
             Assert.Equal(Text("LA_023"), GameKit.Find<Text>("lbl_Alert").text);
             GameKit.Click("btn_alertOk");
             GameKit.Until(() => GameKit.Scene == "TitleScene" && GameKit.Find<Button>("btn_svSelect") != null);
+
+            // The maintenance is over: the next login stays in the lobby.
+            lock (game.Server.SyncRoot) game.Server.Data.Announcements.RemoveAll(a => a.Seq == 3);
+            game.ToLobby("1001");
+            Assert.False(EngineHost.RunUntil(() => GameKit.Find<Text>("lbl_Alert") != null, 2f));
         }
     }
 

@@ -103,6 +103,17 @@ public class TitleTests
             game.ToLobby("1001");
             Assert.Equal(10, ServerConnectMgr.Instance.DefaultAvatarList.Count);
             Assert.Equal(new[] { "2002" }, ServerConnectMgr.Instance.List_MyBribevelFrirendsGSN);
+
+            // A restart while a request waits for its answer (the server held back until the restart
+            // scene): the old answer is dropped, the title goes on to the lobby.
+            lock (game.Server.SyncRoot)
+            {
+                GameKit.Click("btn_Post");
+                UiRootMgr.Instance.RestartGame();
+                EngineHost.RunFrames(2);
+            }
+            GameKit.Until(() => GameKit.Scene == "TitleScene" && GameKit.Find<Button>("btn_svSelect") != null);
+            game.ToLobby("1001");
         }
     }
 
