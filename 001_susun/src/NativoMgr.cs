@@ -717,7 +717,13 @@ public class NativoMgr : MonoBehaviour {
 	public void PurchaseItem(string _productId, Action<Dictionary<string,object>> resultCallBack) {				// 구매하는 함수
 		Result_Purchase = resultCallBack;
 		// Off Android there is no billing plugin: the purchase fails as billing unavailable (3).
-		if (AOSUnityActivity == null) { resultCallBack(new Dictionary<string, object> { { "result", false }, { "errCode", 3 } }); return; }
+		if (AOSUnityActivity == null) {
+			resultCallBack(new Dictionary<string, object> {
+				{ "result", false },
+				{ "errCode", 3 }
+			});
+			return;
+		}
 		AOSUnityActivity.Call("runOnUiThread", new AndroidJavaRunnable(() =>
 		{
 			AOSPlugInObj.Call ("PurchaseItem", _productId);

@@ -1,8 +1,8 @@
 // Part of the stand-in game server (not a rebuild of it): what the server tells the lobby on its own,
 // as NtfBribevelBusinessContents pushes to every logged-in user ({"ntf": ...}): a notice
 // (SystemAnnounce; status 4 is maintenance, which sends everyone back to the title), a special hand
-// won somewhere (SystemBroadcastSP), the hot-time table (SystemHottime); and the log of ad banners
-// shown (new_bill_bannerlog).
+// won somewhere (SystemBroadcastSP), the hot-time table (SystemHottime); and new_bill_bannerlog, the log
+// of ad banners shown, answered without keeping it.
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
@@ -11,12 +11,6 @@ using web_gateway_to_client = bridetia.klp.protocol.web_gateway_to_client;
 
 namespace GameServer
 {
-    public partial class User
-    {
-        /// <summary>The ad banners shown, by new_bill_bannerlog type (1 after a game, 2 on quitting).</summary>
-        public List<int> BannerLog = new List<int>();
-    }
-
     public partial class StandInServer
     {
         /// <summary>A new notice, or a change of one by its seq (status 1 new, 2 changed, 3 removed, 4 maintenance), told to everyone.</summary>
@@ -59,7 +53,6 @@ namespace GameServer
         [WebPage("new_bill_bannerlog")]
         object BannerLog(WebRequest request)
         {
-            request.User.BannerLog.Add((int)request.Number("type", 0));
             return new Dictionary<string, object> { { "getResult", 1 } };
         }
     }

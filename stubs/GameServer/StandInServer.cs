@@ -122,8 +122,6 @@ namespace GameServer
             FindPages();
         }
 
-        public ServerOptions Options { get { return options; } }
-
         public int TcpPort { get; private set; }
         public int WsPort { get; private set; }
         /// <summary>Keep-alive Pings received from clients.</summary>

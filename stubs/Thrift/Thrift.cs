@@ -15,6 +15,7 @@ namespace Thrift
     }
 }
 
+// Two generated files have `using Thrift.Collections;`: THashSet keeps the namespace in the assembly.
 namespace Thrift.Collections
 {
     [Serializable]
@@ -85,8 +86,6 @@ namespace Thrift.Protocol
         public abstract void WriteMapEnd();
         public abstract void WriteListBegin(TList list);
         public abstract void WriteListEnd();
-        public abstract void WriteSetBegin(TSet set);
-        public abstract void WriteSetEnd();
         public abstract void WriteBool(bool b);
         public abstract void WriteByte(byte b);
         public abstract void WriteI16(short i16);
@@ -142,8 +141,6 @@ namespace Thrift.Protocol
         public override void WriteMapEnd() { }
         public override void WriteListBegin(TList list) { WriteByte((byte)list.ElementType); WriteI32(list.Count); }
         public override void WriteListEnd() { }
-        public override void WriteSetBegin(TSet set) { WriteByte((byte)set.ElementType); WriteI32(set.Count); }
-        public override void WriteSetEnd() { }
         public override void WriteBool(bool b) { WriteByte(b ? (byte)1 : (byte)0); }
         public override void WriteByte(byte b) { WriteBytes(new[] { b }); }
         public override void WriteI16(short i16) { WriteBytes(BigEndian(BitConverter.GetBytes(i16))); }

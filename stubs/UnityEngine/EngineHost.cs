@@ -10,7 +10,6 @@
 //                                                   placeholders, then Awake/OnEnable run; Start comes
 //                                                   with the next frame. Placed objects are UI objects
 //                                                   (RectTransform); set .tag on it for a tagged one
-//   void EngineHost.Step(float deltaTime)           runs one frame, the clock moved by deltaTime
 //   void EngineHost.RunFrames(int count)            runs frames of FrameTime each, at once
 //   void EngineHost.Advance(float seconds)          runs frames until the clock has moved by seconds, at once
 //   bool EngineHost.RunUntil(Func<bool> done, float timeoutSeconds)
@@ -59,8 +58,6 @@ namespace UnityEngine
             go.SetActive(true);
             return go;
         }
-
-        public static void Step(float deltaTime) { Engine.Step(deltaTime); }
 
         public static void RunFrames(int count)
         {

@@ -7,9 +7,9 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// Drives the program from its start against the stand-in game server, as shared/PLAN.md "Driving a
-// job" says: the start's scenes, the server on free loopback ports, frames paced to real time while
-// the network answers, and a user's action as the button or handler it calls.
+// Drives the program from its start against the stand-in game server, as the README's Start says:
+// the start's scenes, the server on free loopback ports, frames paced to real time while the network
+// answers, and a user's action as the button or handler it calls.
 public sealed class GameKit : IDisposable
 {
     public readonly StandInServer Server;

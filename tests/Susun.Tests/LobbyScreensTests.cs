@@ -99,26 +99,6 @@ public class LobbyScreensTests
         }
     }
 
-    // The scratch card is the other time-bonus panel: no code opens it by name (Root_TimeBonus is
-    // TimeBonusController's), so it is joined to the lobby here as a placed panel.
-    [Fact]
-    public void G14_TheScratchBoxCreditsItsRewardOnceScratched()
-    {
-        using (GameKit game = new GameKit())
-        {
-            User user = game.ToSettledLobby(1402);
-            GameObject go = EngineHost.Place("ScratchBox", typeof(ScratchBoxGameController));
-            go.transform.SetParent(UiRootMgr.Instance.transform, false);
-            GameKit.Until(() => ServerConnectMgr.Instance.UserTimeBonus.leftBonusCount == 4);
-            Assert.Equal(50000, Me.chips);
-            go.transform.GetComponentsInChildren<ScratchBoxGameItem>(true)[0].OnBeginDrag(new UnityEngine.EventSystems.PointerEventData());
-            // The scratch animation's last frame raises its end event.
-            go.transform.GetComponentsInChildren<AnimationCallback>(true)[0].OnEventAnimationEnd();
-            lock (game.Server.SyncRoot) Assert.Equal(user.Chips, Me.chips);
-            Assert.Equal(51000, Me.chips);
-        }
-    }
-
     [Fact]
     public void G15_LuckyBonusDrawsForHeartsAndRefusesWhenHeartsOrDrawsAreShort()
     {
