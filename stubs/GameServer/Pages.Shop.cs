@@ -38,13 +38,16 @@ namespace GameServer
         object RefillRecv(WebRequest request)
         {
             User user = request.User;
-            if (user.Chips < Data.RefillMoney && user.RefillLeft > 0)
-            {
-                user.Chips += Data.RefillChips;
-                user.RefillLeft--;
-                user.LastRefill = DateTime.Now;
-            }
+            if (user.Chips < Data.RefillMoney && user.RefillLeft > 0) GiveRefill(user);
             return new Dictionary<string, object> { { "leftCount", user.RefillLeft }, { "accChips", user.Chips } };
+        }
+
+        /// <summary>A refill's chips, counted off the refills left.</summary>
+        void GiveRefill(User user)
+        {
+            user.Chips += Data.RefillChips;
+            user.RefillLeft--;
+            user.LastRefill = DateTime.Now;
         }
 
         /// <summary>No receipt is valid here: ERROR_ILLEGALREQUEST (3).</summary>

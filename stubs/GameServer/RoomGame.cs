@@ -61,7 +61,7 @@ namespace GameServer
             internal Timer Timer;
         }
 
-        public class Seat
+        public partial class Seat
         {
             public int Index;
             public User User;
@@ -114,11 +114,12 @@ namespace GameServer
                     if (room.State == GameState.None && room.Seats.Count(s => s != null) > 1) StartReady(room);
                     break;
                 case ReqRoomStateSync _:
+                    var hot = HotTimeState(seat);
                     Post(seat, new NtfRoomStateSyncForNew
                     {
                         Players = Others(room, seat), Cur_key_state_end_time = room.StateEnd, Short_gold = Gold(seat.User.Chips), Level = (short)seat.User.Level,
                         Player_index = (byte)seat.Index, Player_state = (byte)seat.State, Game_state = (byte)room.State,
-                        Is_hot_time = 0, Hot_time_reward_count = 0, Hot_time_play_count = 0
+                        Is_hot_time = hot.On, Hot_time_reward_count = hot.Reward, Hot_time_play_count = hot.Plays
                     });
                     break;
                 case ReqCards _:
@@ -166,8 +167,8 @@ namespace GameServer
                         PostAll(room, new NtfExitCancelUser { Player_index = (byte)seat.Index });
                     }
                     break;
-                case ReqTanTool _:
-                    Post(seat, new AnsTanTool { Reason = (byte)AppDefines.SusunErrorReason.kReasonOK });
+                case ReqTanTool m:
+                    TanTool(room, seat, m.Tan_tool_data);
                     break;
             }
             return true;
@@ -226,8 +227,9 @@ namespace GameServer
                 PostAll(room, new NtfRoomUserWait());
                 return;
             }
-            List<byte> deck = NextDeck ?? Enumerable.Range(0, 52).Select(i => (byte)i).OrderBy(i => shuffle.Next()).ToList();
-            NextDeck = null;
+            List<byte> deck = room.NextDeck ?? NextDeck ?? Enumerable.Range(0, 52).Select(i => (byte)i).OrderBy(i => shuffle.Next()).ToList();
+            if (room.NextDeck == null) NextDeck = null;
+            room.NextDeck = null;
             room.State = GameState.GamePlaying;
             room.StateEnd = Now + (int)PlaySeconds;
             if (room.Mission)
@@ -369,6 +371,7 @@ namespace GameServer
                     All_kill_player_index = (byte)allKill, Bankruptcy_hand = 255
                 });
             }
+            AfterHand(room, seats.ToDictionary(s => s, s => judged[s].Add));
         }
 
         // Units a won line pays: the hand's bonus point for that line (1 without one), times the
@@ -384,7 +387,7 @@ namespace GameServer
         }
 
         // After the results: who reserved the exit, fell under the channel's minimum (in a refill
-        // channel with the refill limit's reason: the stand-in refills nothing in a room) or dropped
+        // channel refilled while refills are left, else with the refill limit's reason) or dropped
         // leaves; then the next hand.
         void EndHand(Room room)
         {
@@ -393,7 +396,7 @@ namespace GameServer
             {
                 if (seat.Offline || seat.Session.Room != room) Leave(room, seat);
                 else if (seat.Exit) Kick(room, seat, AppDefines.SusunErrorReason.kReasonExitReserv);
-                else if (seat.User.Chips < channel.MinMoney)
+                else if (seat.User.Chips < channel.MinMoney && !(channel.AutoRefill && Refill(room, seat)))
                     Kick(room, seat, channel.AutoRefill ? AppDefines.SusunErrorReason.kReasonLimitRefillCount : AppDefines.SusunErrorReason.kReasonNotAutoRefillChannel);
             }
             foreach (Seat seat in room.Seats.Where(s => s != null)) seat.Cards = null;
@@ -442,11 +445,13 @@ namespace GameServer
 
         NtfRoomStateDetailForNew Detail(Room room, Seat seat)
         {
+            var hot = HotTimeState(seat);
             return new NtfRoomStateDetailForNew
             {
                 Players = Others(room, seat), Cur_key_state_end_time = room.StateEnd, Cur_server_time = Now, Room_number = room.Number,
                 Short_gold = Gold(seat.User.Chips), Level = (short)seat.User.Level, Player_index = (byte)seat.Index, Player_state = (byte)seat.State,
-                Game_state = (byte)room.State, Max_user = (byte)room.MaxUser, Is_hot_time = 0, Hot_time_reward_count = 0, Hot_time_play_count = 0, Is_mission = (byte)(room.Mission ? 1 : 0)
+                Game_state = (byte)room.State, Max_user = (byte)room.MaxUser,
+                Is_hot_time = hot.On, Hot_time_reward_count = hot.Reward, Hot_time_play_count = hot.Plays, Is_mission = (byte)(room.Mission ? 1 : 0)
             };
         }
 

@@ -5,7 +5,8 @@
 // users, rooms, friend lists). Backend answers come wrapped in the gateway's ForwardMessage.
 // The other parts of the class: World.cs (users and tables), Web.cs (the web pages behind
 // ReqBribevelBusinessContents), Pages.*.cs (the pages), Http.cs (the config file and images),
-// Rooms.cs (rooms: numbers, options, joining and search), RoomGame.cs (the hand played in a room).
+// Rooms.cs (rooms: numbers, options, joining and search), RoomGame.cs (the hand played in a room),
+// RoomEvents.cs (hot time, King's order, ranking, refill and the tan tool in a room).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -154,6 +155,7 @@ namespace GameServer
                 wsServer.Start();
             }
             StartHttp();
+            StartClock();
         }
 
         public void Stop()
@@ -161,6 +163,7 @@ namespace GameServer
             listener.Stop();
             if (wsServer != null) wsServer.Stop();
             StopHttp();
+            clock?.Dispose();
             lock (sync)
             {
                 foreach (var socket in sockets) socket.Close();

@@ -14,8 +14,9 @@ using UnityEngine.UI;
 using Xunit;
 using static Susun.Tests.KlpTestKit;
 
-// G8 Play a hand, G10 In the room, G24 Missions, G12 recommendation after going broke: run from the
-// start against the stand-in server's room, where a lone user plays the stand-in's seat.
+// G8 Play a hand (and the tan tool), G10 In the room, G24 Missions, G12 recommendation after going
+// broke and refill, G20 ranking, G22 King's order and G23 hot time in the room: run from the start
+// against the stand-in server's room, where a lone user plays the stand-in's seat.
 [Collection("engine")]
 public class RoomGameTests
 {
@@ -193,7 +194,7 @@ public class RoomGameTests
             Game.OnClickTan();
             GameKit.Type("editorChat", "tan");
             Game.UiCTR_Board.EndChatEdior(GameKit.Find<InputField>("editorChat"));
-            GameKit.Until(() => GameKit.Find<Text>("lbl_Toast")?.text == "Tan Tool : " + AppDefines.SusunErrorReason.kReasonOK);
+            GameKit.Until(() => GameKit.Find<Text>("lbl_Toast")?.text == "Tan Tool : " + AppDefines.SusunErrorReason.kReasonSystemBounce);
 
             Post(other, new ReqDone { Sorted_cards = first });
             List<byte> dealt = Receive<NtfDeal>(other).Cards;
@@ -405,6 +406,139 @@ public class RoomGameTests
             GameKit.Click("btn_alertOk");
             GameKit.Click("btn_toLobby");
             GameKit.Until(() => GameKit.Scene == "NewOutGame" && GameKit.Find<MenuController>("Root_Menu") != null);
+        }
+    }
+
+    // Seat 0's dragon, a special hand that wins whatever the other seat holds.
+    static readonly int[] Dragon = { 0, 14, 28, 42, 4, 18, 32, 46, 8, 22, 36, 50, 12 };
+
+    // The hand dealt, played as dealt to its results on the board.
+    static void PlayHand()
+    {
+        UntilCombine();
+        GameKit.Click("btn_done");
+        GameKit.Until(() => Game.NowUiState == InGameMgr.InGameUiState.Compare);
+        GameKit.Advance(() => Game.NowUiState == InGameMgr.InGameUiState.Result, 20);
+    }
+
+    static void LeaveToLobby()
+    {
+        GameKit.Click("btn_exit");
+        GameKit.Until(() => GameKit.Scene == "NewOutGame" && GameKit.Find<MenuController>("Root_Menu") != null && GameKit.Find<ChannelController>("Root_Lobby") != null);
+        EngineHost.RunFrames(2);
+    }
+
+    static string Toast { get { return GameKit.Find<Text>("lbl_Toast")?.text; } }
+
+    [Fact]
+    public void G23_AHotTimeInTheRoomCountsTheHandsPlayedInIt()
+    {
+        using (GameKit game = new GameKit())
+        {
+            game.Server.ReadySeconds = 1;
+            game.Server.NextDeck = Deck(Dragon);
+            User user = game.ToRoom(1001, 1);
+            HottimeIngameController panel = Part<HottimeIngameController>(Game.UiCTR_Board, "hottimeIngameCtrl");
+            ImgNumFont_Mgr count = Part<ImgNumFont_Mgr>(panel, "countingNum"), reward = Part<ImgNumFont_Mgr>(panel, "maxCountNum");
+
+            // A hot time of the user's group begins while the user is seated; a hand reaches its reward count.
+            var hot = new HotTime { GroupId = 1, RewardPlay = 1, StartDate = DateTime.Now.AddSeconds(-1).ToString("yyyy-MM-dd HH:mm:ss"), EndDate = "2099-01-01 00:00:00" };
+            lock (game.Server.SyncRoot) game.Server.Data.HotTimes.Add(hot);
+            GameKit.Until(() => reward.GetImageString() == "1");
+            PlayHand();
+            Assert.Equal("1", count.GetImageString());
+            // The count starts again; the hot time ends and its panel goes.
+            GameKit.Until(() => count.GetImageString() == "0");
+            Assert.Equal(0, user.HotTimePlays);
+            lock (game.Server.SyncRoot) hot.EndDate = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+            GameKit.Until(() => !panel.gameObject.activeSelf);
+        }
+    }
+
+    [Fact]
+    public void G22_AHandWonCountsTowardTheKingsOrder()
+    {
+        using (GameKit game = new GameKit())
+        {
+            game.Server.ReadySeconds = 1;
+            game.Server.SpecialResultSeconds = 4;
+            game.Server.NextDeck = Deck(Dragon);
+            User user = game.ToRoom(1001, 1, u => u.KingsOrder = new KingsOrder
+                { State = 1, CurrentStep = 31, EndDate = DateTime.Now.AddMinutes(30), CompleteCnt = 2, ProgressCnt = 1 });
+            KingsOrderInGame order = Game.UiCTR_Board.kingsOrderCtrl;
+            Assert.Equal("(1/2)", Part<Text>(order, "missionCntText").text);
+            PlayHand();
+            Assert.Equal("(2/2)", Part<Text>(order, "missionCntText").text);
+            Assert.True(Part<Animator>(order, "successEff").gameObject.activeSelf);
+            // The order is done: the server keeps none and the lobby shows none.
+            Assert.Equal(0, user.KingsOrder.State);
+            LeaveToLobby();
+            Assert.Null(GameKit.Find<KingsOrderOutGameController>("kingsOrderOutGameCtrl"));
+        }
+    }
+
+    [Fact]
+    public void G20_AHandWonEntersTheChannelsRankingOnTheBoardAndTheRankingBoard()
+    {
+        using (GameKit game = new GameKit())
+        {
+            game.Server.ReadySeconds = 1;
+            game.Server.SpecialResultSeconds = 4;
+            game.Server.NextDeck = Deck(Dragon);
+            lock (game.Server.SyncRoot) game.Server.UserFor(2001, 1).RankMoney[1] = 1000;
+            User user = game.ToRoom(1001, 1);
+            // The plain scene's rank markers are blank placeholders, shown; the game's board starts them hidden.
+            GameObject marker = Game.UiCTR_Board.userProfileController.Obj_RankInList[3];
+            marker.SetActive(false);
+            PlayHand();
+            Assert.True(marker.activeSelf);
+
+            LeaveToLobby();
+            GameKit.Click("btn_ranking");
+            GameKit.Until(() => GameKit.Find<RankingboardItem>("rank2") != null);
+            GameKit.Click("btn_tabCh1");
+            GameKit.Until(() => GameKit.Find<RankingboardItem>("rank2") != null && Part<Text>(GameKit.Find<RankingboardItem>("rank1"), "nickname0").text == "Player1001");
+            Assert.Equal(AppUtilities.GetDisplayChip(user.RankMoney[1], true), Part<Text>(GameKit.Find<RankingboardItem>("rank1"), "money0").text);
+        }
+    }
+
+    [Fact]
+    public void G12_APlayerUnderTheMinimumIsRefilledInTheRoom()
+    {
+        using (GameKit game = new GameKit())
+        {
+            game.Server.ReadySeconds = 1;
+            game.Server.ResultSeconds = 3;
+            // Seat 0 loses each line to the stand-in seat's kings, full house and straight flush: 10
+            // stakes, in a room without missions.
+            game.Server.NextDeck = Deck(0, 14, 28, 42, 5, 19, 33, 9, 48, 10, 24, 38, 25, 11, 37, 50, 8, 21, 34, 39, 26, 43, 44, 45, 46, 47);
+            User user = game.ToSettledLobby(1001, u => u.Chips = 1500);
+            ServerConnectMgr.Instance.MisiRoomJoin = false;
+            GameKit.EnterRoom(1);
+            PlayHand();
+            GameKit.Until(() => Toast == TableDataMgr.Instance.GetLocalizedTextFromKey("LD_015"));
+            Assert.Equal(500 + game.Server.Data.RefillChips, user.Chips);
+            Assert.Equal(game.Server.Data.NewUser.RefillCount - 1, user.RefillLeft);
+            AssertBoardShows(game.Server.TableOf(1001));
+        }
+    }
+
+    [Fact]
+    public void G8_TheTanToolStacksTheRoomsNextDeal()
+    {
+        using (GameKit game = new GameKit())
+        {
+            game.ToRoom(1001, 1);
+            Game.OnClickTan();
+            InputField editor = GameKit.Find<InputField>("editorChat");
+            GameKit.Type("editorChat", "0,1,2");
+            Game.UiCTR_Board.EndChatEdior(editor);
+            GameKit.Until(() => Toast == "Tan Tool : " + AppDefines.SusunErrorReason.kReasonSystemBounce);
+            GameKit.Type("editorChat", string.Join(",", Dragon));
+            Game.UiCTR_Board.EndChatEdior(editor);
+            GameKit.Until(() => Toast == "Tan Tool : " + AppDefines.SusunErrorReason.kReasonOK);
+            UntilCombine();
+            Assert.Equal(Dragon.OrderBy(c => c), CardIndexConvertor.Instance.DicToArrayList(PlayerGameDataMgr.Instance.TotalHand).Select(c => (int)c).OrderBy(c => c));
         }
     }
 }
