@@ -1,8 +1,8 @@
 // The start: it plays the engine's part and no more. It places scene 0 (a GameObject with LogoMgr),
 // has each later scene placed from its plain scene file in Scenes/ when SceneManager loads it, then
 // runs the engine stand-in's frame loop until the application quits, or for the seconds given.
-// Nothing is drawn; input is a line on the console: a button's name presses it, "field=text" types
-// into an input field (e.g. "btn_svSelect", "ipl_testGsn=1001", "btn_TestLogin").
+// Nothing is drawn; input is a line on the console, as the user's touch (Input below), e.g.
+// "btn_svSelect", "ipl_testGsn=1001", "btn_TestLogin"; in a room "M0" then "B2" swaps two cards.
 // Usage: dotnet run --project example [-- SECONDS]
 using System;
 using System.Collections.Concurrent;
@@ -10,6 +10,7 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
@@ -39,18 +40,35 @@ public static class Program
         EngineHost.Place("LogoMgr", typeof(LogoMgr));
     }
 
-    static void Input(string line)
+    // A line as the user's touch: a button's name presses it; the name of an object with pointer
+    // handlers taps it (down, then up); "field=text" types into an input field and ends the edit;
+    // "dropdown=option" picks that option. False when nothing has that name.
+    public static bool Input(string line)
     {
         string[] parts = line.Split('=', 2);
         if (parts.Length == 2)
         {
             InputField field = UnityEngine.Object.FindObjectsOfType<InputField>().FirstOrDefault(f => f.name == parts[0]);
-            if (field != null) field.text = parts[1];
-            else Console.WriteLine("no input field " + parts[0]);
-            return;
+            Dropdown dropdown = UnityEngine.Object.FindObjectsOfType<Dropdown>().FirstOrDefault(d => d.name == parts[0]);
+            int option = dropdown == null ? -1 : dropdown.options.FindIndex(o => o.text == parts[1]);
+            if (field != null)
+            {
+                field.text = parts[1];
+                field.onEndEdit.Invoke(field.text);
+            }
+            else if (option >= 0) dropdown.value = option;
+            else Console.WriteLine("no input field or option " + line);
+            return field != null || option >= 0;
         }
         Button button = UnityEngine.Object.FindObjectsOfType<Button>().FirstOrDefault(b => b.name == line);
+        MonoBehaviour touched = UnityEngine.Object.FindObjectsOfType<MonoBehaviour>().FirstOrDefault(c => c.name == line && c is IPointerUpHandler);
         if (button != null) button.onClick.Invoke();
+        else if (touched != null)
+        {
+            (touched as IPointerDownHandler)?.OnPointerDown(new PointerEventData());
+            ((IPointerUpHandler)touched).OnPointerUp(new PointerEventData());
+        }
         else Console.WriteLine("no button " + line);
+        return button != null || touched != null;
     }
 }

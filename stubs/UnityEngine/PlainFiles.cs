@@ -145,17 +145,17 @@ namespace UnityEngine
             foreach (Component c in spec.go.components)
             {
                 PropertyInfo p = c.GetType().GetProperty(member, BindingFlags.Instance | BindingFlags.Public);
-                if (p != null && typeof(UnityEvent).IsAssignableFrom(p.PropertyType))
+                if (p != null && typeof(UnityEventBase).IsAssignableFrom(p.PropertyType))
                 {
-                    ((UnityEvent)p.GetValue(c)).AddPersistent(Call(spec, value, line, all));
+                    ((UnityEventBase)p.GetValue(c)).AddPersistent(Call(spec, value, line, all));
                     return;
                 }
                 FieldInfo f = Engine.SerializedFields(c.GetType()).FirstOrDefault(x => x.Name == member);
                 if (f == null) continue;
-                if (typeof(UnityEvent).IsAssignableFrom(f.FieldType))
+                if (typeof(UnityEventBase).IsAssignableFrom(f.FieldType))
                 {
                     if (f.GetValue(c) == null) f.SetValue(c, Activator.CreateInstance(f.FieldType));
-                    ((UnityEvent)f.GetValue(c)).AddPersistent(Call(spec, value, line, all));
+                    ((UnityEventBase)f.GetValue(c)).AddPersistent(Call(spec, value, line, all));
                 }
                 else f.SetValue(c, Value(f.FieldType, member, value, spec, line, all));
                 return;

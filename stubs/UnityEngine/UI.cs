@@ -11,25 +11,35 @@ namespace UnityEngine.Events
     public delegate void UnityAction<T0>(T0 arg0);
 
     // Persistent calls (wired in a scene or prefab file, copied by Instantiate) run before the
-    // listeners added at run time, as in the engine.
+    // listeners added at run time, as in the engine; each with the argument its file gives.
     [Serializable]
-    public class UnityEvent
+    public abstract class UnityEventBase
     {
-        readonly List<UnityAction> calls = new List<UnityAction>();
         [SerializeField] List<PersistentCall> m_PersistentCalls = new List<PersistentCall>();
-
-        public void AddListener(UnityAction call) { calls.Add(call); }
 
         internal void AddPersistent(PersistentCall call) { m_PersistentCalls.Add(call); }
 
-        public void Invoke()
+        protected void InvokePersistent()
         {
             foreach (PersistentCall call in m_PersistentCalls.ToArray()) call.Invoke();
+        }
+    }
+
+    [Serializable]
+    public class UnityEvent : UnityEventBase
+    {
+        readonly List<UnityAction> calls = new List<UnityAction>();
+
+        public void AddListener(UnityAction call) { calls.Add(call); }
+
+        public void Invoke()
+        {
+            InvokePersistent();
             foreach (UnityAction call in calls.ToArray()) call();
         }
     }
 
-    public abstract class UnityEvent<T0>
+    public abstract class UnityEvent<T0> : UnityEventBase
     {
         readonly List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
 
@@ -37,6 +47,7 @@ namespace UnityEngine.Events
 
         public void Invoke(T0 arg0)
         {
+            InvokePersistent();
             foreach (UnityAction<T0> call in calls.ToArray()) call(arg0);
         }
     }
@@ -132,12 +143,13 @@ namespace UnityEngine.UI
     public class InputField : Selectable
     {
         public class OnChangeEvent : UnityEvent<string> { }
+        [Serializable]
         public class SubmitEvent : UnityEvent<string> { }
 
         [SerializeField] string m_Text = "";
         [SerializeField] int m_CharacterLimit;
         OnChangeEvent m_OnValueChanged = new OnChangeEvent();
-        SubmitEvent m_OnEndEdit = new SubmitEvent();
+        [SerializeField] SubmitEvent m_OnEndEdit = new SubmitEvent();
 
         // Setting the text keeps it within characterLimit (0: no limit) and raises onValueChanged.
         public string text
@@ -172,12 +184,28 @@ namespace UnityEngine.UI
             public string text { get { return m_Text; } set { m_Text = value; } }
         }
 
+        [Serializable]
+        public class DropdownEvent : UnityEvent<int> { }
+
         [SerializeField] List<OptionData> m_Options = new List<OptionData>();
         [SerializeField] int m_Value;
+        [SerializeField] DropdownEvent m_OnValueChanged = new DropdownEvent();
 
         public List<OptionData> options { get { return m_Options; } set { m_Options = value; } }
+        public DropdownEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
 
-        public int value { get { return m_Value; } set { m_Value = Math.Clamp(value, 0, Math.Max(0, m_Options.Count - 1)); } }
+        // Setting another value raises onValueChanged.
+        public int value
+        {
+            get { return m_Value; }
+            set
+            {
+                int v = Math.Clamp(value, 0, Math.Max(0, m_Options.Count - 1));
+                if (v == m_Value) return;
+                m_Value = v;
+                m_OnValueChanged.Invoke(v);
+            }
+        }
     }
 
     [RequireComponent(typeof(RectTransform))]

@@ -9,7 +9,7 @@ using Xunit;
 
 // Drives the program from its start against the stand-in game server, as shared/PLAN.md "Driving a
 // job" says: the start's scenes, the server on free loopback ports, frames paced to real time while
-// the network answers, and a user's action as the button or handler it calls.
+// the network answers, and a user's action as the console's input takes it.
 public sealed class GameKit : IDisposable
 {
     public readonly StandInServer Server;
@@ -54,14 +54,11 @@ public sealed class GameKit : IDisposable
         return UnityEngine.Object.FindObjectsOfType<T>().FirstOrDefault(c => c.name == name);
     }
 
-    public static void Click(string button)
-    {
-        Button found = Find<Button>(button);
-        Assert.True(found != null, "no button " + button);
-        found.onClick.Invoke();
-    }
+    // A line of the console's input (Program.Input): a button pressed or an object tapped by its name.
+    public static void Click(string name) { Assert.True(Program.Input(name), "no button " + name); }
 
-    public static void Type(string field, string text) { Find<InputField>(field).text = text; }
+    // field=text, which ends the edit, or dropdown=option.
+    public static void Type(string field, string text) { Assert.True(Program.Input(field + "=" + text), "no field " + field); }
 
     // The server choice and the test-ID login, as a desktop player does it.
     public void Login(string gsn)

@@ -227,7 +227,6 @@ public class LobbyScreensTests
             Assert.Null(GameKit.Find<Button>("btn_EnableSendMsg"));
             GameKit.Click("btn_msgText");
             GameKit.Type("lpl_sendMsgText", "Hi 1702");
-            GameKit.Find<InputField>("lpl_sendMsgText").onEndEdit.Invoke("Hi 1702");
             GameKit.Click("btn_EnableSendMsg");
             GameKit.Until(() => GameKit.Find<PostMsgSendPopup>("Pan_msgSend") == null);
             lock (game.Server.SyncRoot)

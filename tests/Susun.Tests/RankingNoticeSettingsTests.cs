@@ -242,9 +242,7 @@ public class RankingNoticeSettingsTests
             TakeAttendance(game, 1001, 0);
             GameKit.Until(() => GameKit.Find<Image>("img_event") != null);
             Assert.Equal(1, GameKit.Find<Image>("img_event").sprite.texture.width);
-            Toggle noView = GameKit.Find<Toggle>("tog_noView");
-            noView.isOn = true;
-            GameKit.Find<EventPopupController>("Root_EventPopup").ToggleClicked(noView);
+            GameKit.Click("tog_noView");
             Assert.Equal(new[] { 1 }, TableDataMgr.Instance.Data_EventPopupNoViewList);
 
             // The next pop-up's image links to the settings.
@@ -314,11 +312,10 @@ public class RankingNoticeSettingsTests
             Assert.Null(GameKit.Find<Transform>("page1"));
             Assert.NotNull(GameKit.Find<Button>("btn_left"));
 
-            Toggle lastTab = GameKit.Find<Toggle>("tab5");
-            GameKit.Find<GuideController>("Root_Guide").ToggleClick(lastTab);
+            GameKit.Click("tab5");
             EngineHost.Advance(0.5f);
             Assert.NotNull(GameKit.Find<Transform>("page9"));
-            Assert.True(lastTab.isOn);
+            Assert.True(GameKit.Find<Toggle>("tab5").isOn);
             Assert.Null(GameKit.Find<Button>("btn_right"));
 
             GameKit.Click("btn_guideClose");

@@ -144,6 +144,27 @@ public class RoomGameTests
     }
 
     [Fact]
+    public void G8_TappedCardsArrangeTheHand()
+    {
+        using (GameKit game = new GameKit())
+        {
+            game.Server.ReadySeconds = 1;
+            game.Server.NextDeck = FirstDeal;
+            game.ToRoom(1001, 1);
+            UntilCombine();
+            // A tap selects a card, a second tap on it lets it go; a tap on another swaps the two:
+            // the ace into the middle, as in G8's hand.
+            GameKit.Click("M0");
+            GameKit.Click("M0");
+            Assert.Null(Game.UiCTR_Combine.clickCardObject);
+            GameKit.Click("M0");
+            GameKit.Click("B2");
+            Assert.False(Part<Transform>(Game.UiCTR_Combine, "badArrangeObj").gameObject.activeSelf);
+            Assert.Equal("HighCard", Part<Text>(Part<HandsObject>(Game.UiCTR_Combine, "Middle"), "jockbo_Text").text);
+        }
+    }
+
+    [Fact]
     public void G8_TimeOverSendsTheSortedHandAndOutOfTurnRequestsAreRefused()
     {
         using (GameKit game = new GameKit())
@@ -192,7 +213,6 @@ public class RoomGameTests
             // The tan tool's editor (a super-pass user's on the phones; anyone's here) sends its line.
             Game.OnClickTan();
             GameKit.Type("editorChat", "tan");
-            Game.UiCTR_Board.EndChatEdior(GameKit.Find<InputField>("editorChat"));
             GameKit.Until(() => GameKit.Find<Text>("lbl_Toast")?.text == "Tan Tool : " + AppDefines.SusunErrorReason.kReasonOK);
 
             Post(other, new ReqDone { Sorted_cards = first });

@@ -203,7 +203,7 @@ public class RoomTests
             AssertSeats(game, 1001);
 
             IKLPClient lobby = KlpTestKit.Login(game.Server, "3003");
-            GameKit.Find<BoardUiController>("Board").OnClickInviteDeck();
+            GameKit.Click("btn_invite");
             GameKit.Until(() => Object.FindObjectsOfType<Text>().Any(t => t.text == "Player3003"));
             Object.FindObjectsOfType<InviteUIItem>().First(i => i.GetComponentsInChildren<Text>(false).Any(t => t.text == "Player3003")).OnClickInvite();
             var invitation = (Dictionary<string, object>)Json.Deserialize((string)KlpTestKit.WaitMessage<ForwardFromObject>(lobby).Message);
@@ -234,7 +234,7 @@ public class RoomTests
             GameKit.Until(() => GameKit.Scene == "SusunGame" && InGameMgr.Instance != null && !InGameMgr.Instance.isSkipingPacketByAttach_);
 
             // Of the friends, the one in the lobby; not the lobby's other users.
-            GameKit.Find<BoardUiController>("Board").OnClickInviteDeck();
+            GameKit.Click("btn_invite");
             GameKit.Until(() => Object.FindObjectsOfType<InviteUIItem>().Length > 0);
             InviteUIItem row = Object.FindObjectsOfType<InviteUIItem>().Single();
             Assert.Contains(row.GetComponentsInChildren<Text>(false), t => t.text == "Player3003");

@@ -30,7 +30,7 @@ public class TitleTests
         {
             game.Login("1001");
             GameKit.Until(() => GameKit.Find<Button>("btn_testServer") != null);
-            GameKit.Find<Dropdown>("dpd_testServer").value = 1;
+            GameKit.Type("dpd_testServer", "Custom");
             GameKit.Type("ipl_serverIp", "127.0.0.1");
             GameKit.Click("btn_testServer");
             GameKit.Until(() => GameKit.Scene == "NewOutGame");
