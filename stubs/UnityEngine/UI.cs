@@ -11,7 +11,7 @@ namespace UnityEngine.Events
     public delegate void UnityAction<T0>(T0 arg0);
 
     // Persistent calls (wired in a scene or prefab file, copied by Instantiate) run before the
-    // listeners added at run time, as in the engine; each with the argument its file gives.
+    // listeners added at run time, as in the engine.
     [Serializable]
     public abstract class UnityEventBase
     {
