@@ -145,6 +145,27 @@ public class RoomGameTests
     }
 
     [Fact]
+    public void G8_TappedCardsArrangeTheHand()
+    {
+        using (GameKit game = new GameKit())
+        {
+            game.Server.ReadySeconds = 1;
+            game.Server.NextDeck = FirstDeal;
+            game.ToRoom(1001, 1);
+            UntilCombine();
+            // A tap selects a card, a second tap on it lets it go; a tap on another swaps the two:
+            // the ace into the middle, as in G8's hand.
+            GameKit.Click("M0");
+            GameKit.Click("M0");
+            Assert.Null(Game.UiCTR_Combine.clickCardObject);
+            GameKit.Click("M0");
+            GameKit.Click("B2");
+            Assert.False(Part<Transform>(Game.UiCTR_Combine, "badArrangeObj").gameObject.activeSelf);
+            Assert.Equal("HighCard", Part<Text>(Part<HandsObject>(Game.UiCTR_Combine, "Middle"), "jockbo_Text").text);
+        }
+    }
+
+    [Fact]
     public void G8_TimeOverSendsTheSortedHandAndOutOfTurnRequestsAreRefused()
     {
         using (GameKit game = new GameKit())
@@ -191,9 +212,8 @@ public class RoomGameTests
             game.Server.NextDeck = deck;
 
             // The tan tool's editor (a super-pass user's on the phones; anyone's here) sends its line.
-            Game.OnClickTan();
+            GameKit.Click("btn_tan");
             GameKit.Type("editorChat", "tan");
-            Game.UiCTR_Board.EndChatEdior(GameKit.Find<InputField>("editorChat"));
             GameKit.Until(() => GameKit.Find<Text>("lbl_Toast")?.text == "Tan Tool : " + AppDefines.SusunErrorReason.kReasonSystemBounce);
 
             Post(other, new ReqDone { Sorted_cards = first });
@@ -487,9 +507,8 @@ public class RoomGameTests
             game.Server.NextDeck = Deck(Dragon);
             lock (game.Server.SyncRoot) game.Server.UserFor(2001, 1).RankMoney[1] = 1000;
             User user = game.ToRoom(1001, 1);
-            // The plain scene's rank markers are blank placeholders, shown; the game's board starts them hidden.
             GameObject marker = Game.UiCTR_Board.userProfileController.Obj_RankInList[3];
-            marker.SetActive(false);
+            Assert.False(marker.activeSelf);
             PlayHand();
             Assert.True(marker.activeSelf);
 
@@ -529,13 +548,10 @@ public class RoomGameTests
         using (GameKit game = new GameKit())
         {
             game.ToRoom(1001, 1);
-            Game.OnClickTan();
-            InputField editor = GameKit.Find<InputField>("editorChat");
+            GameKit.Click("btn_tan");
             GameKit.Type("editorChat", "0,1,2");
-            Game.UiCTR_Board.EndChatEdior(editor);
             GameKit.Until(() => Toast == "Tan Tool : " + AppDefines.SusunErrorReason.kReasonSystemBounce);
             GameKit.Type("editorChat", string.Join(",", Dragon));
-            Game.UiCTR_Board.EndChatEdior(editor);
             GameKit.Until(() => Toast == "Tan Tool : " + AppDefines.SusunErrorReason.kReasonOK);
             UntilCombine();
             Assert.Equal(Dragon.OrderBy(c => c), CardIndexConvertor.Instance.DicToArrayList(PlayerGameDataMgr.Instance.TotalHand).Select(c => (int)c).OrderBy(c => c));

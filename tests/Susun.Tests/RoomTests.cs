@@ -203,9 +203,10 @@ public class RoomTests
             AssertSeats(game, 1001);
 
             IKLPClient lobby = KlpTestKit.Login(game.Server, "3003");
-            GameKit.Find<BoardUiController>("Board").OnClickInviteDeck();
+            GameKit.Click("btn_invite");
             GameKit.Until(() => Object.FindObjectsOfType<Text>().Any(t => t.text == "Player3003"));
-            Object.FindObjectsOfType<InviteUIItem>().First(i => i.GetComponentsInChildren<Text>(false).Any(t => t.text == "Player3003")).OnClickInvite();
+            InviteUIItem row3003 = Object.FindObjectsOfType<InviteUIItem>().First(i => i.GetComponentsInChildren<Text>(false).Any(t => t.text == "Player3003"));
+            GameKit.Click(row3003.GetComponentsInChildren<Button>(false)[0].name);
             var invitation = (Dictionary<string, object>)Json.Deserialize((string)KlpTestKit.WaitMessage<ForwardFromObject>(lobby).Message);
             Assert.Equal(room, (long)invitation["room"]);
             lobby.Send(new ReqJoinRoom { RoomID = room });
@@ -234,11 +235,11 @@ public class RoomTests
             GameKit.Until(() => GameKit.Scene == "SusunGame" && InGameMgr.Instance != null && !InGameMgr.Instance.isSkipingPacketByAttach_);
 
             // Of the friends, the one in the lobby; not the lobby's other users.
-            GameKit.Find<BoardUiController>("Board").OnClickInviteDeck();
+            GameKit.Click("btn_invite");
             GameKit.Until(() => Object.FindObjectsOfType<InviteUIItem>().Length > 0);
             InviteUIItem row = Object.FindObjectsOfType<InviteUIItem>().Single();
             Assert.Contains(row.GetComponentsInChildren<Text>(false), t => t.text == "Player3003");
-            row.OnClickInvite();
+            GameKit.Click("btn_inviteUser0");
             var invitation = (Dictionary<string, object>)Json.Deserialize((string)KlpTestKit.WaitMessage<ForwardFromObject>(friend).Message);
             Assert.Equal("friend", invitation["type"]);
             Assert.Equal(RoomIdOf(game, 1001), (long)invitation["room"]);
