@@ -3,6 +3,7 @@
 // runs the engine stand-in's frame loop until the application quits, or for the seconds given.
 // Nothing is drawn; input is a line on the console, as the user's touch (Input below), e.g.
 // "btn_svSelect", "ipl_testGsn=1001", "btn_TestLogin"; in a room "M0" then "B2" swaps two cards.
+// A name ending in #N is the Nth active object of that name: "channelItem(Clone)#2", the third channel.
 // Usage: dotnet run --project example [-- SECONDS]
 using System;
 using System.Collections.Concurrent;
@@ -42,14 +43,19 @@ public static class Program
 
     // A line as the user's touch: a button's name presses it; the name of an object with pointer
     // handlers taps it (down, then up); "field=text" types into an input field and ends the edit;
-    // "dropdown=option" picks that option. False when nothing has that name.
+    // "dropdown=option" picks that option; "name#N" is the Nth of that name. False when nothing has
+    // that name.
     public static bool Input(string line)
     {
         string[] parts = line.Split('=', 2);
+        string name = parts[0];
+        int hash = name.LastIndexOf('#'), n;
+        if (hash <= 0 || !int.TryParse(name.Substring(hash + 1), out n)) n = 1;
+        else name = name.Substring(0, hash);
         if (parts.Length == 2)
         {
-            InputField field = UnityEngine.Object.FindObjectsOfType<InputField>().FirstOrDefault(f => f.name == parts[0]);
-            Dropdown dropdown = UnityEngine.Object.FindObjectsOfType<Dropdown>().FirstOrDefault(d => d.name == parts[0]);
+            InputField field = Named<InputField>(name, n);
+            Dropdown dropdown = Named<Dropdown>(name, n);
             int option = dropdown == null ? -1 : dropdown.options.FindIndex(o => o.text == parts[1]);
             if (field != null)
             {
@@ -60,8 +66,8 @@ public static class Program
             else Console.WriteLine("no input field or option " + line);
             return field != null || option >= 0;
         }
-        Button button = UnityEngine.Object.FindObjectsOfType<Button>().FirstOrDefault(b => b.name == line);
-        MonoBehaviour touched = UnityEngine.Object.FindObjectsOfType<MonoBehaviour>().FirstOrDefault(c => c.name == line && c is IPointerUpHandler);
+        Button button = Named<Button>(name, n);
+        MonoBehaviour touched = Named<MonoBehaviour>(name, n, c => c is IPointerUpHandler);
         if (button != null) button.onClick.Invoke();
         else if (touched != null)
         {
@@ -70,5 +76,11 @@ public static class Program
         }
         else Console.WriteLine("no button " + line);
         return button != null || touched != null;
+    }
+
+    // The Nth active object of that name, counting from 1, or null.
+    static T Named<T>(string name, int n, Func<T, bool> also = null) where T : Component
+    {
+        return UnityEngine.Object.FindObjectsOfType<T>().Where(c => c.name == name && (also == null || also(c))).ElementAtOrDefault(n - 1);
     }
 }

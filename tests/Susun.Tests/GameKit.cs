@@ -103,11 +103,13 @@ public sealed class GameKit : IDisposable
         return user;
     }
 
+    // The channel's card pressed by its name and its number among those of that name.
     public static void EnterRoom(int channel)
     {
         ChannelItem card = null;
         Until(() => (card = UnityEngine.Object.FindObjectsOfType<ChannelItem>().FirstOrDefault(c => c.channelID == channel)) != null);
-        card.OnEventTouch();
+        Button[] named = UnityEngine.Object.FindObjectsOfType<Button>().Where(b => b.name == card.name).ToArray();
+        Click(card.name + "#" + (Array.IndexOf(named, card.GetComponent<Button>()) + 1));
         Until(() => InGameMgr.Instance != null && !InGameMgr.Instance.isSkipingPacketByAttach_);
     }
 
