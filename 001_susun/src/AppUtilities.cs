@@ -132,8 +132,8 @@ public sealed class AppUtilities {
             _chip *=-1;
         }
 
-        string num = GetCommaNumber(_chip);
-        // The split on "," expects the current culture's group separator to be a comma.
+        string num = _chip.ToString("#,###", System.Globalization.CultureInfo.InvariantCulture);
+        // The invariant culture always groups with a comma, which the split on "," relies on.
         string[] splitList = num.Split(new string[] {","}, StringSplitOptions.None);
 
         string unit = "K";
@@ -462,6 +462,7 @@ public sealed class AppUtilities {
                 clearArray[i] = Color.clear;
             }
             emptyTexture_.SetPixels(0,0,3,3,clearArray);
+            emptyTexture_.Apply();
         }
 
         return emptyTexture_;

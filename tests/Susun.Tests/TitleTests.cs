@@ -74,6 +74,21 @@ public class TitleTests
     }
 
     [Fact]
+    public void G3_ChipsAreShortenedOnADeviceThatGroupsDigitsWithADot()
+    {
+        System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("id-ID");
+        try
+        {
+            Assert.Equal("1.23M", AppUtilities.GetDisplayChip(1234567));
+        }
+        finally
+        {
+            System.Globalization.CultureInfo.CurrentCulture = culture;
+        }
+    }
+
+    [Fact]
     public void G29_BackKeyInTheLobbyAsksAndQuits()
     {
         using (GameKit game = new GameKit())
