@@ -378,10 +378,11 @@ public class ChannelController : RootPanUi
 		if(0 >= channelItemList.Count)
 			return;
 		
-		// The loop stops above index 0, so the first item stays.
-		for(int i = channelItemList.Count - 1, min = 0; i > min; --i)
+		// Scene items stay for reuse by CreateChannelItem; only the cloned items are destroyed.
+		for(int i = channelItemList.Count - 1, min = 0; i >= min; --i)
 		{
-			Destroy(channelItemList[i]);
+			if(i >= channelItem_.Length)
+				Destroy(channelItemList[i].gameObject);
 			channelItemList.RemoveAt(i);
 		}
 	}
