@@ -462,6 +462,8 @@ public class DialogController : MonoBehaviour
 	{
 		// Handlers are added on every show. WebViewLoaded hides the loading panel, and
 		// WebCallUnity handles close requests sent from the page.
+		WebviewHelper.Instance.OnLoadedWebView -= WebViewLoaded;
+		WebviewHelper.Instance.OnCallFromWebView -= WebCallUnity;
 		WebviewHelper.Instance.OnLoadedWebView += WebViewLoaded;
 		WebviewHelper.Instance.OnCallFromWebView += WebCallUnity;
 
@@ -494,6 +496,8 @@ public class DialogController : MonoBehaviour
 
 	public void ShowWebView(string _url, string _title, int _marginLeft, int _marginRight, int _marginTop, int _marginBottom, bool _exceptGsn = false, bool _isTransParent = true)
 	{
+		WebviewHelper.Instance.OnLoadedWebView -= WebViewLoaded;
+		WebviewHelper.Instance.OnCallFromWebView -= WebCallUnity;
 		WebviewHelper.Instance.OnLoadedWebView += WebViewLoaded;
 		WebviewHelper.Instance.OnCallFromWebView += WebCallUnity;
 
@@ -505,7 +509,7 @@ public class DialogController : MonoBehaviour
 		// The top margin has a floor of 24. Each margin is then widened by half the canvas compare
 		// size on its axis; e.g. left 10 with a compare width of 100 gives 60.
 		if (_marginTop < 24) _marginTop = 24;
-		WebviewHelper.Instance.ShowWebView(_exceptGsn ? _url : string.Format("{0}?gsn={1}", _url, ServerConnectMgr.Instance.UserGameInfo.uid),
+		WebviewHelper.Instance.ShowWebView(_exceptGsn ? _url : string.Format(_url.Contains("?") ? "{0}&gsn={1}" : "{0}?gsn={1}", _url, ServerConnectMgr.Instance.UserGameInfo.uid),
 			_marginLeft + (int)(UiRootMgr.Instance.CanvasCompareSize.x * 0.5f), _marginRight + (int)(UiRootMgr.Instance.CanvasCompareSize.x * 0.5f),
 			_marginTop + (int)(UiRootMgr.Instance.CanvasCompareSize.y * 0.5f), _marginBottom + (int)(UiRootMgr.Instance.CanvasCompareSize.y * 0.5f), _isTransParent);
 		SetDialogState(DialogController.DialogState.WebView);
@@ -625,8 +629,8 @@ public class DialogController : MonoBehaviour
 			string address = "mailto:" + AppUtilities.GetCsEmailAddress();
 			string template = AppUtilities.GetCsEmailTemplate();
 
-			// Subject and body are concatenated into the mailto URL as they are.
-			string myMail = address + "?subject=" + csEmailSubject + "&body=" + template;
+			// Subject and body are escaped and concatenated into the mailto URL.
+			string myMail = address + "?subject=" + Uri.EscapeDataString(csEmailSubject) + "&body=" + Uri.EscapeDataString(template);
 			Application.OpenURL(myMail);
 		}
 

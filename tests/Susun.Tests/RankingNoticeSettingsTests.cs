@@ -204,7 +204,7 @@ public class RankingNoticeSettingsTests
 
             GameKit.Click("btn_cs");
             GameKit.Click("btn_csOk");
-            Assert.StartsWith("mailto:cs@helpdesk.example?subject=[BRIBEVEL Capsa Susun] C1001", EngineHost.OpenedUrls.Last());
+            Assert.StartsWith("mailto:cs@helpdesk.example?subject=" + System.Uri.EscapeDataString("[BRIBEVEL Capsa Susun] C1001") + "&body=", EngineHost.OpenedUrls.Last());
 
             // A guest (the test ID) has nothing to log out of: the login is offered.
             GameKit.Click("btn_Login");
