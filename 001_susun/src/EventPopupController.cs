@@ -143,9 +143,11 @@ public class EventPopupController : RootPanUi {
 		// the same key.
 		string _saveKey = string.Format ("Ev{0}", ServerConnectMgr.Instance.EventPopupList [nowShowIndex].seq);
 		AppStructs.EventSaveInfo _eventSaveinfo = AppUtilities.LoadBinaryData(_saveKey, true) as AppStructs.EventSaveInfo;
+		// The callbacks below are closures, so NetImageLoad can't see that this pop-up was destroyed.
+		int _reqIndex = nowShowIndex;
 
 		if (_eventSaveinfo == null) {
-			ServerConnectMgr.Instance.NetImageLoad (ServerConnectMgr.Instance.EventPopupList [nowShowIndex].imgUrl, null, EventImgLoadCallback);
+			ServerConnectMgr.Instance.NetImageLoad (ServerConnectMgr.Instance.EventPopupList [nowShowIndex].imgUrl, null, (Texture2D _loaded) => { if (this != null && _reqIndex == nowShowIndex) EventImgLoadCallback (_loaded); });
 		} else if (_eventSaveinfo.imgUrl.Equals (ServerConnectMgr.Instance.EventPopupList [nowShowIndex].imgUrl) &&
 			_eventSaveinfo.saveImg != null) {
 			// Width, height and format must match those saved with the raw data, or
@@ -157,13 +159,13 @@ public class EventPopupController : RootPanUi {
 			img_event.gameObject.SetActive (true);
 			Pan_imgLoading.SetActive (false);
 		} else {
-			ServerConnectMgr.Instance.NetImageLoad (ServerConnectMgr.Instance.EventPopupList [nowShowIndex].imgUrl, null, EventImgLoadCallback);
+			ServerConnectMgr.Instance.NetImageLoad (ServerConnectMgr.Instance.EventPopupList [nowShowIndex].imgUrl, null, (Texture2D _loaded) => { if (this != null && _reqIndex == nowShowIndex) EventImgLoadCallback (_loaded); });
 		}
 	}
 
 	/// <summary>
-	/// Reads nowShowIndex when the download finishes, so the seq and URL saved are those of the
-	/// pop-up current at that moment.
+	/// Called only while nowShowIndex is still the index the download was asked for, so the seq
+	/// and URL saved are those of that pop-up.
 	/// </summary>
 	void EventImgLoadCallback(Texture2D _tex){
 		img_event.sprite = Sprite.Create (_tex, new Rect (0, 0, _tex.width, _tex.height), new Vector2 (0.5f, 0.5f));
