@@ -830,7 +830,7 @@ public static class HandsJudge
 
     /// <summary>
     /// Returns RoyalDragon when all cards share one shape, Dragon when the sorted orders run
-    /// without a gap, otherwise BadArrange. One shape is tested first, so it takes precedence.
+    /// without a gap, otherwise None. One shape is tested first, so it takes precedence.
     /// </summary>
     static GameDefines.HandsName CheckDragons(Dictionary<int, List<GameDefines.CardInfo>> _TotalHands)
     {
@@ -851,7 +851,7 @@ public static class HandsJudge
             return GameDefines.HandsName.Dragon;
         }
 
-        return GameDefines.HandsName.BadArrange;
+        return GameDefines.HandsName.None;
     }
 
     static bool is_all_flush(List<GameDefines.CardInfo> total_cards)
