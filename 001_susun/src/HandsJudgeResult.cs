@@ -112,26 +112,29 @@ public class HandsJudgeResult
 
     /// <summary>
     /// Null input is ignored. The old list is cleared before being replaced, so a list obtained
-    /// earlier from GetHandInfo becomes empty. The new list is a copy of the caller's.
+    /// earlier from GetHandInfo becomes empty. The new list is a copy of the caller's, taken
+    /// before the clear, so passing back that same list keeps its cards.
     /// </summary>
     public void SetHandInfo(int _lineType, List<GameDefines.CardInfo> _targetInfo)
     {
         if (null == _targetInfo)
             return;
 
+        List<GameDefines.CardInfo> copiedInfo = new List<GameDefines.CardInfo>(_targetInfo);
+
         switch (_lineType)
         {
             case 0:
                 frontHandInfo_.Clear();
-                frontHandInfo_ = new List<GameDefines.CardInfo>(_targetInfo);
+                frontHandInfo_ = copiedInfo;
                 break;
             case 1:
                 middleHandInfo_.Clear();
-                middleHandInfo_ = new List<GameDefines.CardInfo>(_targetInfo);
+                middleHandInfo_ = copiedInfo;
                 break;
             case 2:
                 backHandInfo_.Clear();
-                backHandInfo_ = new List<GameDefines.CardInfo>(_targetInfo);
+                backHandInfo_ = copiedInfo;
                 break;
             default:
                 break;
