@@ -94,13 +94,15 @@ public class ImgNumFont_Mgr : MonoBehaviour
 			if (transform.GetChild(i).Equals(Trans_PoolObject)
 			 || (leftIcon != null && transform.GetChild(i).gameObject.Equals(leftIcon))
 			 || (leftIconAddSpace != null && transform.GetChild(i).gameObject.Equals(leftIconAddSpace))
+			 || (rightIcon != null && transform.GetChild(i).gameObject.Equals(rightIcon))
+			 || (rightIconAddSpace != null && transform.GetChild(i).gameObject.Equals(rightIconAddSpace))
 			 )
 			{
 				continue;
 			}
 
-			// Runs backwards because reparenting removes the child. Right icons go to the pool
-			// here and are reattached after the digits, with rightIconAddSpace before rightIcon.
+			// Runs backwards because reparenting removes the child. Right icons stay and are moved
+			// after the digits, with rightIconAddSpace before rightIcon.
 			transform.GetChild(i).SetParent(Trans_PoolObject, false);
 		}
 
@@ -137,9 +139,15 @@ public class ImgNumFont_Mgr : MonoBehaviour
 
 		// Change the order of icons
 		if (rightIconAddSpace != null)
+		{
 			rightIconAddSpace.transform.SetParent(transform, false);
+			rightIconAddSpace.transform.SetAsLastSibling();
+		}
 		if (rightIcon != null)
+		{
 			rightIcon.transform.SetParent(transform, false);
+			rightIcon.transform.SetAsLastSibling();
+		}
 	}
 
 	public void ChangeColor(Color32 _setColor)
