@@ -43,6 +43,8 @@ public class InGameInviteMgr : MonoBehaviour
         SetTitleImg(_friend);
         lblBetText.text = _betMoney;
         lblMsgText.text = _msg;
+        CancelInvoke("EnableFunction");
+        rectTransform.DOKill();
         Tweener t = rectTransform.DOAnchorPosX(DEFAULT_POS - rectTransform.rect.width, 0.4f).SetEase(Ease.OutQuad);
 
         // Assignment replaces all subscribers, and a null callback clears them.
