@@ -17,6 +17,7 @@ public class LevelupAnimation : MonoBehaviour {
 
 		lblLevel.text = _Level.ToString();
 		LevelupEffectAni_.gameObject.SetActive (true);
+		LevelupEffectAni_.Update (0f);
 
 		AnimatorClipInfo[] aniClip = LevelupEffectAni_.GetCurrentAnimatorClipInfo (0);
 		// Hidden again after the current clip's length; with no clip info the effect stays on.

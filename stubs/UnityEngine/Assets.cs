@@ -326,6 +326,7 @@ namespace UnityEngine
     {
         public void Play(string stateName) { }
         public void SetTime(double time) { }
+        public void Update(float deltaTime) { }
         public AnimatorTransitionInfo GetAnimatorTransitionInfo(int layerIndex) { return default(AnimatorTransitionInfo); }
         public AnimatorClipInfo[] GetCurrentAnimatorClipInfo(int layerIndex) { return new AnimatorClipInfo[0]; }
     }
