@@ -224,6 +224,11 @@ public class LocalizeText : Text
 			return;
 
 		LocalizationKey = _LocalizationKey;
+		argsList.Clear();
+		for (int i = 0; i < _args.Length; i++)
+		{
+			argsList.Add(_args[i]);
+		}
 		OnChangeLocalizedText();
 
 		// If there is no template yet, the arguments are kept and applied by OnChangeLocalizedText
@@ -239,7 +244,7 @@ public class LocalizeText : Text
 		}
 		else
 		{
-			// Arguments passed here are used once and not stored in argsList.
+			// Arguments passed here are also stored in argsList for later reformatting.
 			formattedLocalizedTextString = string.Format(localizedTextString, _args);
 			SetLocalizedText();
 		}
