@@ -120,7 +120,14 @@ public class LoginController : MonoBehaviour
             {
                 // 타이틀에서 최초 로그인 하는 경우 당연히 타입이 없음, 그러면 현재 로그인 유저에 대한 정보를 저장해야 함
                 PlayerPrefs.SetInt("AuthMeberType", ServerConnectMgr.Instance.UserGameInfo.memberType);
-                TitleCtrObj.GetComponent<TitleController>().LoginMemberComplete();
+                if (TitleCtrObj != null)
+                {
+                    TitleCtrObj.GetComponent<TitleController>().LoginMemberComplete();
+                }
+                else
+                {
+                    UiRootMgr.Instance.RestartGame();
+                }
             }
             else
             {
