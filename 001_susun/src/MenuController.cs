@@ -42,6 +42,7 @@ public class MenuController : RootPanUi
     [SerializeField] private Transform Pan_bannerDot            = null;
     [SerializeField] private GameObject Obj_bannerDot           = null;
     private List<int> bannerDataIndexList                       = new List<int>();
+    private List<int> bannerImgDataIndexList                    = new List<int>();
     [SerializeField] private Color On_bannerDot                 = Color.white;
     [SerializeField] private Color Off_bannerDot                = Color.white;
 
@@ -602,6 +603,7 @@ public class MenuController : RootPanUi
                 // 홍보 이미지는 이미 무조건 생성되어 있으니 그거 Destroy 후 bannerImgList.Clear()
                 Destroy(bannerImgList[0].gameObject);
                 bannerImgList.Clear();
+                bannerImgDataIndexList.Clear();
                 Trans_BannerParent.gameObject.SetActive(false);
                 
                 // 배너가 하나일때는 dot도 없애버림
@@ -622,8 +624,16 @@ public class MenuController : RootPanUi
 
                     Dictionary<string, object> bannerInfo = ServerConnectMgr.Instance.ConfigData.bannerInfoList[bannerDataIndexList[i]] as Dictionary<string, object>;
                     // Each download calls back separately. Banners are added to bannerImgList in
-                    // arrival order.
-                    ServerConnectMgr.Instance.NetImageLoad(bannerInfo["url"].ToString(), null, BannerImgLoadCallback);
+                    // arrival order, and their data indexes to bannerImgDataIndexList. The closure
+                    // hides this menu from NetImageLoad's check for a destroyed target.
+                    int dataIdx = bannerDataIndexList[i];
+                    ServerConnectMgr.Instance.NetImageLoad(bannerInfo["url"].ToString(), null, (_tex) =>
+                    {
+                        if (this == null)
+                            return;
+                        bannerImgDataIndexList.Add(dataIdx);
+                        BannerImgLoadCallback(_tex);
+                    });
                 }
             }
             else
@@ -779,7 +789,7 @@ public class MenuController : RootPanUi
                 UiRootMgr.Instance.SetActiveRootPan("Root_Shop_New", true);
             else
             {
-                int _nowBannerIndex = bannerDataIndexList[nowBannerIndex];
+                int _nowBannerIndex = (nowBannerIndex < bannerImgDataIndexList.Count ? bannerImgDataIndexList[nowBannerIndex] : bannerDataIndexList[nowBannerIndex]);
 
                 // 이벤트 배너 정보 체크
                 Dictionary<string, object> bannerInfo = ServerConnectMgr.Instance.ConfigData.bannerInfoList[_nowBannerIndex] as Dictionary<string, object>;
