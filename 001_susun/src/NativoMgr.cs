@@ -140,7 +140,9 @@ public class NativoMgr : MonoBehaviour {
 	public void InitNativo_Result(string resultText) {
 		// The waiting callback runs before isNativoInit is set and before sdkVersion is read here.
 		// Code inside it sees the state as it was before this message.
-		CompletedInitNativo();
+		if (CompletedInitNativo != null) {
+			CompletedInitNativo();
+		}
 		isNativoInit = true;
 		// Read straight from the plugin here, overwriting any value reported earlier by message.
 		sdkVersion = AOSPlugInObj.Call<int>("getSdkVersion");
@@ -961,7 +963,7 @@ public class NativoMgr : MonoBehaviour {
 	/// </summary>
 	/// <param name="js">Js.</param>
 	public void EvaluateJSWebView(string js) {
-		LoadUrlWebView("javascript:" + js);
+		WebViewPluginObj.Call("LoadURL", "javascript:" + js);
 	}
 
 	/// <summary>
