@@ -81,6 +81,7 @@ public class PostController : RootPanUi
 
     bool isStart;
     bool bSendMsg = false;
+    bool isSendMsgListAppend = false;
     int customOpenPage = -1;
 
     void Start()
@@ -642,6 +643,7 @@ public class PostController : RootPanUi
             lbl_msgSubTab[1].color = new Color32(254, 232, 160, 255);
             obj_msgSubTabArrow[1].SetActive(true);
             // Empty orderType and postId request the first page of sent messages.
+            isSendMsgListAppend = false;
             sendData.Add("orderType", string.Empty);
             sendData.Add("postId", string.Empty);
             ServerConnectMgr.Instance.RequestApiKLP("new_mail_sendlist", sendData, ResponseSendMsgList, false);
@@ -654,9 +656,12 @@ public class PostController : RootPanUi
 
     void ResponseSendMsgList(Dictionary<string, object> _response)
     {
-        // The sent list and its cells are rebuilt from each response rather than appended to.
-        ServerConnectMgr.Instance.Data_MsgSendMailList.Clear();
-        scroll_msgSendMail.ClearCells();
+        // A first-page response rebuilds the sent list and its cells, while an older page is appended.
+        if (!isSendMsgListAppend)
+        {
+            ServerConnectMgr.Instance.Data_MsgSendMailList.Clear();
+            scroll_msgSendMail.ClearCells();
+        }
 
         var tempList = _response["data"] as List<object>;
 
@@ -696,12 +701,14 @@ public class PostController : RootPanUi
             Dictionary<string, object> sendData = new Dictionary<string, object>();
             if (ServerConnectMgr.Instance.Data_MsgSendMailList.Count == 0)
             {
+                isSendMsgListAppend = false;
                 sendData.Add("orderType", string.Empty);
                 sendData.Add("postId", string.Empty);
                 ServerConnectMgr.Instance.RequestApiKLP("new_mail_sendlist", sendData, ResponseSendMsgList, false);
             }
             else
             {
+                isSendMsgListAppend = true;
                 sendData.Add("postId", ServerConnectMgr.Instance.Data_MsgSendMailList[ServerConnectMgr.Instance.Data_MsgSendMailList.Count - 1].postId);
                 sendData.Add("orderType", "down");
                 ServerConnectMgr.Instance.RequestApiKLP("new_mail_sendlist", sendData, ResponseSendMsgList, false);
@@ -1595,11 +1602,13 @@ public class PostController : RootPanUi
     {
         var tempData = _reponseData["data"] as Dictionary<string, object>;
 
-        // The response id is checked against the open message before removal. The popup closes and
+        // The response id is looked up in the message list before removal. The popup closes and
         // the index resets either way.
-        if (tempData["msgId"].ToString().Equals(ServerConnectMgr.Instance.Data_MsgMailList[curOpenMsgIndex].postId))
+        string _msgId = tempData["msgId"].ToString();
+        int _delIndex = ServerConnectMgr.Instance.Data_MsgMailList.FindIndex(x => _msgId.Equals(x.postId));
+        if (_delIndex > -1)
         {
-            RemoveOneItem_MSG(curOpenMsgIndex);
+            RemoveOneItem_MSG(_delIndex);
         }
 
         isCheckServerData = false;
