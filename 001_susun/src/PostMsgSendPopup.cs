@@ -53,6 +53,7 @@ public class PostMsgSendPopup : MonoBehaviour {
     public SelectTab selectWriteUserTab;
 
     private List<MsgMemberInfo> sendMsgUserList = new List<MsgMemberInfo>();
+    private List<MsgMemberInfo> confirmedUserList = new List<MsgMemberInfo>();
     private int currentTabIdx = -1;
 
     public List<MsgMemberInfo> memberInfoList = new List<MsgMemberInfo>();
@@ -160,6 +161,7 @@ public class PostMsgSendPopup : MonoBehaviour {
         // Resetting to -1 stops the same-tab guard in OnClickFriendTwoTab from skipping tab 0, so
         // the list reloads every time the selector opens.
         currentTabIdx = -1;
+        confirmedUserList = new List<MsgMemberInfo>(sendMsgUserList);
         obj_writeSelectPopup.SetActive(true);
         obj_threeTab.SetActive(false);
         obj_twoTab.SetActive(true);
@@ -304,10 +306,12 @@ public class PostMsgSendPopup : MonoBehaviour {
     public void OnUserSelectBoxClickButton(Button _btn) {
         if (_btn.name.Equals("Btn_delete")) {
             obj_writeSelectPopup.SetActive(false);
+            sendMsgUserList.Clear();
+            sendMsgUserList.AddRange(confirmedUserList);
 
         } else if (_btn.name.Equals("Btn_select_on")) {
             // Confirm rebuilds the recipient list and re-evaluates the send button. Btn_delete
-            // only closes and leaves the selection as it is.
+            // closes and puts back the selection confirmed before the selector opened.
             obj_writeSelectPopup.SetActive(false);
             OnUpdateSelectUserScrollView();
             UpdateMsgTextField();
