@@ -412,7 +412,7 @@ public class ProfileController : RootPanUi
     /// </summary>
     public void GetAvatarResult(string _uid, Sprite _imgAvatar)
     {
-        if (NowPopupProfile.userId.Equals(_uid))
+        if (NowPopupProfile != null && NowPopupProfile.userId.Equals(_uid))
             img_profile.sprite = _imgAvatar;
     }
 
