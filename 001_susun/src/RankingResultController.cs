@@ -5,7 +5,7 @@ using UnityEngine.UI;
 /// <summary>
 /// Shows yesterday's overall winner, two channels picked from the player's chips with their stakes
 /// and leaders, and a medal strip of the channels the player has ranked in. The data is requested
-/// first, and the response activates the object, which lets Start build the UI.
+/// first, and the response activates the object, which lets OnEnable build the UI.
 /// </summary>
 public class RankingResultController : RootPanUi
 {
@@ -83,7 +83,7 @@ public class RankingResultController : RootPanUi
 	private bool isWinnerRank = false;
 	private string rankGsn = string.Empty;
 
-	private void Start ()
+	private void OnEnable ()
 	{
 		// Disable Loading
 		UiRootMgr.Instance.SetVisibleSceneLoading(false);
@@ -152,12 +152,14 @@ public class RankingResultController : RootPanUi
 					break;
 		}
 
-		// Pads to two channels. A lone seq 1 gets table entry 1, and any other gets the
-		// second-to-last entry, so the table needs at least two rows.
+		// Pads to two channels. A lone seq 1 gets table entry 1, a lone second-to-last entry gets
+		// the last entry, and any other gets the second-to-last entry, so the table needs at least two rows.
 		if(channelSet.Count == 1)
 		{
 			if(channelSet[0] == 1)
 				channelSet.Add(channel[1].seq);
+			else if(channelSet[0] == channel[TableDataMgr.Instance.TableData_ChannelInfo.Count-2].seq)
+				channelSet.Add(channel[TableDataMgr.Instance.TableData_ChannelInfo.Count-1].seq);
 			else
 				channelSet.Add(channel[TableDataMgr.Instance.TableData_ChannelInfo.Count-2].seq);
 		}
@@ -250,7 +252,7 @@ public class RankingResultController : RootPanUi
 			Debug.Log("rankChannel : " + rankChannelList[cnt].channel.seq);
 		}
 
-		// Activation runs Start, which draws from rankChannelList, so the list must be filled
+		// Activation runs OnEnable, which draws from rankChannelList, so the list must be filled
 		// before this line.
 		gameObject.SetActive(true);
 	}
