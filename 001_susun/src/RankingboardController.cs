@@ -94,6 +94,7 @@ public class RankingboardController : RootPanUi
 			lbl_chTabText[cnt].text = string.Format("CH.{0}", CI.seq);
 		}
 
+		bool wasTotal = (eChannel == SelectChannel.TOTAL);
 		OnEventChannelTab(0);
 
 		RankingDateUpdate();
@@ -103,6 +104,11 @@ public class RankingboardController : RootPanUi
 		{
 			aggregateObj.SetActive(true);
 			winnerObj.SetActive(false);
+			// The tab call sends no request when the total tab is already selected.
+			if (wasTotal)
+			{
+				ChannelRankingData(0);
+			}
 		}
 		else
 		{

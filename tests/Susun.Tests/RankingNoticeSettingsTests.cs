@@ -68,6 +68,22 @@ public class RankingNoticeSettingsTests
     }
 
     [Fact]
+    public void G20_TheRankingBoardOpensAgainWhileTheRanksAreCounted()
+    {
+        using (GameKit game = new GameKit())
+        {
+            lock (game.Server.SyncRoot) game.Server.Data.RankUpdateEnd = "1.00:00";
+            game.ToSettledLobby(1001);
+            for (int opening = 0; opening < 2; opening++)
+            {
+                GameKit.Click("btn_ranking");
+                GameKit.Until(() => GameKit.Find<RankingboardController>("Root_Ranking") != null);
+                GameKit.Click("btn_close");
+            }
+        }
+    }
+
+    [Fact]
     public void G21_TheRankingResultFollowsTheAttendanceWhenThereIsATopRanker()
     {
         using (GameKit game = new GameKit())
