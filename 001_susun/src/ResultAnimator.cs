@@ -279,12 +279,11 @@ public class ResultAnimator : MonoBehaviour
 
         for (int ii = 0; ii < resultAni.Length; ++ii)
         {
-            // The data is fetched before the IsPlaying check. Below, it is used without a null
-            // check for playing seats.
+            // The data is fetched before the IsPlaying check. Seats without data are skipped.
             handResultData = PlayerGameDataMgr.Instance.GetHandResultData(ii);
             
             //손패정보가 있을때만 승패숫자 연출을 하도록 수정
-            if (false == PlayerGameDataMgr.Instance.IsPlaying(ii))
+            if (false == PlayerGameDataMgr.Instance.IsPlaying(ii) || handResultData == null)
                 continue;
 
             //연출요수 체크
