@@ -41,6 +41,8 @@ public class ScrollItem_FriendBribevel : MonoBehaviour
 
 	int nowIdx = -1;
 
+	string replyReceiverId;
+
 	/// <summary>
 	/// Called whenever the cell is rebound. Avatar, button and timer are reset first so the
 	/// previous friend's state never shows.
@@ -158,9 +160,10 @@ public class ScrollItem_FriendBribevel : MonoBehaviour
 			// The button is disabled before the request so a second tap cannot send again while it
 			// is pending.
 			Dictionary<string, object> indata = new Dictionary<string, object>();
-			indata.Add("receiver", Root_Friends.List_BribevelFriends[nowIdx].userId);
+			string receiverId = Root_Friends.List_BribevelFriends[nowIdx].userId;
+			indata.Add("receiver", receiverId);
 
-            ServerConnectMgr.Instance.RequestApiKLP("new_money_friendsend", indata, SendHeartFriend_Result);
+            ServerConnectMgr.Instance.RequestApiKLP("new_money_friendsend", indata, (_res) => { replyReceiverId = receiverId; SendHeartFriend_Result(_res); });
             UiRootMgr.Instance.GetEff.ShowGetHeartEff(_btn.transform);
 		}
 	}
@@ -171,12 +174,18 @@ public class ScrollItem_FriendBribevel : MonoBehaviour
 
 		int sendResult = int.Parse(inData["sendResult"].ToString());
 
+		int friendIdx = Root_Friends.List_BribevelFriends.FindIndex(x => x.userId.Equals(replyReceiverId));
+		if (friendIdx < 0)
+		{
+			return;
+		}
+
 		if (sendResult >= 1)
 		{
 			// sendResult >= 1 is success, and expireTime becomes the next allowed send time.
-			Root_Friends.List_BribevelFriends[nowIdx].sendAbleTime = System.DateTime.Parse(inData["expireTime"].ToString());
+			Root_Friends.List_BribevelFriends[friendIdx].sendAbleTime = System.DateTime.Parse(inData["expireTime"].ToString());
 
-			AppStructs.MailFriendData tempMailFriend = ServerConnectMgr.Instance.Data_FriendMailList.Find(x => x.senderId == Root_Friends.List_BribevelFriends[nowIdx].userId);
+			AppStructs.MailFriendData tempMailFriend = ServerConnectMgr.Instance.Data_FriendMailList.Find(x => x.senderId == Root_Friends.List_BribevelFriends[friendIdx].userId);
 
 			if (tempMailFriend != null && tempMailFriend.interection == 1)
 			{
@@ -201,12 +210,12 @@ public class ScrollItem_FriendBribevel : MonoBehaviour
 			{
 				// -2 means still cooling down, so the server's expireTime is adopted. Any other
 				// value restarts the game.
-				Root_Friends.List_BribevelFriends[nowIdx].sendAbleTime = System.DateTime.Parse(inData["expireTime"].ToString());
-				UiRootMgr.Instance.ToastTooltip.ShowToast(string.Format("Can't send heat to {0}, yet!", Root_Friends.List_BribevelFriends[nowIdx].nickName), 2f);
+				Root_Friends.List_BribevelFriends[friendIdx].sendAbleTime = System.DateTime.Parse(inData["expireTime"].ToString());
+				UiRootMgr.Instance.ToastTooltip.ShowToast(string.Format("Can't send heat to {0}, yet!", Root_Friends.List_BribevelFriends[friendIdx].nickName), 2f);
 			}
 			else
 			{
-				GOSLog.LogError(string.Format("SendHeartBBMFriend Err : {0} is not exist user!", Root_Friends.List_BribevelFriends[nowIdx].nickName));
+				GOSLog.LogError(string.Format("SendHeartBBMFriend Err : {0} is not exist user!", Root_Friends.List_BribevelFriends[friendIdx].nickName));
 				UiRootMgr.Instance.Dialog.ShowNetErrAlert((_result) => { UiRootMgr.Instance.RestartGame(); });
 			}
 		}
