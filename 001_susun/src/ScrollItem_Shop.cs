@@ -142,6 +142,8 @@ public class ScrollItem_Shop : MonoBehaviour
         else
         {
             img_Click.color = new Color32(255, 255, 0, 255);
+            Obj_WatchDisable.SetActive(false);
+            btn_shopItem.interactable = true;
 
             if (TableDataMgr.Instance.TableData_ShopItemInfo[_idx].div == 1)
             {
