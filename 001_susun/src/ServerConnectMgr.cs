@@ -692,7 +692,7 @@ public class ServerConnectMgr : MonoBehaviour
 			if(netImgHttp.isDone)
             {
 				Sprite _loadedTex = Sprite.Create(netImgHttp.texture, new Rect(0, 0, netImgHttp.texture.width, netImgHttp.texture.height), new Vector2(0.5f, 0.5f));
-				NetLoadedTextures.Add(NetImgLoadList[0].imgUrl, _loadedTex);
+				NetLoadedTextures[NetImgLoadList[0].imgUrl] = _loadedTex;
 				if (NetImgLoadList[0].targetImg != null)
 				{
 					NetImgLoadList[0].targetImg.sprite = _loadedTex;

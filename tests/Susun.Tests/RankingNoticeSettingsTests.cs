@@ -250,11 +250,15 @@ public class RankingNoticeSettingsTests
         using (GameKit game = new GameKit())
         {
             lock (game.Server.SyncRoot)
+            {
+                // Two banners with one picture: the second download of it must not stop the image loads.
+                game.Server.Data.Banners.Add(game.Server.Data.Banners[0]);
                 for (int seq = 1; seq <= 2; seq++)
                     game.Server.Data.EventPopups.Add(new EventPopup
                     {
                         Seq = seq, Img = "event_" + seq, LinkType = 1, LinkUrl = "5", StartDate = "2020-01-01 00:00:00", EndDate = "2099-12-31 23:59:59"
                     });
+            }
             TakeAttendance(game, 1001, 0);
             GameKit.Until(() => GameKit.Find<Image>("img_event") != null);
             Assert.Equal(1, GameKit.Find<Image>("img_event").sprite.texture.width);
