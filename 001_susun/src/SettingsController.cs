@@ -322,15 +322,15 @@ public class SettingsController : RootPanUi {
     }
 
     /// <summary>
-    /// A failed sign-out is requested again with this same callback, so the restart happens only
-    /// after a sign-out succeeds.
+    /// A failed sign-out hides the loading overlay so the user can try again. The restart happens
+    /// only after a sign-out succeeds.
     /// </summary>
     void GoogleLogOutResult(bool _result) {
         if (_result) {
             PlayerPrefs.DeleteKey("AuthMeberType");
             UiRootMgr.Instance.RestartGame();
         } else {
-            NativoMgr.Instance.GoogleSignOut(GoogleLogOutResult);
+            UiRootMgr.Instance.SetVisibleLoading(false);
         }
     }
 
