@@ -182,6 +182,8 @@ public class TableDataMgr : MonoBehaviour
 		{
 			int maxExp = GetMaxExp(_lv);
 			int maxAgeExp = maxExp - curAgeExp;
+			if (maxAgeExp == 0)
+				return 1.0f;
 			return (float)_exp_ / (float)maxAgeExp;
 		}
 
