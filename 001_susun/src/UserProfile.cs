@@ -250,7 +250,7 @@ public class UserProfile : MonoBehaviour
         Button _InviteBtn = InviteBtnObj_.transform.parent.GetComponent<Button>() as Button;
         if (null != _InviteBtn.targetGraphic)
         {
-            if (bClosed == _InviteBtn.targetGraphic.enabled)
+            if (bClosed == _InviteBtn.targetGraphic.gameObject.activeSelf)
             {
                 _InviteBtn.targetGraphic.gameObject.SetActive(!bClosed);
                 _InviteBtn.enabled = !bClosed;
