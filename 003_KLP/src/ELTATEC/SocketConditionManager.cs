@@ -165,8 +165,8 @@ namespace KLP
         }
         
         /// <summary>
-        /// Joins the watchdog only while it is running. Calling this from the watchdog thread
-        /// itself would join its own thread, which the flag does not guard against.
+        /// Joins the watchdog only while it is running. The watchdog clears the flag before it
+        /// calls this itself, so it never joins its own thread.
         /// </summary>
         public void Deactivate()
         {
@@ -303,6 +303,7 @@ namespace KLP
             catch(Exception e)
             {
                 client.Logger.Fatal(e.ToString());
+                SafeTimeCheckJoinable = false;
                 Deactivate();
             }
             finally{
