@@ -37,9 +37,10 @@ namespace KLP
 		public static bool Compare(Error klpError, bridetia.klp.protocol.error.Error thriftError)
 		{
 			bool sameString = klpError.ErrorString == thriftError.Error_string;
-			// Codes count as equal when each maps by name into the other enum type; their actual
-			// values are not compared.
-			bool sameCode = EnumConverter.CanParse<ErrorCode, bridetia.klp.protocol.error.ErrorCode>(klpError.Code, thriftError.Error_code);
+			// Codes count as equal when each maps by name into the other enum type and the mapped
+			// Thrift code is the KLP code.
+			bool sameCode = EnumConverter.CanParse<ErrorCode, bridetia.klp.protocol.error.ErrorCode>(klpError.Code, thriftError.Error_code)
+				&& EnumConverter.GetEnum<ErrorCode>(thriftError.Error_code) == klpError.Code;
 
 			return sameString && sameCode;
 		}
