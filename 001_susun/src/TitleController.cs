@@ -1327,7 +1327,7 @@ public class TitleController : MonoBehaviour
 		string address = "mailto:" + AppUtilities.GetCsEmailAddress();
 		string mailTemplate = AppUtilities.GetCsEmailTemplate();
 
-		string sendMail = address + "?subject=" + subject + "&body=" + mailTemplate;
+		string sendMail = address + "?subject=" + System.Uri.EscapeDataString(subject) + "&body=" + System.Uri.EscapeDataString(mailTemplate);
 		Application.OpenURL(sendMail);
 
 		isCheckAllComplete = true;
