@@ -39,6 +39,8 @@ public class NewsController : RootPanUi {
 
     void OnDisable()
     {
+        WebviewHelper.Instance.OnLoadedWebView -= WebViewLoaded;
+        WebviewHelper.Instance.OnCallFromWebView -= WebCallUnity;
         WebviewHelper.Instance.HideWebView();
     }
 
