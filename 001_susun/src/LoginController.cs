@@ -160,7 +160,7 @@ public class LoginController : MonoBehaviour
         }
         else
         {
-            NativoMgr.Instance.GoogleSignOut(GoogleLogOutResult);
+            UiRootMgr.Instance.SetVisibleLoading(false);
         }
     }
     void LoginReturn()
