@@ -68,6 +68,22 @@ public class RankingNoticeSettingsTests
     }
 
     [Fact]
+    public void G20_TheRankingBoardOpensAgainWhileTheRanksAreCounted()
+    {
+        using (GameKit game = new GameKit())
+        {
+            lock (game.Server.SyncRoot) game.Server.Data.RankUpdateEnd = "1.00:00";
+            game.ToSettledLobby(1001);
+            for (int opening = 0; opening < 2; opening++)
+            {
+                GameKit.Click("btn_ranking");
+                GameKit.Until(() => GameKit.Find<RankingboardController>("Root_Ranking") != null);
+                GameKit.Click("btn_close");
+            }
+        }
+    }
+
+    [Fact]
     public void G21_TheRankingResultFollowsTheAttendanceWhenThereIsATopRanker()
     {
         using (GameKit game = new GameKit())
@@ -204,7 +220,7 @@ public class RankingNoticeSettingsTests
 
             GameKit.Click("btn_cs");
             GameKit.Click("btn_csOk");
-            Assert.StartsWith("mailto:cs@helpdesk.example?subject=[BRIBEVEL Capsa Susun] C1001", EngineHost.OpenedUrls.Last());
+            Assert.StartsWith("mailto:cs@helpdesk.example?subject=" + System.Uri.EscapeDataString("[BRIBEVEL Capsa Susun] C1001") + "&body=", EngineHost.OpenedUrls.Last());
 
             // A guest (the test ID) has nothing to log out of: the login is offered.
             GameKit.Click("btn_Login");
@@ -234,11 +250,15 @@ public class RankingNoticeSettingsTests
         using (GameKit game = new GameKit())
         {
             lock (game.Server.SyncRoot)
+            {
+                // Two banners with one picture: the second download of it must not stop the image loads.
+                game.Server.Data.Banners.Add(game.Server.Data.Banners[0]);
                 for (int seq = 1; seq <= 2; seq++)
                     game.Server.Data.EventPopups.Add(new EventPopup
                     {
                         Seq = seq, Img = "event_" + seq, LinkType = 1, LinkUrl = "5", StartDate = "2020-01-01 00:00:00", EndDate = "2099-12-31 23:59:59"
                     });
+            }
             TakeAttendance(game, 1001, 0);
             GameKit.Until(() => GameKit.Find<Image>("img_event") != null);
             Assert.Equal(1, GameKit.Find<Image>("img_event").sprite.texture.width);
