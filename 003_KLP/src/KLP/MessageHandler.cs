@@ -48,9 +48,9 @@ namespace KLP
             switch(privateMessage.MessageType)
             {
                 case PrivateMessageType.Ping:
-                    var pong = privateMessage as Ping;
+                    var ping = privateMessage as Ping;
                     // Replies to the server's keep-alive with the ping's timestamp.
-                    client.SocketConditionManager.NotifyAliveToServer(pong.TimeStamp);
+                    client.SocketConditionManager.NotifyAliveToServer(ping.TimeStamp);
                     break;
 
                 case PrivateMessageType.ClientLogLevel:

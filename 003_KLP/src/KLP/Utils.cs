@@ -12,9 +12,9 @@ namespace KLP
         {
             TimeSpan differ = DateTime.Now.Subtract(dateTime);
             // One millisecond is 10,000 ticks, so 13000 ms becomes 130,000,000 ticks.
-            TimeSpan now = new TimeSpan((long)time * 10 * 1000);
+            TimeSpan limit = new TimeSpan(time * 10 * 1000);
             
-            return (differ > now);
+            return (differ > limit);
         }
     }
 }
