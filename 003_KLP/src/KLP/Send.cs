@@ -37,7 +37,7 @@ namespace KLP
         /// <summary>
         /// A frame longer than this buffer closes the connection.
         /// </summary>
-        byte[] buffer = new byte[512000];
+        byte[] buffer = new byte[KLPAttributes.MaxMessageSize];
         object recvJoinableLock = new object();
         bool recvJoinable = false;
 

@@ -50,10 +50,10 @@ namespace KLP
 
 		static int ReadWroteMessage(MemoryStream stream, out byte[] bytesBuffer)
 		{
-			bytesBuffer = new byte[512000];
+			bytesBuffer = new byte[KLPAttributes.MaxMessageSize];
 
 			stream.Position = 0;
-			return stream.Read(bytesBuffer, 0, 512000);
+			return stream.Read(bytesBuffer, 0, KLPAttributes.MaxMessageSize);
 		}
 	}
 }
