@@ -594,8 +594,6 @@ namespace KLP
             }
             // Set outside the lock, so the woken pusher can take eventQueueLock at once.
             klpPopEvent.Set();
-            if (e == null)
-                return null;
             return e;
         }
 

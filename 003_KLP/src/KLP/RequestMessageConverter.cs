@@ -116,7 +116,7 @@ namespace KLP
 				{
 					// The type is set to 0 here, unlike the -1 used for a message of neither kind.
 					thriftMessage = null;
-					type = (short)0;
+					type = 0;
 					return false;
 				}
 			}
@@ -180,8 +180,6 @@ namespace KLP
 				}
 				case PrivateMessageType.NtfResume:
 				{
-					var p = privateMessage as NtfResume;
-					var m = thriftMessage as bridetia.klp.protocol.client_to_user_gateway.NtfResume;
 					// The resume notification carries no fields, so creating the message is all
 					// that is needed.
 					return true;

@@ -84,27 +84,27 @@ namespace KLP
         
         public bool IsIdle()
         {
-            return ThreadSafeState == SocketConditionState.Idle ? true : false;
+            return ThreadSafeState == SocketConditionState.Idle;
         }
         
         public bool IsConnecting()
         {
-            return ThreadSafeState == SocketConditionState.Connecting ? true : false;
+            return ThreadSafeState == SocketConditionState.Connecting;
         }
         
         public bool IsEstablished()
         {
-            return ThreadSafeState == SocketConditionState.Established ? true : false;
+            return ThreadSafeState == SocketConditionState.Established;
         }
         
         public bool IsClosing()
         {
-            return ThreadSafeState == SocketConditionState.Closing ? true : false;
+            return ThreadSafeState == SocketConditionState.Closing;
         }
         
         public bool IsClosingGraceful()
         {
-            return ThreadSafeState == SocketConditionState.ClosingGraceful ? true : false;
+            return ThreadSafeState == SocketConditionState.ClosingGraceful;
         }
         
         /// <summary>
