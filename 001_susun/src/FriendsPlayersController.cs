@@ -70,8 +70,7 @@ public class FriendsPlayersController : MonoBehaviour {
 		if(Trans_PoolPlayersItem.childCount > 0){
 			return Trans_PoolPlayersItem.GetChild (0).gameObject;
 		}
-		GameObject	_bribevelItem = Instantiate (Prf_PlayerItem) as GameObject;
-		return _bribevelItem;
+		return Instantiate (Prf_PlayerItem);
 	}
 
 	public void BtnClicked(Button _btn){

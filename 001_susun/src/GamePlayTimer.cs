@@ -58,9 +58,9 @@ public class GamePlayTimer : MonoBehaviour
             CancelInvoke("BoardTimerCheck");
             return;
         }
-        // Gauge fraction of the full play time. With a total of 30, 15s left gives 0.5. It is
+        // Gauge fraction of the full play time. With a total of 60, 30s left gives 0.5. It is
         // capped at 1.
-        gagePercent = (float)res / (float)GameDefines.GameTimeCount.StartPlaying;
+        gagePercent = res / GameDefines.GameTimeCount.StartPlaying;
         if (gagePercent > 1)
             gagePercent = 1;
 

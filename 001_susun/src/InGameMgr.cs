@@ -337,7 +337,7 @@ public class InGameMgr : MonoBehaviour, KLP.MELDARA.MELDARARecvInterface
             return;
         }
 
-        long myGold = (long)GameDefines.Util.RestoreGoldPacket(_MyGold);
+        long myGold = GameDefines.Util.RestoreGoldPacket(_MyGold);
 
         // An empty ranker list keeps 0. A first entry of 0 gives 99; otherwise the last entry is
         // used.
@@ -360,7 +360,7 @@ public class InGameMgr : MonoBehaviour, KLP.MELDARA.MELDARARecvInterface
         for (int i = 0; i < _OtherPlayerList.Count; i++)
         {
             GOSLog.Log(string.Format("other User GSN : {0}", _OtherPlayerList[i].Player_gsn));
-            long pGold = (long)GameDefines.Util.RestoreGoldPacket(_OtherPlayerList[i].Gold);
+            long pGold = GameDefines.Util.RestoreGoldPacket(_OtherPlayerList[i].Gold);
             TryAddPlayer(_OtherPlayerList[i].Player_index, _OtherPlayerList[i].Player_gsn, _OtherPlayerList[i].Nick, _OtherPlayerList[i].Img_url, _OtherPlayerList[i].Level, pGold, _OtherPlayerList[i].Emblem_channel_id, (UserState)_OtherPlayerList[i].Player_state, false, IsLevelGoldUpdateState(svstate, _OtherPlayerList[i].Player_state));
         }
 
@@ -952,7 +952,7 @@ public class InGameMgr : MonoBehaviour, KLP.MELDARA.MELDARARecvInterface
 
         if (isSkipingPacketByAttach_ == true)
         {
-            MessageCategory eResType = (MessageCategory)_MELDARACategory;
+            MessageCategory eResType = _MELDARACategory;
             susun.protocol.from_room.FromRoomType eFromRoomType;
             switch (eResType)
             {

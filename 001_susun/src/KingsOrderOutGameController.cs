@@ -37,7 +37,7 @@ public class KingsOrderOutGameController : MonoBehaviour
     {
         System.TimeSpan timeSpan = ServerConnectMgr.Instance.UserKingsOrderInfo.endDate - ServerConnectMgr.Instance.NowServerTime;
         // Minutes are not capped, so 125 min 7 s shows as "125:07".
-        lbl_KingsOrdertimer.text = string.Format("{0:00}:{1:00}", (int)timeSpan.TotalMinutes, (int)timeSpan.Seconds);
+        lbl_KingsOrdertimer.text = string.Format("{0:00}:{1:00}", (int)timeSpan.TotalMinutes, timeSpan.Seconds);
         if (ServerConnectMgr.Instance.UserKingsOrderInfo.endDate < ServerConnectMgr.Instance.NowServerTime)
         {
             DisableFunction();

@@ -26,7 +26,7 @@ public class LoopScrollPool : MonoBehaviour
         }
         else if (CreatePoolObject != null)
         {
-             getPoolObject = Instantiate(CreatePoolObject) as GameObject;
+             getPoolObject = Instantiate(CreatePoolObject);
         }
         else
         {

@@ -121,7 +121,7 @@ public class PlayerPanelController : MonoBehaviour
         // Values below 2 or past the list length throw.
         imgMissionRatio.sprite = MissionRatioSpriteList_[magnification-2];
 
-        MissionJokboText.text = JOKBO_NAME_STR.Mission_[(int)PlayerGameDataMgr.Instance._MissionJockBoIndex_];
+        MissionJokboText.text = JOKBO_NAME_STR.Mission_[PlayerGameDataMgr.Instance._MissionJockBoIndex_];
         // Any hand type other than 0 or 1 is shown as Back.
         if (handType == 0)
         {

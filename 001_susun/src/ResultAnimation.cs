@@ -346,7 +346,7 @@ public class ResultAnimation : MonoBehaviour
         bool isMission = false;
         // An index of 1 accepts any hand as the mission hand. Any other value must equal the
         // hand's enum value.
-        if (PlayerGameDataMgr.Instance._MissionHandType_.Equals((int)_handType))
+        if (PlayerGameDataMgr.Instance._MissionHandType_.Equals(_handType))
         {
             if( PlayerGameDataMgr.Instance._MissionJockBoIndex_ == 1 || 
                 PlayerGameDataMgr.Instance._MissionJockBoIndex_ == (int)_Jokbo)

@@ -302,7 +302,7 @@ public class ResultAnimator : MonoBehaviour
                     for (int shiftCount = 0; shiftCount < 4; ++shiftCount)
                     {
                         // When the seat won, chips fly from my panel to that seat.
-                        ShiftGoldCtrs[GoldCounting].ShiftGold(PlayerHandJokboPans[(int)PlayerPosType.ME], PlayerHandJokboPans[ii], (float)(shiftCount * 0.08f + 0.12f));
+                        ShiftGoldCtrs[GoldCounting].ShiftGold(PlayerHandJokboPans[(int)PlayerPosType.ME], PlayerHandJokboPans[ii], shiftCount * 0.08f + 0.12f);
                         ++GoldCounting;
                     }
                     resultAni[ii].ShowJokboPanGoldWinEff();
@@ -313,7 +313,7 @@ public class ResultAnimator : MonoBehaviour
                     for (int shiftCount = 0; shiftCount < 4; ++shiftCount)
                     {
                         // When the seat lost, chips fly from that seat to my panel.
-                        ShiftGoldCtrs[GoldCounting].ShiftGold(PlayerHandJokboPans[ii], PlayerHandJokboPans[(int)PlayerPosType.ME], (float)(shiftCount * 0.08f + 0.12f));
+                        ShiftGoldCtrs[GoldCounting].ShiftGold(PlayerHandJokboPans[ii], PlayerHandJokboPans[(int)PlayerPosType.ME], shiftCount * 0.08f + 0.12f);
                         ++GoldCounting;
                     }
                 }

@@ -247,7 +247,7 @@ public class UserProfile : MonoBehaviour
     public void SetClosedSlot(bool bClosed)
     {
         // The invite Button sits on the parent of InviteBtnObj_.
-        Button _InviteBtn = InviteBtnObj_.transform.parent.GetComponent<Button>() as Button;
+        Button _InviteBtn = InviteBtnObj_.transform.parent.GetComponent<Button>();
         if (null != _InviteBtn.targetGraphic)
         {
             if (bClosed == _InviteBtn.targetGraphic.gameObject.activeSelf)

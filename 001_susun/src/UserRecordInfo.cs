@@ -106,11 +106,10 @@ public class UserRecordInfo : MonoBehaviour
 					// A getResult that is not numeric throws inside this callback, before any
 					// state changes.
 					int _result = int.Parse(_getData["getResult"].ToString());
-					int _returnResult = (int)_result;
 
 					// Results 1 and -1 are both handled as accepted. The GSN is cached once, the
 					// button is hidden, and every seat's friend cover is refreshed.
-					if(_returnResult == 1 || _returnResult == -1)
+					if(_result == 1 || _result == -1)
 					{
 						if (!ServerConnectMgr.Instance.List_MyBribevelFrirendsGSN.Contains(_rqUid))
 						{
@@ -121,7 +120,7 @@ public class UserRecordInfo : MonoBehaviour
 
 						InGameMgr.Instance.UiCTR_Board.userProfileController.UpdateAllUserFriendCoever();
 					}
-					else if (_returnResult == -2)
+					else if (_result == -2)
 					{
 						UiRootMgr.Instance.ToastTooltip.ShowToast(TableDataMgr.Instance.GetLocalizedTextFromKey ("LF_035"),1.0f,true);
 					}

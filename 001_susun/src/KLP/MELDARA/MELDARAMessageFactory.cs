@@ -475,7 +475,7 @@ namespace KLP.MELDARA
 				return	true;
 			}
 
-			switch ((susun.protocol.MessageCategory)(_MsgCategory))
+			switch (_MsgCategory)
 			{
 				case MessageCategory.kFromRoom:
 					{
@@ -932,7 +932,7 @@ namespace KLP.MELDARA
 		/// </summary>
 		private static TBase GetPacketType_FromRoom(from_room.FromRoomType _PacketType)
 		{
-			switch ((from_room.FromRoomType)_PacketType)
+			switch (_PacketType)
 			{
 				case from_room.FromRoomType.kAnsCardsFailed:
 					return	new from_room.AnsCardsFailed();
