@@ -20,7 +20,7 @@ public class LuckyBonusController : RootPanUi {
 	/// <summary>
 	/// True only while the server reports at least one draw left.
 	/// </summary>
-	private bool isLeftCount { get { return (ServerConnectMgr.Instance.UserGameInfo.leftLuckyCount > 0) ? true : false; } }
+	private bool isLeftCount { get { return ServerConnectMgr.Instance.UserGameInfo.leftLuckyCount > 0; } }
 
 	private DateTime startDate = DateTime.MinValue;
 	private WaitForSeconds timerWait = new WaitForSeconds (60.0f);

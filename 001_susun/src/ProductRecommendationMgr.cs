@@ -82,7 +82,7 @@ public class ProductRecommendationMgr : RootPanUi
 	//UI 셋팅 함수
 	private void activeWatchVideo()
 	{
-		bool activeVideo = (ServerConnectMgr.Instance.UserGameInfo.leftChWatchCount > 0) ? true : false;
+		bool activeVideo = ServerConnectMgr.Instance.UserGameInfo.leftChWatchCount > 0;
 		watchBtnEnable.SetActive(activeVideo);
 		watchBtnDisable.SetActive(!activeVideo);
 	}
@@ -144,7 +144,7 @@ public class ProductRecommendationMgr : RootPanUi
 	private void UpdateProductItemUI()
 	{
 		// 소액결제/광고 보기 두 상품
-		bool isSale = (productItem.sPercent > 0) ? true : false;
+		bool isSale = productItem.sPercent > 0;
 		// Index 0 is the refill-channel layout and index 1 the non-refill one, so every per-layout
 		// array needs at least two entries.
 		int selectIdx = 0;

@@ -232,7 +232,7 @@ public class RankingboardController : RootPanUi
 		aggregateObj.SetActive(false);
 		winnerObj.SetActive(true);
 
-		bool isTotal = (eChannel == SelectChannel.TOTAL ? true : false);
+		bool isTotal = eChannel == SelectChannel.TOTAL;
 		
 		// -1 is the no-winner marker that the initial oldRanking also carries.
 		if (oldRanking.channel == -1)

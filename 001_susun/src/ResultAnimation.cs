@@ -553,7 +553,7 @@ public class ResultAnimation : MonoBehaviour
         }
         else
         {
-            bool isBadArrange = (_Jokbo.Equals(GameDefines.HandsName.BadArrange)) ? true : false;
+            bool isBadArrange = _Jokbo.Equals(GameDefines.HandsName.BadArrange);
             badArrangeObj.SetActive(isBadArrange);
         }
 
