@@ -343,8 +343,7 @@ public sealed class AppUtilities {
         if(File.Exists(path)) {
             FileStream fs = new FileStream(path, FileMode.Open, FileAccess.Read);
             StreamReader sr = new StreamReader(fs);
-            string tmp = null;
-            tmp = sr.ReadLine();
+            string tmp = sr.ReadLine();
             sr.Close();
             fs.Close();
             return tmp;

@@ -484,7 +484,7 @@ public static class HandsJudge
                     {
                         ++numSameTypeCards;
 
-                        var _2ndhandInfo = cashedHandJudgeResult_.AddHandInfo(_targetLine, _targetHand[j]);
+                        cashedHandJudgeResult_.AddHandInfo(_targetLine, _targetHand[j]);
 
                         // Triple found. The pivot and its two matches stay recorded for the pair
                         // search below.
@@ -533,7 +533,7 @@ public static class HandsJudge
                 {
                     if (cashedCardInfo_.cardShape != _targetHand[j].cardShape)
                     {
-                        var _2ndhandInfo = cashedHandJudgeResult_.AddHandInfo(_targetLine, _targetHand[j]);
+                        cashedHandJudgeResult_.AddHandInfo(_targetLine, _targetHand[j]);
 
                         return true;
                     }
@@ -723,7 +723,7 @@ public static class HandsJudge
                         {
                             // Hand info is written only once both pairs are found, so a failed
                             // check leaves the result untouched.
-                            var _ = TargetResult.AddHandInfo(hand_type, same_cards[k]);
+                            TargetResult.AddHandInfo(hand_type, same_cards[k]);
                         }
                     }
 

@@ -45,8 +45,8 @@ public class ImgNumFont_Mgr : MonoBehaviour
 		if (imgPrefab == null)
 		{
 			imgPrefab = new GameObject("imgPrefab");
-			RectTransform rect = imgPrefab.AddComponent<RectTransform>();
-			Image img = imgPrefab.AddComponent<Image>();
+			imgPrefab.AddComponent<RectTransform>();
+			imgPrefab.AddComponent<Image>();
 			// The generated template joins the pool, so GetImgObject can hand it out as a
 			// displayed image.
 			imgPrefab.transform.SetParent(Trans_PoolObject, false);

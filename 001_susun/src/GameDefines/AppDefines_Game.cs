@@ -160,8 +160,7 @@ namespace GameDefines {
         /// </summary>
         public static long RestoreGoldPacket(ShortGold _ShortGold)
         {
-            long _value = 0;
-            _value = _ShortGold.Gold_value;
+            long _value = _ShortGold.Gold_value;
 
             if (_ShortGold.Gold_expression > 0)
                 _value *= (long)System.Math.Pow(10, _ShortGold.Gold_expression);
