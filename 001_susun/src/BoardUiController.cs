@@ -200,7 +200,7 @@ public class BoardUiController : MonoBehaviour {
 						|| gameState == GameState.LastFiveSec )
 					{
 						userProfileController.UserStateMessageActive( i, true );
-						if(i != 3 && !shuffleAni[i].animationPlay)
+						if(i != GameDefines.CONSTANTS.MY_USER_SLOT && !shuffleAni[i].animationPlay)
 						{
 							shuffleAni[i].PlayAni();
 						}
@@ -208,7 +208,7 @@ public class BoardUiController : MonoBehaviour {
 					else
 					{
 						userProfileController.UserStateMessageActive( i, false );
-						if(i != 3 && shuffleAni[i].animationPlay)
+						if(i != GameDefines.CONSTANTS.MY_USER_SLOT && shuffleAni[i].animationPlay)
 						{
 							shuffleAni[i].StopAni();
 						}
@@ -217,7 +217,7 @@ public class BoardUiController : MonoBehaviour {
 			}
 			else if( playerData.State_ == UserState.UserState_Done )
 			{
-				if(i != 3 && shuffleAni[i].animationPlay)
+				if(i != GameDefines.CONSTANTS.MY_USER_SLOT && shuffleAni[i].animationPlay)
 				{
 					shuffleAni[i].StopAni();
 				}
@@ -245,7 +245,7 @@ public class BoardUiController : MonoBehaviour {
         GameState gameState = InGameMgr.Instance.Client_GameState;
         GameState serverGameState = GameDataInst_.GetServerGameState();
         // A viewer counts as an observer whenever slot 3 is not playing.
-        bool isObserver = !GameDataInst_.IsPlaying(3);
+        bool isObserver = !GameDataInst_.IsPlaying(GameDefines.CONSTANTS.MY_USER_SLOT);
 
 		if( isObserver || gameState != GameState.GamePlaying ) {
 			if( resortBtn.activeSelf ) {
@@ -264,7 +264,7 @@ public class BoardUiController : MonoBehaviour {
             }
 
             if( serverConnectMgrInst.roomNumber == 0 ) {
-                PlayerData pd = GameDataInst_.GetPlayerDataBySlot(3);
+                PlayerData pd = GameDataInst_.GetPlayerDataBySlot(GameDefines.CONSTANTS.MY_USER_SLOT);
                 // In rooms without a number, the shift button shows only when gold is at least the
                 // channel minimum and below its maximum.
                 if( pd.Gold_ >= serverConnectMgrInst.curChannelInfo.minMoney && pd.Gold_ < serverConnectMgrInst.curChannelInfo.maxMoney ) {
@@ -352,7 +352,7 @@ public class BoardUiController : MonoBehaviour {
 				lbl_PlayTimeState.text = TableDataMgr.Instance.GetLocalizedTextFromKey("LK_005");
 			}
 		} else {
-			if( gameState == GameState.Correct && GameDataInst_.IsPlaying(3) == false ) {
+			if( gameState == GameState.Correct && GameDataInst_.IsPlaying(GameDefines.CONSTANTS.MY_USER_SLOT) == false ) {
 				SetStateEffectActive( 2 );
 				SetBoartTimeActive( false );
 				img_WaitGauge.fillAmount = 1f;
@@ -551,14 +551,14 @@ public class BoardUiController : MonoBehaviour {
 			case UserState.UserState_Done:
 			{
 				// Done stops the shuffle only for a seat that took part in the round.
-				if( playerData.IsGamePlaying_ && _UserSlot != 3 ) {
+				if( playerData.IsGamePlaying_ && _UserSlot != GameDefines.CONSTANTS.MY_USER_SLOT ) {
 					shuffleAni[_UserSlot].StopAni();
 				}
 			}
 			break;
 			case UserState.UserState_Playing:
 			{
-				if( _UserSlot != 3 ) {
+				if( _UserSlot != GameDefines.CONSTANTS.MY_USER_SLOT ) {
 					shuffleAni[ _UserSlot ].PlayAni();
 				}
 			}
@@ -738,7 +738,7 @@ public class BoardUiController : MonoBehaviour {
 
 	public void ShowHandResultWait()
 	{
-		if( GameDataInst_.IsPlaying(3) == false ) {
+		if( GameDataInst_.IsPlaying(GameDefines.CONSTANTS.MY_USER_SLOT) == false ) {
 			SetBoartTimeActive( false );
 			img_WaitGauge.fillAmount = 1f;
 			lbl_WaitNotice.text = TableDataMgr.Instance.GetLocalizedTextFromKey("LK_006");
@@ -764,7 +764,7 @@ public class BoardUiController : MonoBehaviour {
         if ( !InGameMgr.Instance.IsPlayWaitingRoom ) {
             // This turns over the local player's three card sets, except in the waiting room.
             for ( int i = 0; i < 3; ++i ) {
-                tableCards[3].SetCartImage( i );
+                tableCards[GameDefines.CONSTANTS.MY_USER_SLOT].SetCartImage( i );
             }
         }
     }
@@ -807,7 +807,7 @@ public class BoardUiController : MonoBehaviour {
 			// (non-zero) and the result level is higher. The profile is first given the old level
 			// with the new money; PlayerLevelUpAction shows the new level 1.2 s later. For this
 			// reason the profile update stays before playerData.UpdateLevelGold.
-			if( playerData.Level_ != 0 && playerData.Level_ < resultData.Level_ && playerData.UserSlot_ == 3 )
+			if( playerData.Level_ != 0 && playerData.Level_ < resultData.Level_ && playerData.UserSlot_ == GameDefines.CONSTANTS.MY_USER_SLOT )
 			{
 				userProfileController.UpdateLevelGold( playerData.UserSlot_, playerData.Level_, resultData.ResultMoney_ );
 				playerData.UpdateLevelGold( resultData.Level_, resultData.ResultMoney_ );

@@ -748,7 +748,7 @@ public class InGameMgr : MonoBehaviour, KLP.MELDARA.MELDARARecvInterface
         {
             // Only on reattach are the table cards at index 3 turned to their backs.
             if(serverConnectMgrInst.isAttatch)
-                UiCTR_Board.tableCards[3].SetCardImageBack();
+                UiCTR_Board.tableCards[GameDefines.CONSTANTS.MY_USER_SLOT].SetCardImageBack();
         }
     }
     /// <summary>

@@ -307,7 +307,7 @@ public class PlayerGameDataMgr
                 continue;
 
             // Resetting everyone to None leaves the local player in seat 3 at Waiting instead.
-            if (_State == GameDefines.UserState.UserState_None && i == 3)
+            if (_State == GameDefines.UserState.UserState_None && i == GameDefines.CONSTANTS.MY_USER_SLOT)
             {
                 _player.ChangeUserState(GameDefines.UserState.UserState_Waiting);
                 InGameMgr.Instance.UiCTR_Combine.playerPanelProflie.ChangeUserState(_player.UserSlot_, GameDefines.UserState.UserState_Waiting);

@@ -372,7 +372,7 @@ public class PlayerPanelController : MonoBehaviour
         if (false == ServerConnectMgr.Instance.isLoginServer)
             return;
 
-        if (PlayerGameDataMgr.Instance.GetPlayerDataBySlot(3).State_ == UserState.UserState_Done)
+        if (PlayerGameDataMgr.Instance.GetPlayerDataBySlot(GameDefines.CONSTANTS.MY_USER_SLOT).State_ == UserState.UserState_Done)
             CancelInvoke("CheckSendDone");
         else if (sortTotalHands.Count > 0)
         {//자동정렬한 손패를 넘긴다

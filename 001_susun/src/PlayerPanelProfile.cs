@@ -138,7 +138,7 @@ public class PlayerPanelProfile : MonoBehaviour
     public void ChangeUserState(int _UserSlot, GameDefines.UserState _state)
     {
         // Slot 3 is ignored.
-        if (_UserSlot.Equals(3))
+        if (_UserSlot.Equals(GameDefines.CONSTANTS.MY_USER_SLOT))
             return;
 
         // Slots not currently shown are ignored.

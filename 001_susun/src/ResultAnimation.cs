@@ -274,7 +274,7 @@ public class ResultAnimation : MonoBehaviour
        
          
         // Only slot 3 plays the bankruptcy and bad-arrangement sounds.
-        if( _UserSlot == 3)
+        if( _UserSlot == GameDefines.CONSTANTS.MY_USER_SLOT)
         {
             if( _isBankerupt == true)
             {
@@ -428,7 +428,7 @@ public class ResultAnimation : MonoBehaviour
 
 
         // Slot 3 also gets the bonus and mission sounds and the MY_ offsets.
-        if( _UserSlot == 3)
+        if( _UserSlot == GameDefines.CONSTANTS.MY_USER_SLOT)
         {
             if( isBonus == true)
             {

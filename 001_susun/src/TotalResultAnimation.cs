@@ -178,7 +178,7 @@ public class TotalResultAnimation : MonoBehaviour
         AllObjectEffectDisable();
 
         //사운드 연출
-        if (_UserSlot == 3)
+        if (_UserSlot == GameDefines.CONSTANTS.MY_USER_SLOT)
             SoundPlayer.instance.PlayEFS("sound_common_gameresult_Win");
 
         if (_IsAllKill)
@@ -230,7 +230,7 @@ public class TotalResultAnimation : MonoBehaviour
         }
 
         // A draw plays the lose sound, and only for slot 3.
-        if (_UserSlot == 3)
+        if (_UserSlot == GameDefines.CONSTANTS.MY_USER_SLOT)
             SoundPlayer.instance.PlayEFS("sound_common_gameresult_Lose");
 
         lblGold_.color = DRAW_FONT_COLOR;
@@ -253,7 +253,7 @@ public class TotalResultAnimation : MonoBehaviour
         else
             LoseEffectObject_.SetActive(true);
 
-        if (_UserSlot == 3)
+        if (_UserSlot == GameDefines.CONSTANTS.MY_USER_SLOT)
             SoundPlayer.instance.PlayEFS("sound_common_gameresult_Lose");
 
         if (eventPointLoseObj != null && InGameMgr.Instance.eventGamePoint != -9999)

@@ -158,7 +158,7 @@ public class UserProfile : MonoBehaviour
         userNickName.text = nickName;
 
         //내 자리인가?
-        bool myPos = (3 == Player.UserSlot_);
+        bool myPos = (GameDefines.CONSTANTS.MY_USER_SLOT == Player.UserSlot_);
 
         //돈
         moneyText.text = AppUtilities.GetDisplayChip(Player.Gold_);
@@ -278,7 +278,7 @@ public class UserProfile : MonoBehaviour
     /// </summary>
     public void SetLevelGold(int _UserSlot, int _Level, long _Gold)
     {
-        bool bMine = (3 == _UserSlot);
+        bool bMine = (GameDefines.CONSTANTS.MY_USER_SLOT == _UserSlot);
 
         if (bMine)
             userLevel.text = _Level.ToString();

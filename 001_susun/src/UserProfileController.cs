@@ -72,7 +72,7 @@ public class UserProfileController : MonoBehaviour
     {
         // Only the local player's seat plays the level-up effect. Calls for other seats do
         // nothing.
-        if (_UserSlot == 3)
+        if (_UserSlot == GameDefines.CONSTANTS.MY_USER_SLOT)
         {
             PlayerLevelupEffector_.OnLevelup(_level);
         }
