@@ -321,7 +321,7 @@ public class BoardUiController : MonoBehaviour {
 
 				// The warning and the countdown pop run only in the last 5 seconds. The count
 				// shows the whole seconds plus one, so 4.2 s left shows 5 and 0.3 s shows 1.
-				if( leftCheckTime < 5f && (int)leftCheckTime >= 0 ) {
+				if( leftCheckTime < GameTimeCount.LastFiveSec && (int)leftCheckTime >= 0 ) {
 					if( img_PlayWarning.gameObject.activeInHierarchy == false ) {
 						img_PlayWarning.gameObject.SetActive( true );
 						PlayWarningAnimation.DORestart();

@@ -65,7 +65,7 @@ public class GamePlayTimer : MonoBehaviour
             gagePercent = 1;
 
         //5초전에는 빨간색 연출
-        if (res < 5 && (int)res >= 0)
+        if (res < GameDefines.GameTimeCount.LastFiveSec && (int)res >= 0)
         {
             if (!img_PlayWarning.gameObject.activeInHierarchy)
             {

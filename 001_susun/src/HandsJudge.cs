@@ -244,7 +244,7 @@ public static class HandsJudge
         List<List<GameDefines.CardInfo>> cardList = new List<List<GameDefines.CardInfo>>();
 
         // There are 13 buckets indexed by cardOrder, so every order must lie in 0..12.
-        for (int i = 0; i < 13; ++i)
+        for (int i = 0; i < GameDefines.CardRankCount.ElementsCount; ++i)
         {
             cardList.Add(new List<GameDefines.CardInfo>());
         }
@@ -579,7 +579,7 @@ public static class HandsJudge
         // Ace-low straight: when the lowest order is 0 and the highest is 12, a gap is allowed
         // only at the last position. Orders 0,1,2,3,12 pass, 0,2,3,4,12 fail at the second card,
         // and a three-card 0,1,12 also passes.
-        if (_targetHand[0].cardOrder == 0 && _targetHand[_targetHand.Count - 1].cardOrder == 12)
+        if (_targetHand[0].cardOrder == GameDefines.CardRankCount.TwoIsMin && _targetHand[_targetHand.Count - 1].cardOrder == GameDefines.CardRankCount.AceIsMax)
         {
             isMaxHandFilesStraight = true;
         }

@@ -340,7 +340,7 @@ public class HandsJudgeResult
                 {
                     // A straight flush running from order 0 to order 12 is ace-low: it gets order
                     // field 3 and the first card's shape.
-                    if (temp[0].cardOrder == 0 && temp[temp.Count - 1].cardOrder == 12)
+                    if (temp[0].cardOrder == GameDefines.CardRankCount.TwoIsMin && temp[temp.Count - 1].cardOrder == GameDefines.CardRankCount.AceIsMax)
                     {
                         tempShape = 3;
                         tempOrder = (int)temp[0].cardShape;

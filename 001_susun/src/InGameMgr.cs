@@ -524,7 +524,7 @@ public class InGameMgr : MonoBehaviour, KLP.MELDARA.MELDARARecvInterface
                         // Already inside the last five seconds: the warning starts now and is
                         // rechecked every second. CancelInvoke first keeps a second repeat from
                         // stacking.
-                        if (DateTime.Compare(NowMeldaraTime, Cur_EndPlayTime.AddSeconds(-5.0f)) > 0)
+                        if (DateTime.Compare(NowMeldaraTime, Cur_EndPlayTime.AddSeconds(-GameTimeCount.LastFiveSec)) > 0)
                         {
                             CancelInvoke("CheckSoundPlay5Sec");
                             //5초전 사운드 바로 체크
@@ -597,7 +597,7 @@ public class InGameMgr : MonoBehaviour, KLP.MELDARA.MELDARARecvInterface
                     {
                         IsPlayWaitingRoom = false;
 
-                        if (DateTime.Compare(NowMeldaraTime, Cur_EndPlayTime.AddSeconds(-5.0f)) > 0)
+                        if (DateTime.Compare(NowMeldaraTime, Cur_EndPlayTime.AddSeconds(-GameTimeCount.LastFiveSec)) > 0)
                         {
                             CancelInvoke("CheckSoundPlay5Sec");
                             CheckSoundPlay5Sec();
@@ -665,7 +665,7 @@ public class InGameMgr : MonoBehaviour, KLP.MELDARA.MELDARARecvInterface
     /// </summary>
     private void CheckSoundPlay5Sec()
     {
-        if (DateTime.Compare(NowMeldaraTime, Cur_EndPlayTime.AddSeconds(-5.0f)) > 0 && DateTime.Compare(Cur_EndPlayTime, NowMeldaraTime) > 0)
+        if (DateTime.Compare(NowMeldaraTime, Cur_EndPlayTime.AddSeconds(-GameTimeCount.LastFiveSec)) > 0 && DateTime.Compare(Cur_EndPlayTime, NowMeldaraTime) > 0)
         {
             if (GameDataInst_.GetServerGameState() == GameState.GamePlaying || GameDataInst_.GetServerGameState() == GameState.LastFiveSec
                 || Client_GameState == GameState.GamePlaying || Client_GameState == GameState.LastFiveSec)
@@ -1747,7 +1747,7 @@ public class InGameMgr : MonoBehaviour, KLP.MELDARA.MELDARARecvInterface
                     {
                         // OnLastFiveSec sets left5SecSent itself, so this fires at most once per
                         // round. SetReady clears it for the next round.
-                        if (DateTime.Compare(NowMeldaraTime, Cur_EndPlayTime.AddSeconds(-5.0f)) > 0)
+                        if (DateTime.Compare(NowMeldaraTime, Cur_EndPlayTime.AddSeconds(-GameTimeCount.LastFiveSec)) > 0)
                         {
                             OnLastFiveSec();
                         }

@@ -689,9 +689,9 @@ public class PlayerPanelController : MonoBehaviour
                 {
                     // For a straight whose lowest order is 0 and highest is 12, the last card
                     // moves to the front: orders 0,1,2,3,12 become 12,0,1,2,3.
-                    if (sortCards[0].cardOrder == 0)
+                    if (sortCards[0].cardOrder == CardRankCount.TwoIsMin)
                     {
-                        if (sortCards[sortCards.Count - 1].cardOrder == 12)
+                        if (sortCards[sortCards.Count - 1].cardOrder == CardRankCount.AceIsMax)
                         {
                             CardInfo temp = sortCards[sortCards.Count - 1];
                             sortCards.RemoveAt(sortCards.Count - 1);

@@ -444,7 +444,7 @@ public class RecommendAi {
 		List<List<GameDefines.CardInfo>> pair_list = get_pair_list(_all_cards, true);
 
 		for (int i = pair_list.Count - 1; 0 <= i; i--) {
-			if (4 == pair_list[i].Count) {
+			if (FOUR_CARD_PAIR_COUNT == pair_list[i].Count) {
 				if (0 == sorted_cards_[GameDefines.HandLines.Middle].Count) {
 					insert_recommend_card_list(ref _all_cards, pair_list[i]);
 					set_jokbo(_all_cards.Count, GameDefines.HandsName.FourOfaKind);
@@ -486,7 +486,7 @@ public class RecommendAi {
 
 			// 트리플
 			for (int i = pair_list.Count - 1; 0 <= i; i--) {
-				if (pair_list[i].Count == 3) {
+				if (pair_list[i].Count == THREE_CARD_PAIR_COUNT) {
 					trible_list.Add(pair_list[i]);
 					pair_list.RemoveAt(i);
 				}
@@ -607,7 +607,7 @@ public class RecommendAi {
 
 		for( int i = pair_list.Count - 1; 0 <= i; i-- )
 		{
-			if( 3 == pair_list[ i ].Count )
+			if( THREE_CARD_PAIR_COUNT == pair_list[ i ].Count )
 			{
 				insert_recommend_card_list( ref _all_cards, pair_list[ i ] );
 

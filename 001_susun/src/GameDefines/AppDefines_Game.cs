@@ -49,8 +49,8 @@ namespace GameDefines {
         /// <summary> SuSunCardMgr 카드 인덱스 채번 방식 </summary>
         public CardInfo(int _cardIndex)
         {
-            cardShape = (CardShape)(_cardIndex / 13);   // 카드 모양
-            cardOrder = _cardIndex % 13;                // 카드 숫자
+            cardShape = (CardShape)(_cardIndex / CardRankCount.ElementsCount);   // 카드 모양
+            cardOrder = _cardIndex % CardRankCount.ElementsCount;                // 카드 숫자
         }
 
         /// <summary>
@@ -58,7 +58,7 @@ namespace GameDefines {
         /// </summary>
         public bool EqualCard(int _cardIndex)
         {
-            return ((int)cardShape == _cardIndex / 13) && (cardOrder == _cardIndex % 13);
+            return ((int)cardShape == _cardIndex / CardRankCount.ElementsCount) && (cardOrder == _cardIndex % CardRankCount.ElementsCount);
         }
     }
 
