@@ -126,9 +126,9 @@ public sealed class AppUtilities {
             return _chip.ToString();
         }
 
-        bool isPlus = false;
+        bool isNegative = false;
         if(0 > _chip) {
-            isPlus = true;
+            isNegative = true;
             _chip *=-1;
         }
 
@@ -182,7 +182,7 @@ public sealed class AppUtilities {
             unit_numStr = string.Format("{0}{1}", splitList[0], unit);
         }
 
-        if(true == isPlus) {
+        if(true == isNegative) {
             return string.Format("-{0}", unit_numStr);
         }
 

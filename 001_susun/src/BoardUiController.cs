@@ -284,7 +284,7 @@ public class BoardUiController : MonoBehaviour {
 				bool showGuide = InGameMgr.Instance.ShowAllGuideBtns();
 			}
 			else {
-				bool showGuide = InGameMgr.Instance.HideAllGuideBtns();
+				bool hideGuide = InGameMgr.Instance.HideAllGuideBtns();
 				bool closeGuide = InGameMgr.Instance.CloseAllGuidePopup();
 			}
 			InGameMgr.Instance.ShiftBtnObj().SetActive( false );

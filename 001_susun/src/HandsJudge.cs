@@ -468,7 +468,7 @@ public static class HandsJudge
     {
         int numSameTypeCards = 0;
         int _1stHandInfo = 0;
-        bool existPair = false;
+        bool existTriple = false;
 
         for (int i = 0; i < _targetHand.Count; ++i)
         {
@@ -490,14 +490,14 @@ public static class HandsJudge
                         // search below.
                         if (THREE_OF_KIND_COUNT <= numSameTypeCards)
                         {
-                            existPair = true;
+                            existTriple = true;
                             break;
                         }
                     }
                 }
             }
 
-            if (existPair)
+            if (existTriple)
             {
                 break;
             }
@@ -507,7 +507,7 @@ public static class HandsJudge
             numSameTypeCards = 0;
         }
 
-        if (existPair == false)
+        if (existTriple == false)
         {
             cashedHandJudgeResult_.ClearHandInfo(_targetLine);
             return false;

@@ -628,7 +628,7 @@ public class RecommendAi {
 
 		int pair_count = 0;
 		// Counts the pairs placed in the middle row.
-		int triple_count = 0;
+		int middle_pair_count = 0;
 		for (int i = pair_list.Count - 1; 0 <= i; i--) {
 			if (4 > sorted_cards_[GameDefines.HandLines.Back].Count) {
 				insert_recommend_card(ref _all_cards, pair_list[i][0], GameDefines.HandLines.Back);
@@ -650,11 +650,11 @@ public class RecommendAi {
 				insert_recommend_card(ref _all_cards, pair_list[i][0], GameDefines.HandLines.Middle);
 				insert_recommend_card(ref _all_cards, pair_list[i][1], GameDefines.HandLines.Middle);
 
-				++triple_count;
-				if (triple_count == 1) {
+				++middle_pair_count;
+				if (middle_pair_count == 1) {
 					middle_jokbo_ = GameDefines.HandsName.OnePair;
 				}
-				else if (2 <= triple_count) {
+				else if (2 <= middle_pair_count) {
 					middle_jokbo_ = GameDefines.HandsName.TwoPairs;
 				}
 			}
@@ -1513,7 +1513,7 @@ public class RecommendAi {
 		}
 
 		GameDefines.CardInfo max_info = null;
-		GameDefines.CardInfo four_card_info = null;
+		GameDefines.CardInfo five_card_info = null;
 
 		for (int i = 0; _straight_cards.Count > i; ++i) {
 			if ( max_info == null || max_info.cardOrder < _straight_cards[i].cardOrder) {
@@ -1521,12 +1521,12 @@ public class RecommendAi {
 			}
 
 			if ( CARD_NUM_5_INDEX == _straight_cards[i].cardOrder) {
-				four_card_info = _straight_cards[i];
+				five_card_info = _straight_cards[i];
 			}
 		}
 
-		if (GameDefines.CardRankCount.AceIsMax == max_info.cardOrder && null != four_card_info) {
-			return four_card_info;
+		if (GameDefines.CardRankCount.AceIsMax == max_info.cardOrder && null != five_card_info) {
+			return five_card_info;
 		}
 
 		return max_info;

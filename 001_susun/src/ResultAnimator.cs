@@ -244,12 +244,12 @@ public class ResultAnimator : MonoBehaviour
                 // 플레이어의 위치정보 탐색
                 string t_UserSlotState = string.Empty;
                 List<int> t_PlayingUserList = PlayerGameDataMgr.Instance.GetPlayingUserSlotList();
-                int t_PlayerListLenght = 0;
+                int t_PlayerListIndex = 0;
                 
-                while (t_PlayingUserList.Count > t_PlayerListLenght)
+                while (t_PlayingUserList.Count > t_PlayerListIndex)
                 {
-                    t_UserSlotState = t_UserSlotState + "," + t_PlayingUserList[t_PlayerListLenght].ToString();
-                    ++t_PlayerListLenght;
+                    t_UserSlotState = t_UserSlotState + "," + t_PlayingUserList[t_PlayerListIndex].ToString();
+                    ++t_PlayerListIndex;
                 }
 
                 GOSLog.LogError("Error! GethandResultData Failed! UserSlot:" + ii.ToString() + " Hand:" + _Hand.ToString() +

@@ -13,10 +13,10 @@ public class ScrollItem_MailSendMsg : MonoBehaviour {
         get{
             if(_cashedPostController == null)
             {
-                GameObject t_Root_Shop = UiRootMgr.Instance.GetRootGameObject("Root_Post");
-                if(t_Root_Shop != null)
+                GameObject t_Root_Post = UiRootMgr.Instance.GetRootGameObject("Root_Post");
+                if(t_Root_Post != null)
                 {
-                    _cashedPostController = t_Root_Shop.GetComponent<PostController>();
+                    _cashedPostController = t_Root_Post.GetComponent<PostController>();
                 }
             }
             return _cashedPostController;

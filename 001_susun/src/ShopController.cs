@@ -98,11 +98,11 @@ public class ShopController : RootPanUi {
             scroll_Shop.content.GetChild(i).SetParent(Pool_shopItems, false);
         }
 
-        System.DateTime limitTime = ServerConnectMgr.Instance.NowServerTime;
+        System.DateTime nowTime = ServerConnectMgr.Instance.NowServerTime;
         for (int i = 0, nListCnt = TableDataMgr.Instance.TableData_ShopItemInfo.Count; i < nListCnt; i++) {
             if (TableDataMgr.Instance.TableData_ShopItemInfo[i].div > 6) continue;
-            if ((limitTime - TableDataMgr.Instance.TableData_ShopItemInfo[i].startDate).TotalSeconds > 0
-                && (TableDataMgr.Instance.TableData_ShopItemInfo[i].endDate - limitTime).TotalSeconds > 0) {
+            if ((nowTime - TableDataMgr.Instance.TableData_ShopItemInfo[i].startDate).TotalSeconds > 0
+                && (TableDataMgr.Instance.TableData_ShopItemInfo[i].endDate - nowTime).TotalSeconds > 0) {
 
                 GameObject shopItemObj = GetShopItemObj();
                 shopItemObj.transform.SetParent(scroll_Shop.content, false);

@@ -25,7 +25,7 @@ public class SpecialHandResultCutscene : MonoBehaviour
     [SerializeField] Sprite[] imgJokboSpriteList;
 
     private int currentObjIdx = 0;
-    private float currentTime = 0.0f;
+    private float startTime = 0.0f;
 
     // 이미지의 사용처(아이디 체커)
     private string userID = string.Empty;
@@ -92,7 +92,7 @@ public class SpecialHandResultCutscene : MonoBehaviour
 
 
         // 4초 지날 경우 닫히는 기능
-        currentTime = Time.time;
+        startTime = Time.time;
         InvokeRepeating("TimeCheck", 0.1f, 0.1f);
     }
 
@@ -112,7 +112,7 @@ public class SpecialHandResultCutscene : MonoBehaviour
     /// </summary>
     void TimeCheck()
     {
-        if (Time.time - currentTime > DURATION_CUTSCENE_TIME)
+        if (Time.time - startTime > DURATION_CUTSCENE_TIME)
         {
             InvokeStopCallback();
         }
