@@ -231,15 +231,10 @@ public class LocalizeText : Text
 		}
 		OnChangeLocalizedText();
 
-		// If there is no template yet, the arguments are kept and applied by OnChangeLocalizedText
-		// once the table loads.
+		// If there is no template yet, the arguments stored above are applied by
+		// OnChangeLocalizedText once the table loads.
 		if (localizedTextString.Equals(string.Empty) == true)
 		{
-			argsList.Clear();
-			for (int i = 0; i < _args.Length; i++)
-			{
-				argsList.Add(_args[i]);
-            }
 			GOSLog.LogWarning("SetLocalizedTextArguments :: LocalizedTextString is empty");
 		}
 		else

@@ -41,8 +41,6 @@ public class ScrollItem_FriendBribevel : MonoBehaviour
 
 	int nowIdx = -1;
 
-	string replyReceiverId;
-
 	/// <summary>
 	/// Called whenever the cell is rebound. Avatar, button and timer are reset first so the
 	/// previous friend's state never shows.
@@ -163,18 +161,18 @@ public class ScrollItem_FriendBribevel : MonoBehaviour
 			string receiverId = Root_Friends.List_BribevelFriends[nowIdx].userId;
 			indata.Add("receiver", receiverId);
 
-            ServerConnectMgr.Instance.RequestApiKLP("new_money_friendsend", indata, (_res) => { replyReceiverId = receiverId; SendHeartFriend_Result(_res); });
+            ServerConnectMgr.Instance.RequestApiKLP("new_money_friendsend", indata, (_res) => SendHeartFriend_Result(_res, receiverId));
             UiRootMgr.Instance.GetEff.ShowGetHeartEff(_btn.transform);
 		}
 	}
 
-	void SendHeartFriend_Result(Dictionary<string, object> _reponseData)
+	void SendHeartFriend_Result(Dictionary<string, object> _reponseData, string _receiverId)
 	{
 		Dictionary<string, object> inData = _reponseData["data"] as Dictionary<string, object>;
 
 		int sendResult = int.Parse(inData["sendResult"].ToString());
 
-		int friendIdx = Root_Friends.List_BribevelFriends.FindIndex(x => x.userId.Equals(replyReceiverId));
+		int friendIdx = Root_Friends.List_BribevelFriends.FindIndex(x => x.userId.Equals(_receiverId));
 		if (friendIdx < 0)
 		{
 			return;
