@@ -24,7 +24,7 @@ public class TitleController : MonoBehaviour
 				return System.Environment.GetEnvironmentVariable ("SUSUN_CONFIG_URL");
 			if (selectedServer == "live")
 			{
-				return "http://config.example/susun-live/susun-conf-live-new.json";
+				return "https://config.example/susun-live/susun-conf-live-new.json";
 			}
 			else if (selectedServer == "qa")
 			{
