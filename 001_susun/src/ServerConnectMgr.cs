@@ -2583,13 +2583,23 @@ public class ServerConnectMgr : MonoBehaviour
 
 	private IEnumerator RewardedDone()
 	{
-		long rewardGold = TableDataMgr.Instance.VideoRewardGold;
-		SendTrackingEvent("Buy AD");
-		Amplitude.Instance.addUserProperty("Views", 1);
-		SendTrackingMoneyProperty();
+		if (isAdViewComplete)
+		{
+			long rewardGold = TableDataMgr.Instance.VideoRewardGold;
+			SendTrackingEvent("Buy AD");
+			Amplitude.Instance.addUserProperty("Views", 1);
+			SendTrackingMoneyProperty();
 
-		UiRootMgr.Instance.Dialog.ShowAlert(string.Format(TableDataMgr.Instance.GetLocalizedTextFromKey("LD_013"), AppUtilities.GetDisplayChip(rewardGold, true)),
-			TableDataMgr.Instance.GetLocalizedTextFromKey("LD_012"), Clicked_AdsViewCompleteAlert, "OK");
+			UiRootMgr.Instance.Dialog.ShowAlert(string.Format(TableDataMgr.Instance.GetLocalizedTextFromKey("LD_013"), AppUtilities.GetDisplayChip(rewardGold, true)),
+				TableDataMgr.Instance.GetLocalizedTextFromKey("LD_012"), Clicked_AdsViewCompleteAlert, "OK");
+		}
+		else
+		{
+			// Closed before the end: no reward, and a new video for the next try.
+			AdViewCallBack(false);
+			AdViewCallBack = null;
+			RequestRewarded();
+		}
 
 		yield return new WaitForSeconds(1f);
 
