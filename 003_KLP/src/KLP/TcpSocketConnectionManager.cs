@@ -277,7 +277,10 @@ namespace KLP
                 {
                     if (disconnectJoinable)
                     {
+                        // The disconnect thread takes this lock as it ends, so it is joined outside it.
+                        Monitor.Exit(disconnectLock);
                         disconnectThread.Join();
+                        Monitor.Enter(disconnectLock);
                     }
                     client.Logger.Debug("Already closed");
                     return;
@@ -356,8 +359,10 @@ namespace KLP
                     {
                         client.Logger.Error("Fail connecting");
                         socket.Close();
-                        // The manager goes back to Idle between attempts.
-                        socketConditionManager.Deactivate();
+                        // The manager stays Connecting while servers remain, and goes back to Idle
+                        // after the last one.
+                        if (urls.Count == 0)
+                            socketConditionManager.Deactivate();
                         Thread.Sleep(1);
                     }
                 }
@@ -375,6 +380,8 @@ namespace KLP
                     socket.Close();
 
                 client.Logger.Trace(e.ToString());
+                // A failed reconnect ends the reconnect, so later closes and connects act again.
+                SafeIsReconnect = false;
                 KLPEvent ne;
                 if (KLPEventFactory.MakeKLPEvent(KLPEventType.ErrorConnect, e, out ne)) 
                 {
@@ -446,7 +453,8 @@ namespace KLP
             {
                 TrySyncClose(false);
 
-                TryConnect(reconnectUrl);
+                if (!TryConnect(reconnectUrl))
+                    SafeIsReconnect = false;
             }
             catch (Exception e)
             {
