@@ -47,6 +47,16 @@ namespace Susun.Tests
             // Back to idle, so it may connect again.
             Assert.True(client.Connect("127.0.0.1", port));
             WaitEvent(client, KLPEventType.ErrorConnect);
+
+            // While the later servers of a list are still tried, a second connect is refused.
+            Assert.True(client.Connect(Enumerable.Repeat("127.0.0.1", 300).ToArray(), port));
+            Thread.Sleep(50);
+            Assert.False(client.Connect("127.0.0.1", port));
+            WaitEvent(client, KLPEventType.ErrorConnect);
+
+            // A WebSocket address the socket rejects is a connect error too.
+            Assert.True(client.Connect("ws://localhost:" + port + "/#part"));
+            WaitEvent(client, KLPEventType.ErrorConnect);
         }
 
         [Fact]
@@ -243,6 +253,26 @@ namespace Susun.Tests
         }
 
         [Fact]
+        public void L6_AfterAFailedRedirectTheClientCanReconnectAgain()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int refused = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            var target = StartServer();
+            var first = StartServer(new ServerOptions { RedirectPort = refused });
+            var client = (KLPClient)Connect(first);
+            client.Send(new ReqLogin { SSN = 100, MembershipType = MembershipType.kMemberShipTypeBribevel, MemberInfo = "5" });
+            WaitEvent(client, KLPEventType.ErrorConnect);
+
+            client.Reconnect("127.0.0.1", target.TcpPort);
+            Assert.Equal(ErrorCode.Success, WaitMessage<AnsLogin>(client).Result.Code);
+            client.Close(false);
+            first.Stop();
+            target.Stop();
+        }
+
+        [Fact]
         public void L7_GracefulCloseSendsWhatIsQueuedThenDisconnects()
         {
             var server = StartServer();
@@ -333,6 +363,20 @@ namespace Susun.Tests
                 client.Connect("127.0.0.1", peer.Port);
                 WaitEvent(client, KLPEventType.Connected);
                 peer.WriteFrame(new byte[] { 0, 99, 0, 1, 0 });
+                WaitEvent(client, KLPEventType.Disconnected);
+            }
+        }
+
+        [Fact]
+        public void AResetConnectionIsAReceiveErrorAndCloses()
+        {
+            using (var peer = new RawPeer())
+            {
+                IKLPClient client = KLPClient.CreateClient();
+                client.Connect("127.0.0.1", peer.Port);
+                WaitEvent(client, KLPEventType.Connected);
+                peer.Reset();
+                WaitEvent(client, KLPEventType.ErrorRecv);
                 WaitEvent(client, KLPEventType.Disconnected);
             }
         }

@@ -94,6 +94,13 @@ namespace Susun.Tests
             return buffer;
         }
 
+        /// <summary>Drops the connection with a reset instead of a close.</summary>
+        public void Reset()
+        {
+            Socket.LingerState = new LingerOption(true, 0);
+            Socket.Close();
+        }
+
         public void Dispose()
         {
             if (socket != null) socket.Close();

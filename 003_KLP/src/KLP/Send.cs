@@ -140,7 +140,7 @@ namespace KLP
                     // 실제로 WouldBlock인지 체크
                     int avail = socket.Available;
                     client.Logger.Trace("Available: " + avail);
-                    if (avail == 0)
+                    if (avail == 0 && exception.SocketErrorCode == SocketError.WouldBlock)
                     {
                         // 일종의 예외처리
                         continue;

@@ -246,7 +246,7 @@ namespace KLP
             catch (Exception e)
             {
                 DetachEventListener();
-                websocket.Close();
+                if(websocket != null) websocket.Close();
 
                 // Connecting Thread Exception은 무조건 Connect 실패를 의미함
                 client.Logger.Trace(e.ToString());
