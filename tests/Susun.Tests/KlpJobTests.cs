@@ -36,10 +36,7 @@ namespace Susun.Tests
         [Fact]
         public void L1_NoServerGivesErrorConnect()
         {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
+            int port = RefusedPort();
 
             IKLPClient client = KLPClient.CreateClient();
             Assert.True(client.Connect("127.0.0.1", port));
@@ -255,10 +252,7 @@ namespace Susun.Tests
         [Fact]
         public void L6_AfterAFailedRedirectTheClientCanReconnectAgain()
         {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int refused = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
+            int refused = RefusedPort();
             var target = StartServer();
             var first = StartServer(new ServerOptions { RedirectPort = refused });
             var client = (KLPClient)Connect(first);

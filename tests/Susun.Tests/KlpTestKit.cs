@@ -19,6 +19,16 @@ namespace Susun.Tests
             return server;
         }
 
+        /// <summary>A loopback port that nothing listens on, so a connect to it is refused.</summary>
+        public static int RefusedPort()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            return port;
+        }
+
         public static IKLPEvent WaitEvent(IKLPClient client, Func<IKLPEvent, bool> match, int timeoutMs = 10000)
         {
             var watch = Stopwatch.StartNew();
